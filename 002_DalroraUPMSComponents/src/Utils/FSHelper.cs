@@ -1,0 +1,57 @@
+using System;
+using System.Text;
+using System.IO;
+
+namespace Dalrora.UPMS.Components.Utils
+{
+    public class FSHelper
+    {
+        public static string ReadFile(string filePath, string encoding)
+        {
+            try
+            {
+                if (!File.Exists(filePath))
+                {
+                    return string.Empty;
+                }
+                else
+                {
+                    StringBuilder fileSrcCode = new StringBuilder(); ;
+                    string strLine = string.Empty;
+
+                    using (StreamReader sr = new StreamReader(filePath, Encoding.GetEncoding(encoding)))
+                    {
+                        while ((strLine = sr.ReadLine()) != null)
+                        {
+                            fileSrcCode.AppendLine(strLine);
+                        }
+                        sr.Close();
+                    }
+
+                    return fileSrcCode.ToString();
+                }
+
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("BLL.FSOperation.ReadFile : " + ex.Message);
+            }
+        }
+
+        public static void WriteFile(string filePath, string fileSrcCode, string fileEncoding)
+        {
+            try
+            {
+                using (StreamWriter sw = new StreamWriter(filePath, false, Encoding.GetEncoding(fileEncoding)))
+                {
+                    sw.WriteLine(fileSrcCode);
+                    sw.Close();
+                }
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("BLL.FSOperation.WriteFile : " + ex.Message);
+            }
+        }
+    }
+}

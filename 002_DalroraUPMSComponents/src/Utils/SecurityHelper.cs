@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Security.Cryptography;
+using System.Web.Security;
+
+namespace Dalrora.UPMS.Components.Utils
+{
+    public enum CryptProvider { MD5, SHA1, DES };
+
+    public class SecurityHelper
+    {
+        public static string Encrypt(string str, CryptProvider cryptProvider)
+        {
+            if (str != null && str != "")
+            {
+                switch (cryptProvider)
+                {
+                    case CryptProvider.MD5: return Encrypt_MD5(str);
+                    case CryptProvider.SHA1: return Encrypt_SHA1(str);
+                    case CryptProvider.DES: return Encrypt_DES(str);
+                    default: return Encrypt_DES(str);
+                }
+            }
+
+            return "";
+        }
+
+        public static string Decrypt(string str, CryptProvider cryptProvider)
+        {
+            if (str != null && str != "")
+            {
+                switch (cryptProvider)
+                {
+                    case CryptProvider.DES: return Decrypt_DES(str);
+                    default: return Decrypt_DES(str);
+                }
+            }
+
+            return "";
+        }
+
+        /// <summary>
+        /// 文本解密
+        /// </summary>
+        public static string Decrypt(string str)
+        {
+            if (str != null && str != "")
+            {
+                return Decrypt_DES(str);
+            }
+
+            return "";
+        }
+
+
+        /// <summary>
+        /// 文本加密
+        /// </summary>
+        public static string Encrypt(string str)
+        {
+            if (str != null && str != "")
+            {
+                return Encrypt_DES(str);
+            }
+
+            return "";
+        }
+
+        //MD5加密
+        private static string Encrypt_MD5(string str)
+        {
+            if (str != null && str != "")
+            {
+                return FormsAuthentication.HashPasswordForStoringInConfigFile(str, "md5");
+            }
+
+            return "";
+        }
+
+        //Sha1加密
+        private static string Encrypt_SHA1(string str)
+        {
+            if (str != null && str != "")
+            {
+                SHA1 sha1 = new SHA1CryptoServiceProvider();
+                byte[] inArr = System.Text.Encoding.UTF8.GetBytes(str);
+                byte[] outArr = sha1.ComputeHash(inArr, 0, inArr.Length);
+
+                return Convert.ToBase64String(outArr);
+            }
+
+            return "";
+        }
+
+        //DES加密
+        private static string Encrypt_DES(string str)
+        {
+            if (str != null && str != "")
+            {
+                byte[] key = { 1, 2, 3, 4, 5, 6, 7, 8 };
+                byte[] iv = { 1, 2, 3, 4, 5, 6, 7, 8 };
+                byte[] inArray = UTF8Encoding.UTF8.GetBytes(str);
+
+                MemoryStream mStream = new MemoryStream();
+                DESCryptoServiceProvider csp = new DESCryptoServiceProvider();
+                CryptoStream cStream = new CryptoStream(mStream, csp.CreateEncryptor(key, iv), CryptoStreamMode.Write);
+                cStream.Write(inArray, 0, inArray.Length);
+                cStream.FlushFinalBlock();
+                byte[] binOut = mStream.GetBuffer();
+
+                return Convert.ToBase64String(binOut, 0, (int)mStream.Length);
+            }
+
+            return "";
+        }
+
+
+        //DES解密
+        private static string Decrypt_DES(string str)
+        {
+            if (str != null && str != "")
+            {
+                byte[] key = { 1, 2, 3, 4, 5, 6, 7, 8 };
+                byte[] iv = { 1, 2, 3, 4, 5, 6, 7, 8 };
+                byte[] inArray = Convert.FromBase64String(str);
+
+                MemoryStream mStream = new MemoryStream(inArray, 0, inArray.Length);
+                DESCryptoServiceProvider csp = new DESCryptoServiceProvider();
+                CryptoStream cStream = new CryptoStream(mStream, csp.CreateDecryptor(key, iv), CryptoStreamMode.Read);
+                StreamReader reader = new StreamReader(cStream, System.Text.Encoding.UTF8);
+
+                return reader.ReadToEnd();
+            }
+
+            return "";
+
+        }
+
+    }
+}

@@ -1,0 +1,23 @@
+namespace PRINENOR.BizComponents.CommonEntities.Enums.BasicData
+{
+    /// <summary>
+    /// 操作员类型枚举
+    /// </summary>
+    public enum OperatorType
+    {
+        /// <summary>
+        /// 会员
+        /// </summary>
+        Member = 1,
+
+        /// <summary>
+        /// 商家
+        /// </summary>
+        ShopOperator = 2,
+
+        /// <summary>
+        /// 系统
+        /// </summary>
+        System = 9
+    }
+}

@@ -1,0 +1,81 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using PRINENOR.Modules.Portal.Core.Business.Basic;
+using PRINENOR.Modules.Portal.Core.Business.Commodity;
+using PRINENOR.Modules.Portal.Core.Models.Commodity;
+using PRINENOR.Utils;
+using PRINENOR.Modules.Portal.Core.Business;
+
+namespace PRINENOR.Modules.Portal.TemplateBase.Controls.Library
+{
+    /// <summary>
+    /// Lists the top-level course categories (Parent_ID 0) from the local catalogue.
+    /// </summary>
+    public class ItemCategory_FromLocal_TopX_List : UserControlBase
+    {
+        #region 参数定义
+        public int _MaxLength = 18; // 格式化字符串的最大长度
+        public int _TopNum = 10; // 抽取最新记录的条数
+        public string _DetailPage = "item_list_fromLocal.aspx"; // 详细页面的相对路径
+        public string _Target = "_self"; // 详细页面打开方式
+        public string _OrderBy = "Order_Index ASC";
+
+        public int MaxLength
+        {
+            get { return _MaxLength; }
+            set { _MaxLength = value; }
+        }
+
+        public int TopNum
+        {
+            get { return _TopNum; }
+            set { _TopNum = value; }
+        }
+
+        public string DetailPage
+        {
+            get { return _DetailPage; }
+            set { _DetailPage = value; }
+        }
+
+        public string Target
+        {
+            get { return _Target; }
+            set { _Target = value; }
+        }
+
+        public string OrderBy
+        {
+            get { return _OrderBy; }
+            set { _OrderBy = value; }
+        }
+
+        #endregion
+
+        #region 页面方法
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            // Only roots are returned. Subcategories are not part of this list.
+            string where = "Parent_ID=0"; // 第一个查询条件后后面加上“and”
+            string orderBy = OrderBy;
+
+            ProductCategory productCategory = new ProductCategory();
+
+            // TopNum caps the number of roots, so with 10 roots and TopNum 5, five are shown.
+            DataTable dtbData = productCategory.GetTopXDataList(TopNum, where, OrderBy);
+            Repeater rpMain = this.FindControl("rpMain") as Repeater;
+            if (rpMain != null)
+            {
+                rpMain.DataSource = dtbData;
+                rpMain.DataBind();
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+using System.Web;
+using System.Web.UI;
+using PRINENOR.BizComponents.CommonEntities;
+using PRINENOR.BizComponents.SystemBasic.Entities.Models;
+using PRINENOR.Modules.Membershop.Core.Business.Basic;
+
+namespace PRINENOR.Modules.Portal.Templates.standard.usercontrols.biz
+{
+    /// <summary>
+    /// 当前登录的会员信息
+    /// </summary>
+    public class current_memberinfo
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dalrora.ProductStat
+{
+    public partial class test1
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.TextBox TextBox1;
+    }
+}
