@@ -4,7 +4,7 @@ using System.Web.UI.WebControls;
 
 using Dalrora.CustomerCenter.ClassLibrary.Business;
 using Dalrora.CustomerCenter.ClassLibrary;
-using VA.Utils;
+using PRINENOR.Utils;
 
 using System.Web;
 using System.Web.UI;

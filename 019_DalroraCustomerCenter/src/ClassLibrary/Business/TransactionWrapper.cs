@@ -10,16 +10,16 @@ namespace Dalrora.CustomerCenter.ClassLibrary.Business
 {
     internal class TransactionWrapper : IDisposable
     {
-        private VA.Utils.TransactionWrapper wrapper;
+        private PRINENOR.Utils.TransactionWrapper wrapper;
         //构造
         public TransactionWrapper()
         {
-            wrapper = new VA.Utils.TransactionWrapper(DBConfig.ConnectionString, IsolationLevel.ReadCommitted);
+            wrapper = new PRINENOR.Utils.TransactionWrapper(DBConfig.ConnectionString, IsolationLevel.ReadCommitted);
         }
         //构造(指定事务隔离等级)
         public TransactionWrapper(IsolationLevel isolationLevel)
         {
-            wrapper = new VA.Utils.TransactionWrapper(DBConfig.ConnectionString, isolationLevel);
+            wrapper = new PRINENOR.Utils.TransactionWrapper(DBConfig.ConnectionString, isolationLevel);
         }
 
         //连接

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.CustomerCenter.ClassLibrary.Config;
 using Entity = Dalrora.CustomerCenter.ClassLibrary.Model.CustomerInfo;
 using Shard = Dalrora.CustomerCenter.ClassLibrary.DataAccess;

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.CustomerCenter.ClassLibrary.Config;
 using Entity = Dalrora.CustomerCenter.ClassLibrary.Model.CustomerShopInfo;
 
@@ -30,7 +30,7 @@ namespace Dalrora.CustomerCenter.ClassLibrary.DataAccess
         private string SQL_UPDATE = "UPDATE va_ZenraLix_CustomerShops SET RID=@RID,Customer_ID=@Customer_ID,Shop_Name=@Shop_Name,Shop_Phone=@Shop_Phone,Shop_Address=@Shop_Address WHERE RID=@RID";
         private string SQL_GETENTITY = "SELECT * FROM va_ZenraLix_CustomerShops WHERE RID=@RID";
         private string SQL_EXISTS_BY_ID = "SELECT * FROM va_ZenraLix_CustomerShops WHERE RID=@RID";
-        private string SQL_EXISTS_BY_NAME = "SELECT * FROM va_ZenraLix_CustomerShops WHERE Customer_ID=@Customer_ID AND Shop_Name=@Shop_Name";
+        private string SQL_EXISTS_BY_NAME = "SELECT * FROM va_ZenraLix_CustomerShops WHERE Shop_Name=@Shop_Name";
         private string SQL_GETLIST = "SELECT * FROM va_ZenraLix_CustomerShops";
         private string SQL_GETLIST_CNT = "SELECT COUNT(*) FROM va_ZenraLix_CustomerShops";
         private string PRO_GETLIST = "va_Pager201301";

@@ -1,4 +1,4 @@
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.CustomerCenter.ClassLibrary.Config;
 
 namespace Dalrora.CustomerCenter.ClassLibrary.DataAccess

@@ -3,7 +3,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.CustomerCenter.ClassLibrary.Config;
 
 namespace Dalrora.CustomerCenter.ClassLibrary.DataAccess

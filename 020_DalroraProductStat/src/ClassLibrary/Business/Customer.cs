@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using System.Data;
 
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.ProductStat.ClassLibrary.Model;
 using Dalrora.ProductStat.ClassLibrary.DataAccess;
 

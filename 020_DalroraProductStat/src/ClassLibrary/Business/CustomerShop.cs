@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.ProductStat.ClassLibrary.DataAccess;
 using Dalrora.ProductStat.ClassLibrary.Model;
 

@@ -8,16 +8,16 @@ namespace Dalrora.ProductStat.ClassLibrary.Business
 {
     class TransactionWrapper: IDisposable
     {
-        private VA.Utils.TransactionWrapper wrapper;
+        private PRINENOR.Utils.TransactionWrapper wrapper;
 
         public TransactionWrapper()
         {
-            wrapper = new VA.Utils.TransactionWrapper(DBConfig.ConnectionString, IsolationLevel.ReadCommitted);
+            wrapper = new PRINENOR.Utils.TransactionWrapper(DBConfig.ConnectionString, IsolationLevel.ReadCommitted);
         }
 
         public TransactionWrapper(IsolationLevel isolationLevel)
         {
-            wrapper = new VA.Utils.TransactionWrapper(DBConfig.ConnectionString, isolationLevel);
+            wrapper = new PRINENOR.Utils.TransactionWrapper(DBConfig.ConnectionString, isolationLevel);
         }
 
         public SqlConnection Connection

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.ProductStat.ClassLibrary.Config;
 using Dalrora.ProductStat.ClassLibrary.Model;
 

@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Data;
 
-using VA.Utils;
+using PRINENOR.Utils;
 using Dalrora.ProductStat.ClassLibrary.Config;
 using Dalrora.ProductStat.ClassLibrary.Model;
 
