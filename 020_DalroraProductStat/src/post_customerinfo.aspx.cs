@@ -114,7 +114,7 @@ namespace Dalrora.ProductStat
 
 
             }
-            catch (Exception)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException)) //Response.End() 的中止不算错误
             {
                 //网站提示错误!
                 Response.Write("error");
