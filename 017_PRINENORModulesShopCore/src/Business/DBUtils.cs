@@ -64,5 +64,27 @@ namespace PRINENOR.Modules.Shop.Core.Business
         }
         #endregion
 
+        #region 获取指定表的某字段最大值
+        /// <summary>
+        /// 获取指定表的某字段最大值。
+        /// </summary>
+        /// <param name="tableName">表名</param>
+        /// <param name="colName">字段名</param>
+        /// <param name="autoGetNextValue">是否取得下一个值True:返回该字段的最大值+1,False:返回该字段的默认最大值</param>
+        /// <returns>该字段的最大值</returns>
+        public static int GetMaxValue(string tableName, string colName, bool autoGetNextValue)
+        {
+            return DataAccess.DBUtils.GetMaxValue(tableName, colName, autoGetNextValue);
+        }
+
+        /// <summary>
+        /// 获取指定表的某字段最大值。
+        /// </summary>
+        /// <param name="sqlFilter">条件子句</param>
+        public static int GetMaxValue(string tableName, string colName, string sqlFilter, bool autoGetNextValue)
+        {
+            return DataAccess.DBUtils.GetMaxValue(tableName, colName, sqlFilter, autoGetNextValue);
+        }
+        #endregion
     }
 }

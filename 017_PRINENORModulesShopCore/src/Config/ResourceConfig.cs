@@ -1,5 +1,4 @@
 using System.Web;
-using PRINENOR.Utils.IO;
 
 using PRINENOR.Modules.Shop.Core.Models;
 

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using System.Data;
 
 using PRINENOR.Utils;
-using PRINENOR.Bizcomponents.SystemBasic.Entities;
 
 
 namespace PRINENOR.Modules.Shop.Core.Config

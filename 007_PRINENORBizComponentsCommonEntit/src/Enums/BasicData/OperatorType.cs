@@ -9,11 +9,14 @@ namespace PRINENOR.BizComponents.CommonEntities.Enums.BasicData
         /// 会员
         /// </summary>
         Member = 1,
+        CustomerMember = Member,
+        会员 = Member,
 
         /// <summary>
         /// 商家
         /// </summary>
         ShopOperator = 2,
+        客服 = ShopOperator,
 
         /// <summary>
         /// 系统

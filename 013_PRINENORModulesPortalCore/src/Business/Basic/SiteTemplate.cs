@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using PRINENOR.FX.Core;
-using PRINENOR.Utils.Data;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Portal.Core.Models.Basic;
 

@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using PRINENOR.Modules.Portal.Core.Models.CM;
 using PRINENOR.FX.Core;
-using PRINENOR.Utils.Data;
 using PRINENOR.Modules.Portal.Core.DataAccess;
 using System.IO;
 using PRINENOR.Modules.Portal.Core.Config;

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using PRINENOR.Odp;
 using System.Data;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Portal.Core.Models.Basic;

@@ -6,7 +6,6 @@ using PRINENOR.Utils;
 using PRINENOR.FX.Core;
 using PRINENOR.Modules.Portal.Core.Config;
 using PRINENOR.Modules.Portal.Core.Models.CM;
-using PRINENOR.Modules.Portal.Core.BizLogic.CM;
 
 namespace PRINENOR.Modules.Portal.Core.DataAccess.CM
 {

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Portal.Core.Config;
 using PRINENOR.Modules.Portal.Core.Models.CM;
-using PRINENOR.Modules.Portal.Core.BizLogic.CM;
 
 namespace PRINENOR.Modules.Portal.Core.DataAccess.CM
 {

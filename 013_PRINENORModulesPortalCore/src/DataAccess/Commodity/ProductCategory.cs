@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using VA.Utils;
+using PRINENOR.Utils;
 using PRINENOR.Modules.Portal.Core.Models;
 using PRINENOR.Modules.Portal.Core.Config;
 using PRINENOR.Modules.Portal.Core.Models.Commodity;

@@ -22,6 +22,7 @@ namespace PRINENOR.Modules.Portal.Core.Models.Commodity
         private string _SEO_Title;
         private string _SEO_Keywords;
         private string _SEO_Description;
+        private string _Is_ShowInHomepage;
 
         /// <summary>
         /// Member-wise copy of the node's fields. The copy stays linked to the same parent and path
@@ -43,7 +44,8 @@ namespace PRINENOR.Modules.Portal.Core.Models.Commodity
                 ProductType_ID = ProductType_ID,
                 SEO_Title = SEO_Title,
                 SEO_Keywords = SEO_Keywords,
-                SEO_Description = SEO_Description
+                SEO_Description = SEO_Description,
+                Is_ShowInHomepage = Is_ShowInHomepage
             };
         }
 
@@ -146,6 +148,15 @@ namespace PRINENOR.Modules.Portal.Core.Models.Commodity
                 return _SEO_Description;
             }
             set { _SEO_Description = value; }
+        }
+
+        /// <summary>
+        /// 是否在首页显示
+        /// </summary>
+        public string Is_ShowInHomepage
+        {
+            get { return _Is_ShowInHomepage ?? string.Empty; }
+            set { _Is_ShowInHomepage = value; }
         }
 
         public string SEO_Keywords

@@ -7,6 +7,7 @@ using PRINENOR.Modules.Shop.Core.DataAccess.CM;
 using PRINENOR.Modules.Shop.Core.DataAccess;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Utils;
+using AdInfo = PRINENOR.Modules.Portal.Core.Models.CM.AdInfo;
 
 namespace PRINENOR.Modules.Shop.Core.Business.CM
 {

@@ -6,6 +6,7 @@ using PRINENOR.Modules.Shop.Core.Models.CM;
 using PRINENOR.Modules.Shop.Core.DataAccess;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core.Config;
+using AdZoneCategoryInfo = PRINENOR.Modules.Portal.Core.Models.CM.AdZoneCategoryInfo;
 
 
 namespace PRINENOR.Modules.Shop.Core.Business.CM

@@ -5,6 +5,7 @@ using PRINENOR.Modules.Shop.Core.Models.CM;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.DataAccess;
 using PRINENOR.Modules.Shop.Core.DataAccess.CM;
+using ArticleInfo = PRINENOR.Modules.Portal.Core.Models.CM.ArticleInfo;
 
 namespace PRINENOR.Modules.Shop.Core.Business.CM
 {

@@ -7,6 +7,7 @@ using PRINENOR.Modules.Shop.Core.DataAccess.Commodity;
 using PRINENOR.Modules.Shop.Core.DataAccess;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Utils;
+using BrandInfo = PRINENOR.Modules.Portal.Core.Models.Commodity.BrandInfo;
 
 namespace PRINENOR.Modules.Shop.Core.Business.Commodity
 {

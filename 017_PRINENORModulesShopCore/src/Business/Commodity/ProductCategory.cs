@@ -10,6 +10,7 @@ using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Utils;
 
 using System.Web.UI.WebControls;
+using ProductCategoryInfo = PRINENOR.Modules.Portal.Core.Models.Commodity.ProductCategoryInfo;
 
 namespace PRINENOR.Modules.Shop.Core.Business.Commodity
 {

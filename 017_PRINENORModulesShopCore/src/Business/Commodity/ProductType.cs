@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 
 using PRINENOR.Modules.Shop.Core.Config;
-using PRINENOR.Modules.Shop.Core.EntityValidators.Commodity;
 using PRINENOR.Modules.Shop.Core.DataAccess;
 using PRINENOR.Modules.Shop.Core.DataAccess.Commodity;
-using PRINENOR.Modules.Shop.Core.DataInterface.Commodity;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
 
 namespace PRINENOR.Modules.Shop.Core.Business.Commodity

@@ -2,16 +2,8 @@ using System;
 using System.Data;
 
 using PRINENOR.Modules.Shop.Core.Models;
-using PRINENOR.Modules.Shop.Core.Models.Member;
 using PRINENOR.Modules.Shop.Core.Models.Sale;
-using PRINENOR.Modules.Shop.Core.Models.Logistics;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
-using PRINENOR.Modules.Shop.Core.Models.Promotion;
-using PRINENOR.Modules.Shop.Core.Business.SysDictionary;
-using PRINENOR.Modules.Shop.Core.Business.Stock;
-using PRINENOR.Modules.Shop.Core.Business.Logistics;
-using PRINENOR.Modules.Shop.Core.Business.Promotion;
-using PRINENOR.Modules.Shop.Core.DataAccess.Logistics;
 
 
 namespace PRINENOR.Modules.Shop.Core.Business.Query

@@ -49,7 +49,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                 if (this.ExistsByID(entity.PayType_Code))
                 {
                     string payTypeKey = entity.PayType_Code;
-                    PRINENOR.BizComponents.SystemBasic.Entities.PaymentInfo payTypeInfo = PRINENOR.BizComponents.SystemBasic.DataInterface.Payment.GetEntity(payTypeKey);
+                    PRINENOR.BizComponents.SystemBasic.Entities.Models.PaymentInfo payTypeInfo = PRINENOR.BizComponents.SystemBasic.DataInterface.Payment.GetEntity(payTypeKey);
                     string payTypeName = payTypeInfo.PayType_Name;
                     errorMsg = "已经存在相同的支付方式！";
                     return false;

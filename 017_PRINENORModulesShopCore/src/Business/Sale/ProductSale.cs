@@ -6,7 +6,6 @@ using System.Globalization;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.Models;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
-using PRINENOR.Modules.Shop.Core.Models.Promotion;
 using PRINENOR.Modules.Shop.Core.Models.Operation.Flashsale;
 using PRINENOR.Modules.Shop.Core.Business.Operation.Flashsale;
 

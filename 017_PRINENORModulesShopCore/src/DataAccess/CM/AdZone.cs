@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.Models.CM;
+using AdZoneInfo = PRINENOR.Modules.Portal.Core.Models.CM.AdZoneInfo;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.CM
 {

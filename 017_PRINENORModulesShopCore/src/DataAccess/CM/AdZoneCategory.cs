@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core.Models.CM;
+using AdZoneCategoryInfo = PRINENOR.Modules.Portal.Core.Models.CM.AdZoneCategoryInfo;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.CM
 {

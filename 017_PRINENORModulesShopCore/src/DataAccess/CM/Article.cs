@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.Models.CM;
 using PRINENOR.Utils;
+using ArticleInfo = PRINENOR.Modules.Portal.Core.Models.CM.ArticleInfo;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.CM
 {

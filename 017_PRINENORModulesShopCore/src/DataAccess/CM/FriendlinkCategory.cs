@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core.Models.CM;
 using PRINENOR.Modules.Shop.Core.Config;
+using FriendlinkCategoryInfo = PRINENOR.Modules.Portal.Core.Models.CM.FriendlinkCategoryInfo;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.CM
 {

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
 using PRINENOR.Utils;
+using BrandInfo = PRINENOR.Modules.Portal.Core.Models.Commodity.BrandInfo;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
 {

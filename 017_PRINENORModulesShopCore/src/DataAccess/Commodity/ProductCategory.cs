@@ -5,6 +5,7 @@ using System.Data.SqlTypes;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
 using PRINENOR.Modules.Shop.Core.Config;
+using ProductCategoryInfo = PRINENOR.Modules.Portal.Core.Models.Commodity.ProductCategoryInfo;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
 {

@@ -5,7 +5,6 @@ using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
-using PRINENOR.Modules.Shop.Core.Models.Settings;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
 {

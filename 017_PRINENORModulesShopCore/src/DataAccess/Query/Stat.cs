@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using PRINENOR.Utils;
 
 using PRINENOR.Modules.Shop.Core.Config;
-using PRINENOR.Modules.Shop.Core.Models.Query;
 using PRINENOR.Modules.Shop.Core.Models.Sale;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.Query

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using PRINENOR.Modules.Shop.Core.Models.Sale;
-using PRINENOR.Modules.Shop.Core.Models.Enums;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core.Config;
 

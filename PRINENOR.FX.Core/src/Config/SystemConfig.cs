@@ -1,0 +1,9 @@
+namespace PRINENOR.FX.Core.Config
+{
+    /// <summary>
+    /// 核心系统配置
+    /// </summary>
+    public class SystemConfig
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace PRINENOR.Utils
+{
+    /// <summary>
+    /// 日期助手
+    /// </summary>
+    public static class DateHelper
+    {
+        /// <summary>
+        /// 空日期（表示未设置的日期）
+        /// </summary>
+        public static readonly DateTime NULL_DATE = new DateTime(1900, 1, 1);
+    }
+}
