@@ -34,7 +34,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Basic
             try
             {
                 //判断标识是否已经存在
-                if (ExistsByName(entity.Template_Code))
+                if (ExistsByID(entity.Template_Code))
                 {
                     errorMsg = "系统中已经存在标识为[" + entity.Template_Code + "]的网站模板！";
                     // A duplicate returns false with a user-facing message instead of throwing.

@@ -432,10 +432,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
             errorMsg = null;
             PRINENOR.Modules.Shop.Core.DataAccess.Commodity.Attribute attributeObj = new PRINENOR.Modules.Shop.Core.DataAccess.Commodity.Attribute();
             AttributeValue attributeValueObj;
-            // The duplicate check filters ProductType_ID by entity.Attribute_ID, so the value in
-            // Attribute_ID must be the type ID when this method is called. It is overwritten with
-            // the new attribute ID below.
-            string strCmdText = "ProductType_ID=" + entity.Attribute_ID.ToString() + " AND Attribute_Name='" + EscapeSqlText(entity.Attribute_Name)
+            string strCmdText = "ProductType_ID=" + entity.ProductType_ID.ToString() + " AND Attribute_Name='" + EscapeSqlText(entity.Attribute_Name)
                                 + "' AND UsageMode='" + EscapeSqlText(entity.UsageMode) + "'";
             // The check and the ID lookup run before the try block, so their failures are thrown
             // unwrapped, with no "AddAttribute" prefix.

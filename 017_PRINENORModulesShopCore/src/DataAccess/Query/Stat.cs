@@ -311,7 +311,7 @@ MemberID,
 Member_Name,
 ISNULL(TotalConsumes, 0) AS TotalConsumes
 FROM  (
-	SELECT MemberID,Member_Name,SUM(Order_Charges) AS TotalConsumes FROM va_Shop_Orders m INNER JOIN va_Shop_Order_Items i ON m.Order_ID=i.Order_ID WHERE 1>0 {SQLFilter} AND m.Order_Status IN('107','110','113','116') GROUP BY MemberID,Member_Name
+	SELECT MemberID,Member_Name,SUM(Order_Charges) AS TotalConsumes FROM va_Shop_Orders m WHERE 1>0 {SQLFilter} AND m.Order_Status IN('107','110','113','116') GROUP BY MemberID,Member_Name
 ) as t
 ORDER BY TotalConsumes DESC";
 
