@@ -33,7 +33,7 @@ namespace Enterprise.Tests.ShopCore
 
         private int AddProduct(string code, int categoryID, List<string> tags, List<int> related, params string[] images)
         {
-            ProductInfo p = new ProductInfo { Product_Code = code, Product_Name = "商品" + code, ProductCategory_ID = categoryID, Price = 99.5m, Stock_Count = 10, Weight = 500, Status = "1", Is_Has_SKU = "1" };
+            ProductInfo p = new ProductInfo { Create_Date = DateTime.Now, Product_Code = code, Product_Name = "商品" + code, ProductCategory_ID = categoryID, Price = 99.5m, Stock_Count = 10, Weight = 500, Status = "1", Is_Has_SKU = "1" };
             foreach (string img in images)
                 p.ImageList.Add(new ProductImageInfo { Product_Image = img, Is_Cover = "0", Upload_Date = DateTime.Now });
             p.SKUList.Add(new SKUInfo { SKU = code + "-红", SKU_Content = "颜色:红", Stock = 4, Sale_Price = 99.5m });
@@ -134,6 +134,7 @@ namespace Enterprise.Tests.ShopCore
             Assert.True(bus.DeleteAttribute(attrID, out err), err);
             Assert.Equal(0, Count("SELECT COUNT(*) FROM va_Shop_AttributeValues WHERE Attribute_ID=" + attrID));
             Assert.True(bus.Delete(typeID, out err), err);
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM va_Shop_Brands_VS_ProductTypes WHERE ProductType_ID=" + typeID));
         }
 
         [Fact]
@@ -147,7 +148,7 @@ namespace Enterprise.Tests.ShopCore
             int other = AddProduct("R" + Tag, 0, null, null);
             int id = AddProduct("P" + Tag, 0, new List<string> { tagID.ToString() }, new List<int> { other }, "a" + Tag + ".jpg", "b" + Tag + ".jpg");
 
-            Assert.False(bus.Add(new ProductInfo { Product_Code = "P" + Tag }, null, null, out err));
+            Assert.False(bus.Add(new ProductInfo { Product_Code = "P" + Tag, Create_Date = DateTime.Now }, null, null, out err));
             Assert.Contains("相同编码", err);
 
             ProductInfo p = bus.GetEntity(id, true, false, true);

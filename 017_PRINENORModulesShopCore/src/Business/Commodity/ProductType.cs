@@ -112,8 +112,11 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
             errorMsg = null;
             try
             {
-                // Only the type row is deleted here; its rows in Brands_VS_ProductTypes and its
-                // attributes are left in place.
+                //删除类型及其品牌对照关系、属性（规格）和属性值
+                SqlParameter typeParam = PRINENOR.Utils.SQLHelper.MakeInParam("@ProductType_ID", SqlDbType.Int, type_ID);
+                PRINENOR.Utils.SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, "DELETE FROM " + DBConfig.Tb_Prefix + "Brands_VS_ProductTypes WHERE ProductType_ID=@ProductType_ID;"
+                    + "DELETE FROM " + DBConfig.Tb_Prefix + "AttributeValues WHERE Attribute_ID IN (SELECT Attribute_ID FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID);"
+                    + "DELETE FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID", typeParam);
                 return productTypeObj.Delete(type_ID);
             }
             catch (Exception exp)

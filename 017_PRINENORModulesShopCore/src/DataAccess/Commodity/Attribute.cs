@@ -32,7 +32,7 @@ namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity {
             try {
                 parms = GetParameters(entity);
 
-                int cnt = SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString,
+                int cnt = SQLHelper.ExecuteNonQuery(trans,
                     CommandType.Text, SQL_INSERT, parms);
 
                 return cnt > 0 ? true : false;

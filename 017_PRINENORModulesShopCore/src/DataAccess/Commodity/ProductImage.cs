@@ -65,7 +65,7 @@ namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
             {
 
                 parms = GetParameters(entity);
-                int iRet = SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, SQL_INSERT, parms);
+                int iRet = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_INSERT, parms);
 
                 return iRet > 0;
             }
