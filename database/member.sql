@@ -17,10 +17,10 @@ CREATE TABLE va_Member_AccountBooks (
     Operate_Amount decimal(18,2) NOT NULL DEFAULT 0,
     Balance decimal(18,2) NOT NULL DEFAULT 0,
     Operate_Date datetime,
-    Operator_ID varchar(50),
     Operator_Code varchar(50),
     Operator_Name varchar(200),
-    Book_No varchar(50),
+    Shop_Code varchar(50),
+    Shop_Name varchar(200),
     Summary varchar(2000)
 )
 GO

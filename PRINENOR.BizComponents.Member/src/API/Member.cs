@@ -18,7 +18,7 @@ namespace PRINENOR.BizComponents.Member.API
         private const string SQL_GET_BASICINFO = "SELECT MemberID,MemberName,Account_Balance FROM va_Members WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_BALANCE = "UPDATE va_Members SET Account_Balance=Account_Balance+@Amount WHERE MemberID=@MemberID";
         private const string SQL_GET_BALANCE = "SELECT Account_Balance FROM va_Members WHERE MemberID=@MemberID";
-        private const string SQL_INSERT_ACCOUNTBOOK = "INSERT INTO va_Member_AccountBooks(MemberID,Operate_Amount,Balance,Operate_Date,Operator_ID,Operator_Code,Operator_Name,Book_No,Summary)VALUES(@MemberID,@Operate_Amount,@Balance,@Operate_Date,@Operator_ID,@Operator_Code,@Operator_Name,@Book_No,@Summary)";
+        private const string SQL_INSERT_ACCOUNTBOOK = "INSERT INTO va_Member_AccountBooks(MemberID,Operate_Amount,Balance,Operate_Date,Operator_Code,Operator_Name,Shop_Code,Shop_Name,Summary)VALUES(@MemberID,@Operate_Amount,@Balance,@Operate_Date,@Operator_Code,@Operator_Name,@Shop_Code,@Shop_Name,@Summary)";
         private const string SQL_UPDATE_TOTALORDERAMOUNT = "UPDATE va_Members SET Total_Order_Amount=Total_Order_Amount+@Amount WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_TOTALORDERCOUNT = "UPDATE va_Members SET Total_Order_Count=Total_Order_Count+@Count WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_LASTCONSUMEDATE = "UPDATE va_Members SET Last_Consume_Date=@Last_Consume_Date WHERE MemberID=@MemberID";
@@ -79,15 +79,15 @@ namespace PRINENOR.BizComponents.Member.API
         /// <param name="memberID">会员编号</param>
         /// <param name="operateAmount">变动金额（正数为存入，负数为支出）</param>
         /// <param name="operateDate">发生日期</param>
-        /// <param name="operatorId">操作员ID</param>
         /// <param name="operatorCode">操作员编码</param>
         /// <param name="operatorName">操作员姓名</param>
-        /// <param name="bookNo">单据号</param>
+        /// <param name="shopCode">发生店铺的编码</param>
+        /// <param name="shopName">发生店铺的名称</param>
         /// <param name="summary">摘要</param>
         /// <param name="systemConfig">核心系统配置</param>
         /// <param name="trans">调用方的数据库事务</param>
         /// <returns>true=操作成功，false=会员不存在</returns>
-        public static bool AddAccountBookItem(string memberID, decimal operateAmount, DateTime operateDate, string operatorId, string operatorCode, string operatorName, string bookNo, string summary, SystemConfig systemConfig, SqlTransaction trans)
+        public static bool AddAccountBookItem(string memberID, decimal operateAmount, DateTime operateDate, string operatorCode, string operatorName, string shopCode, string shopName, string summary, SystemConfig systemConfig, SqlTransaction trans)
         {
             try
             {
@@ -102,10 +102,10 @@ namespace PRINENOR.BizComponents.Member.API
                     SQLHelper.MakeInParam("@Operate_Amount", SqlDbType.Decimal, operateAmount),
                     SQLHelper.MakeInParam("@Balance", SqlDbType.Decimal, balance),
                     SQLHelper.MakeInParam("@Operate_Date", SqlDbType.DateTime, operateDate),
-                    SQLHelper.MakeInParam("@Operator_ID", SqlDbType.VarChar, operatorId),
                     SQLHelper.MakeInParam("@Operator_Code", SqlDbType.VarChar, operatorCode),
                     SQLHelper.MakeInParam("@Operator_Name", SqlDbType.VarChar, operatorName),
-                    SQLHelper.MakeInParam("@Book_No", SqlDbType.VarChar, bookNo),
+                    SQLHelper.MakeInParam("@Shop_Code", SqlDbType.VarChar, shopCode),
+                    SQLHelper.MakeInParam("@Shop_Name", SqlDbType.VarChar, shopName),
                     SQLHelper.MakeInParam("@Summary", SqlDbType.VarChar, summary)
                 };
                 return SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_INSERT_ACCOUNTBOOK, parms) > 0;

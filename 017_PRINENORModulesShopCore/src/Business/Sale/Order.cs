@@ -546,7 +546,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                         orderInfo.OprLogs.Add(new OrderOprLogInfo()
                         {
                             Order_ID = orderID,
-                            Operator_Code = orderInfo.MemberID,
+                            Operator_Code = operatorCode,
                             Operator_Name = operatorName,
                             Operator_Type = operatorType,
                             Opr_Date = closeDate,
@@ -909,7 +909,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                         orderInfo.OprLogs.Add(new OrderOprLogInfo()
                         {
                             Order_ID = orderID,
-                            Operator_Code = orderInfo.MemberID,
+                            Operator_Code = operatorCode,
                             Operator_Name = operatorName,
                             Operator_Type = operatorType,
                             Opr_Date = shipDate,
@@ -999,7 +999,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                         orderInfo.OprLogs.Add(new OrderOprLogInfo()
                         {
                             Order_ID = orderID,
-                            Operator_Code = orderInfo.MemberID,
+                            Operator_Code = operatorCode,
                             Operator_Name = operatorName,
                             Operator_Type = operatorType,
                             Opr_Date = shipDate,
@@ -1137,7 +1137,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                 orderInfo.OprLogs.Add(new OrderOprLogInfo()
                 {
                     Order_ID = orderID,
-                    Operator_Code = orderInfo.MemberID,
+                    Operator_Code = operatorCode,
                     Operator_Name = operatorName,
                     Operator_Type = operatorType,
                     Opr_Date = oprDate,
