@@ -77,7 +77,8 @@ namespace Dalrora.UPMS.Components
                 return false;
             }
 
-            return true;
+            DAL.User userDAL = new DAL.User();
+            return userDAL.DeleteUser(userID);
         }
 
 

@@ -652,6 +652,25 @@ namespace Dalrora.UPMS
             }
             #endregion
 
+            #region 登录
+
+            /// <summary>
+            /// UPMS登录页面
+            /// </summary>
+            public const string LoginPageURL = "~/022_DalroraUPMSWeb/src/Login.aspx";
+
+            /// <summary>
+            /// 转到登录页面（登录后返回当前页面），并结束当前请求
+            /// </summary>
+            public static void Login()
+            {
+                HttpContext context = HttpContext.Current;
+                string url = VirtualPathUtility.ToAbsolute(LoginPageURL) + "?ReturnURL=" + HttpUtility.UrlEncode(context.Request.RawUrl);
+                context.Response.Redirect(url, true);
+            }
+
+            #endregion
+
             /// <summary>
             /// 认证类型
             /// </summary>

@@ -90,7 +90,7 @@ namespace Dalrora.UPMS.Web
             try
             {
                 string msg = string.Empty;
-                bool result = Dalrora.UPMS.Components.User.ChangePassword(userID, newPwd, out msg);
+                bool result = Dalrora.UPMS.Components.User.ChangePassword(userID, newPwd, ref msg);
                 if (result)
                 {
                     JsHelper.Alert(this.Page, "密码修改成功！");

@@ -82,7 +82,7 @@ namespace Dalrora.UPMS.Web
 				string msg=string.Empty;
 				// A false result carries its reason in msg, and that reason is shown to the user
 				// as is.
-				if(Dalrora.UPMS.Components.User.ChangeSelfPassword(userID,oldPwd,newPwd,out msg))
+				if(Dalrora.UPMS.Components.User.ChangeSelfPassword(userID,oldPwd,newPwd,ref msg))
 				{
 					JsHelper.Alert(Page,"密码已修改！");
 				}

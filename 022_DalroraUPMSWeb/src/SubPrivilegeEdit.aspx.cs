@@ -283,7 +283,7 @@ namespace Dalrora.UPMS.Web
 					defaultPageURL		= ViewState["DefaultPageURL"].ToString();
 
 					string resultInfo = String.Empty;
-					if(!Dalrora.UPMS.Components.Privilege.UpdatePrivilege(moduleID, privilegeID, parentID, privilegeName, privilegeDesc, pageURL, btnID, privilegeType, defaultPageURL, baseURL, stateFlag, groupNum, sortNum, devPriv, out resultInfo))
+					if(!Dalrora.UPMS.Components.Privilege.UpdatePrivilege(moduleID, privilegeID, parentID, privilegeName, privilegeDesc, pageURL, btnID, privilegeType, defaultPageURL, baseURL, stateFlag, groupNum, sortNum, devPriv, ref resultInfo))
 					{
 						lblResult.Text	= "<font color='color'>操作失败！" + resultInfo;
 						btnCancel.Visible = false;
@@ -293,7 +293,7 @@ namespace Dalrora.UPMS.Web
 				else
 				{
 					string resultInfo = String.Empty;
-					if(!Dalrora.UPMS.Components.Privilege.AddPrivilege(moduleID, parentID, privilegeName, privilegeDesc, pageURL, btnID, privilegeType, defaultPageURL, baseURL, stateFlag, groupNum, sortNum, devPriv, out resultInfo))
+					if(!Dalrora.UPMS.Components.Privilege.AddPrivilege(moduleID, parentID, privilegeName, privilegeDesc, pageURL, btnID, privilegeType, defaultPageURL, baseURL, stateFlag, groupNum, sortNum, devPriv, ref resultInfo))
 					{
 						lblResult.Text	= "<font color='color'>操作失败！" + resultInfo;
 						btnCancel.Visible = false;

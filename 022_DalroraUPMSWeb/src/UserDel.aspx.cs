@@ -32,7 +32,7 @@ namespace Dalrora.UPMS.Web
             try
             {
                 string msg = string.Empty;
-                bool result = Dalrora.UPMS.Components.User.DeleteUser(this.userID, out msg);
+                bool result = Dalrora.UPMS.Components.User.DeleteUser(this.userID, ref msg);
                 if (result == false)
                 {
                     if (!string.IsNullOrEmpty(msg))

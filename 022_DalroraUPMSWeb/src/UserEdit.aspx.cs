@@ -346,7 +346,7 @@ namespace Dalrora.UPMS.Web
                     }
 
                     string msg = null;
-                    if (Dalrora.UPMS.Components.User.AddUser(userInfo, roleList.ToArray(), shopsList.ToArray(), out msg))
+                    if (Dalrora.UPMS.Components.User.AddUser(userInfo, roleList.ToArray(), shopsList.ToArray(), ref msg))
                     {
                         // The employee and shop selections stay set after a successful add.
                         this.ddlEmployees.ClearSelection();
@@ -364,7 +364,7 @@ namespace Dalrora.UPMS.Web
                 else//编辑
                 {
                     string msg = null;
-                    if (Dalrora.UPMS.Components.User.UpdateUser(userInfo, roleList.ToArray(), shopsList.ToArray(), out msg))
+                    if (Dalrora.UPMS.Components.User.UpdateUser(userInfo, roleList.ToArray(), shopsList.ToArray(), ref msg))
                     {
                         JsHelper.Alert(this.Page, "保存成功！");
                     }

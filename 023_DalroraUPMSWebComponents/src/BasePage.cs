@@ -4,7 +4,7 @@ using Dalrora.UPMS.Components.Config;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Dalrora.UPMS.API;
+using static Dalrora.UPMS.API;
 
 namespace Dalrora.UPMS.WebComponents
 {

@@ -2,7 +2,7 @@ using System.Data;
 
 using System.Data.SqlClient;
 using Dalrora.UPMS.Components.Config;
-using Dalrora.UPMS.DBUtility;
+using SqlHelper = PRINENOR.Utils.SQLHelper;
 namespace Dalrora.UPMS.Components.DAL {
     /// <summary>
     /// Data access for the CommonPages table. The command text and parameters are fields shared by

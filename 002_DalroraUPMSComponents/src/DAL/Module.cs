@@ -1,5 +1,5 @@
 using System.Data.SqlClient;
-using Dalrora.UPMS.DBUtility;
+using SqlHelper = PRINENOR.Utils.SQLHelper;
 using System.Data;
 
 namespace Dalrora.UPMS.Components.DAL

@@ -1,6 +1,6 @@
 using System;
 using System.Data.SqlClient;
-using Dalrora.UPMS.DBUtility;
+using SqlHelper = PRINENOR.Utils.SQLHelper;
 using Dalrora.UPMS.Components.Config;
 using System.Data;
 
@@ -288,6 +288,24 @@ namespace Dalrora.UPMS.Components.DAL
             SqlHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString,CommandType.StoredProcedure, PROC_PRIVILEGESORT, parms);
 
             return true;
+        }
+
+        /// <summary>
+        /// 将权限（连同其下级权限）转移到另一模块的某节点下
+        /// </summary>
+        /// <param name="privilegeID">权限ID</param>
+        /// <param name="targetModuleID">目标模块ID</param>
+        /// <param name="targetParentID">目标上级权限ID（0为根）</param>
+        /// <returns></returns>
+        public bool MovePrivilegeBetweenModules(int privilegeID, int targetModuleID, int targetParentID)
+        {
+            parms = new SqlParameter[] {
+                 SqlHelper.MakeInParam("@PrivilegeID",SqlDbType.Int,4, privilegeID),
+                 SqlHelper.MakeInParam("@ModuleID",SqlDbType.Int,4, targetModuleID),
+                 SqlHelper.MakeInParam("@ParentID",SqlDbType.Int,4, targetParentID),
+            };
+
+            return SqlHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.StoredProcedure, PROC_MovePrivilegeBetweenModules, parms) > 0;
         }
 
         #endregion

@@ -2,7 +2,7 @@ using System;
 using Dalrora.UPMS.Components.Config;
 using System.Data.SqlClient; 
 using System.Data;
-using Dalrora.UPMS.DBUtility;
+using SqlHelper = PRINENOR.Utils.SQLHelper;
 
 namespace Dalrora.UPMS.Components.DAL
 {

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using Dalrora.UPMS.DBUtility;
+using SqlHelper = PRINENOR.Utils.SQLHelper;
 using Dalrora.UPMS.Components.Model;
 using Dalrora.UPMS.Components.Config;
 using System.Collections.Generic;

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Dalrora.UPMS.Web.ChangePassword" %>
+<%@ Register TagPrefix="upms" Namespace="Dalrora.UPMS.Components.Controls" Assembly="Dalrora.UPMS.Components" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server"><asp:Literal ID="Literal1" runat="server" Text="修改操作员密码" /></head>
+<body>
+<form id="form1" runat="server">
+<upms:CurrLocation ID="CurrLocation1" runat="server" InnerText="用户权限管理/操作员管理/修改密码" />
+<table>
+    <tr><td>登录账号：</td><td><asp:TextBox ID="txtUserID" runat="server" />
+        <asp:RequiredFieldValidator ID="rfvRoleName" runat="server" ControlToValidate="txtUserID" ErrorMessage="登录账号不能为空" Display="None" /></td></tr>
+    <tr><td>新密码：</td><td><asp:TextBox ID="txtNewPassword" runat="server" TextMode="Password" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtNewPassword" ErrorMessage="请输入新密码" Display="None" /></td></tr>
+    <tr><td>重复新密码：</td><td><asp:TextBox ID="txtReNewPassword" runat="server" TextMode="Password" />
+        <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="txtReNewPassword" ErrorMessage="请再次输入新密码" Display="None" /></td></tr>
+    <tr id="trNote" runat="server" visible="false"><td></td><td><asp:Label ID="lblNote" runat="server" /></td></tr>
+</table>
+<asp:Button ID="btnSubmit" runat="server" Text=" 保存 " OnClick="btnSubmit_Click" />
+<asp:Button ID="btnCancel" runat="server" Text=" 返回 " OnClick="btnCancel_Click" CausesValidation="false" />
+<asp:Label ID="lblResult" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary2" runat="server" ShowMessageBox="true" ShowSummary="false" />
+</form>
+</body>
+</html>
