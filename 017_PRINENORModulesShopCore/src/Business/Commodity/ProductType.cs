@@ -4,10 +4,8 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 
 using PRINENOR.Modules.Shop.Core.Config;
-using PRINENOR.Modules.Shop.Core.EntityValidators.Commodity;
 using PRINENOR.Modules.Shop.Core.DataAccess;
 using PRINENOR.Modules.Shop.Core.DataAccess.Commodity;
-using PRINENOR.Modules.Shop.Core.DataInterface.Commodity;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
 
 namespace PRINENOR.Modules.Shop.Core.Business.Commodity
@@ -114,8 +112,11 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
             errorMsg = null;
             try
             {
-                // Only the type row is deleted here; its rows in Brands_VS_ProductTypes and its
-                // attributes are left in place.
+                //删除类型及其品牌对照关系、属性（规格）和属性值
+                SqlParameter typeParam = PRINENOR.Utils.SQLHelper.MakeInParam("@ProductType_ID", SqlDbType.Int, type_ID);
+                PRINENOR.Utils.SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, "DELETE FROM " + DBConfig.Tb_Prefix + "Brands_VS_ProductTypes WHERE ProductType_ID=@ProductType_ID;"
+                    + "DELETE FROM " + DBConfig.Tb_Prefix + "AttributeValues WHERE Attribute_ID IN (SELECT Attribute_ID FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID);"
+                    + "DELETE FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID", typeParam);
                 return productTypeObj.Delete(type_ID);
             }
             catch (Exception exp)
@@ -434,10 +435,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
             errorMsg = null;
             PRINENOR.Modules.Shop.Core.DataAccess.Commodity.Attribute attributeObj = new PRINENOR.Modules.Shop.Core.DataAccess.Commodity.Attribute();
             AttributeValue attributeValueObj;
-            // The duplicate check filters ProductType_ID by entity.Attribute_ID, so the value in
-            // Attribute_ID must be the type ID when this method is called. It is overwritten with
-            // the new attribute ID below.
-            string strCmdText = "ProductType_ID=" + entity.Attribute_ID.ToString() + " AND Attribute_Name='" + EscapeSqlText(entity.Attribute_Name)
+            string strCmdText = "ProductType_ID=" + entity.ProductType_ID.ToString() + " AND Attribute_Name='" + EscapeSqlText(entity.Attribute_Name)
                                 + "' AND UsageMode='" + EscapeSqlText(entity.UsageMode) + "'";
             // The check and the ID lookup run before the try block, so their failures are thrown
             // unwrapped, with no "AddAttribute" prefix.

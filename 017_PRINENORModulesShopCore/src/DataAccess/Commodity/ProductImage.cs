@@ -5,7 +5,6 @@ using PRINENOR.Utils;
 using PRINENOR.Modules.Shop.Core;
 using PRINENOR.Modules.Shop.Core.Config;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
-using PRINENOR.Modules.Shop.Core.Models.Settings;
 
 namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
 {
@@ -66,7 +65,7 @@ namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
             {
 
                 parms = GetParameters(entity);
-                int iRet = SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, SQL_INSERT, parms);
+                int iRet = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_INSERT, parms);
 
                 return iRet > 0;
             }
