@@ -8,7 +8,7 @@
 function OnCheckEvent() {
     var o = window.event ? window.event.srcElement : null;
     if (!o || o.type != 'checkbox') return;
-    var div = document.getElementById(o.id.replace('CheckBox', 'Nodes'));
+    var div = document.getElementById(o.name.replace('_cs_', '_'));
     if (!div) return;
     var boxes = div.getElementsByTagName('input');
     for (var i = 0; i < boxes.length; i++) if (boxes[i].type == 'checkbox') boxes[i].checked = o.checked;

@@ -30,7 +30,7 @@ namespace Enterprise.Tests.UPMS
                 Assert.True(list.IndexOf(a) < list.IndexOf("&nbsp;&nbsp;&nbsp;<img src=\"../Images/Controls/AspTreeView/li.gif\" border=\"0\" align=\"absmiddle\" /> " + b));
                 string tree = s.Get(Upms.Pages + "Tree.aspx?ModuleID=" + m);
                 foreach (string action in new[] { "move", "edit", "setChildPrivileges", "sort", "del" })
-                    Assert.Contains("javascript:" + action + "(&#39;" + idB + "&#39;)", tree);
+                    Assert.Contains("javascript:" + action + "('" + idB + "')", tree);
 
                 // edit: rename A; A cannot become a child of its own child B
                 s.Get(Upms.Pages + "PrivilegeEdit.aspx?ModuleID=" + m + "&PrivilegeID=" + idA);
@@ -74,8 +74,8 @@ namespace Enterprise.Tests.UPMS
 
                 string tree = s.Get(Upms.Pages + "SubTree.aspx?" + query);
                 Assert.Contains("icon-page.gif", tree);
-                Assert.Contains("javascript:del(&#39;" + btn + "&#39;)", tree);
-                Assert.DoesNotContain("javascript:del(&#39;" + n + "&#39;)", tree);
+                Assert.Contains("javascript:del('" + btn + "')", tree);
+                Assert.DoesNotContain("javascript:del('" + n + "')", tree);
 
                 // editing the page moves its buttons to the new address
                 s.Get(Upms.Pages + "SubPrivilegeEdit.aspx?" + query + "&PrivilegeID=" + p);

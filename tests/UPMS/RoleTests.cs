@@ -60,7 +60,7 @@ namespace Enterprise.Tests.UPMS
             using (WebClientSession s = Upms.Admin())
             {
                 s.Get(Upms.Pages + "GrantPrivileges.aspx?RoleID=" + roleID + "&ModuleID=1");
-                Match box = Regex.Match(s.LastBody, "name=\"(TreeView1n\\d+CheckBox)\"(?:(?!CheckBox\").)*?>角色管理<", RegexOptions.Singleline);
+                Match box = Regex.Match(s.LastBody, "name=\"(TreeView1_cs_[\\d_]+)\" type=\"checkbox\" /><a [^>]*>角色管理<");
                 Assert.True(box.Success);
                 string body = s.PostBack(Upms.Fields(box.Groups[1].Value, "on", "ckbDataPriv", "on"), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));

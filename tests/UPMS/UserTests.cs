@@ -7,6 +7,7 @@ namespace Enterprise.Tests.UPMS
     /// <summary>UserEditList, UserEdit, UserEdit_WithEmployee, UserDel, ChangePassword and ChangeSelfPassword.</summary>
     public class UserTests
     {
+        /// <summary>The name of the check box of a CheckBoxList item (it posts the item's value).</summary>
         private static string RoleBox(string html, string listID, string text)
         {
             Match m = Regex.Match(html, "name=\"(" + listID + "\\$\\d+)\"[^>]*/><label for=\"[^\"]+\">" + Regex.Escape(text) + "</label>");
@@ -29,11 +30,12 @@ namespace Enterprise.Tests.UPMS
             using (WebClientSession s = Upms.Admin())
             {
                 s.Get(Upms.Pages + "UserEditList.aspx");
-                Assert.Contains("当前是第 <b>2</b> 页", s.PostBack(Upms.Fields(), null, "lbnNext"));
-
                 string body = s.PostBack(Upms.Fields("ddlShops", shop), null, "ddlShops");
                 Assert.Contains(userID, body);
-                Assert.Equal(1, Regex.Matches(body, "UserDel.aspx\\?UserID=").Count);
+                Assert.Single(Regex.Matches(body, "UserDel.aspx\\?UserID="));
+
+                s.Get(Upms.Pages + "UserEditList.aspx");
+                Assert.Contains("当前是第 <b>2</b> 页", s.PostBack(Upms.Fields(), null, "lbnNext"));
             }
         }
 
@@ -52,8 +54,8 @@ namespace Enterprise.Tests.UPMS
                 string body = s.LastBody;
                 string first = RoleBox(body, "cklRoles", RoleName(role)), second = RoleBox(body, "cklRoles", RoleName(role2));
                 Assert.Equal("必须为该用户指定至少一个角色！", Upms.Alert(s.PostBack(Upms.Fields("txtPassword", "p1"), "btnSubmit")));
-                Assert.Equal("只能为该用户指定1个角色！", Upms.Alert(s.PostBack(Upms.Fields("txtPassword", "p1", first, "on", second, "on"), "btnSubmit")));
-                body = s.PostBack(Upms.Fields("txtUserID", employee, "txtPassword", "p1", first, "on", RoleBox(body, "ckblShops", "店" + shop.Substring(1)), "on"), "btnSubmit");
+                Assert.Equal("只能为该用户指定1个角色！", Upms.Alert(s.PostBack(Upms.Fields("txtPassword", "p1", first, role.ToString(), second, role2.ToString()), "btnSubmit")));
+                body = Upms.PostBackWithout(s, second, Upms.Fields("txtUserID", employee, "txtPassword", "p1", first, role.ToString(), RoleBox(body, "ckblShops", "店" + shop.Substring(1)), shop), "btnSubmit");
                 Assert.Equal("添加成功！", Upms.Alert(body));
                 Assert.Equal("3", Upms.Scalar("SELECT ShopPriv FROM ys_UPMS_Users WHERE UserID=@p0", employee));
                 Assert.Equal(role, (int)Upms.Scalar("SELECT RoleID FROM ys_UPMS_User_R_Role WHERE UserID=@p0", employee));
@@ -63,11 +65,11 @@ namespace Enterprise.Tests.UPMS
                 s.Get(Upms.Pages + "UserEdit.aspx");
                 s.PostBack(Upms.Fields("ddlShops", shop), null, "ddlShops");
                 s.PostBack(Upms.Fields("ddlEmployees", employee), null, "ddlEmployees");
-                Assert.Equal("已经为该员工创建过登录账号，不能重复创建！", Upms.Alert(s.PostBack(Upms.Fields("txtPassword", "p1", first, "on"), "btnSubmit")));
+                Assert.Equal("已经为该员工创建过登录账号，不能重复创建！", Upms.Alert(s.PostBack(Upms.Fields("txtPassword", "p1", first, role.ToString()), "btnSubmit")));
 
                 body = s.Get(Upms.Pages + "UserEdit.aspx?UserID=" + employee);
                 Assert.Contains("checked=\"checked\"", body);
-                body = Upms.PostBackWithout(s, first, Upms.Fields(second, "on", "rbnUserState", "2", "rblShopPriv", "2"), "btnSubmit");
+                body = Upms.PostBackWithout(s, first, Upms.Fields(second, role2.ToString(), "rbnUserState", "2", "rblShopPriv", "2"), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
                 Assert.Equal(role2, (int)Upms.Scalar("SELECT RoleID FROM ys_UPMS_User_R_Role WHERE UserID=@p0", employee));
                 Assert.Equal("2", Upms.Scalar("SELECT CAST([State] AS varchar(1)) FROM ys_UPMS_Users WHERE UserID=@p0", employee));
@@ -85,12 +87,12 @@ namespace Enterprise.Tests.UPMS
                 string body = s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx");
                 Assert.Equal("必须为该用户指定至少一个角色！", Upms.Alert(s.PostBack(Upms.Fields("txtUserID", userID, "txtPassword", "p1"), "btnSubmit")));
                 s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx");
-                body = s.PostBack(Upms.Fields("txtUserID", userID, "txtPassword", "p1", RoleBox(body, "cklRoles", RoleName(role)), "on"), "btnSubmit");
+                body = s.PostBack(Upms.Fields("txtUserID", userID, "txtPassword", "p1", RoleBox(body, "cklRoles", RoleName(role)), role.ToString()), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
                 Assert.Equal(Upms.Md5("p1"), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
 
                 body = s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx?UserID=" + userID);
-                body = Upms.PostBackWithout(s, RoleBox(body, "cklRoles", RoleName(role)), Upms.Fields(RoleBox(body, "cklRoles", RoleName(role2)), "on"), "btnSubmit");
+                body = Upms.PostBackWithout(s, RoleBox(body, "cklRoles", RoleName(role)), Upms.Fields(RoleBox(body, "cklRoles", RoleName(role2)), role2.ToString()), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
                 Assert.Equal(role2, (int)Upms.Scalar("SELECT RoleID FROM ys_UPMS_User_R_Role WHERE UserID=@p0", userID));
             }

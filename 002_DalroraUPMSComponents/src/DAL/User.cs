@@ -294,7 +294,7 @@ namespace Dalrora.UPMS.Components.DAL
 						SqlHelper.MakeInParam("@UserID", SqlDbType.VarChar, 50, userID)};
 
                 cmdText = "DELETE FROM " + DBConfig.Tbfix + "Users where UserID=@UserID";
-                result1 = SqlHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, cmdText, parms) > 0 ? true : false;
+                result1 = SqlHelper.ExecuteNonQuery(trans, CommandType.Text, cmdText, parms) > 0 ? true : false;
 
                 cmdText = "DELETE FROM " + DBConfig.Tbfix + "User_R_Role WHERE UserID=@UserID";
                 SqlHelper.ExecuteNonQuery(trans, CommandType.Text, cmdText, parms);
