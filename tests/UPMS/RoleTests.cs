@@ -10,14 +10,14 @@ namespace Enterprise.Tests.UPMS
         [Fact]
         public void RoleListPagesThroughTheRoles()
         {
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < 21; i++)
                 Upms.NewRole();
             using (WebClientSession s = Upms.Admin())
             {
                 string body = s.Get(Upms.Pages + "RoleEditList.aspx");
                 Assert.Contains("当前是第 <b>1</b> 页", body);
                 int pages = int.Parse(Regex.Match(body, "分 <b>(\\d+)</b> 页").Groups[1].Value);
-                Assert.True(pages >= 2);
+                Assert.True(pages >= 3);
                 Assert.Contains("当前是第 <b>2</b> 页", s.PostBack(Upms.Fields(), null, "lbnNext"));
                 Assert.Contains("当前是第 <b>" + pages + "</b> 页", s.PostBack(Upms.Fields(), null, "lbnLast"));
                 Assert.Contains("当前是第 <b>1</b> 页", s.PostBack(Upms.Fields(), null, "lbnFirst"));
