@@ -2,8 +2,10 @@ using System;
 using System.Data;
 using PRINENOR.FX.Core.Config;
 using PRINENOR.Modules.Shop.Core.Business.Commodity;
+using PRINENOR.Modules.Shop.Core.Business.Operation.Promotion;
 using PRINENOR.Modules.Shop.Core.Business.Sale;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
+using PRINENOR.Modules.Shop.Core.Models.Operation.Promotion;
 using PRINENOR.Modules.Shop.Core.Models.Sale;
 using PRINENOR.Utils;
 using Xunit;
@@ -69,6 +71,20 @@ namespace Enterprise.Tests.ShopCore
             }
             item.Costs = item.Charges = item.Price * quantity;
             return item;
+        }
+
+        /// <summary>A promotion activity of the type, enabled and running from yesterday to tomorrow (not yet stored).</summary>
+        protected ActivityInfo Promotion(string type)
+        {
+            return new ActivityInfo { Activity_Name = "促销" + Next("A"), Activity_Type = type, Activity_Status = "1", Activity_Begin_Date = DateTime.Now.AddDays(-1), Activity_End_Date = DateTime.Now.AddDays(1), Create_Date = DateTime.Now };
+        }
+
+        protected static int AddPromotion(ActivityInfo act)
+        {
+            int id;
+            string err;
+            Assert.True(new Activity().Add(act, out id, out err), err);
+            return act.Activity_ID = id;
         }
 
         /// <summary>The order the checkout makes of a member's cart (type 1 prepaid, or 2 cash on delivery).</summary>

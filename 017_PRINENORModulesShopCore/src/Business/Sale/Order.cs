@@ -344,7 +344,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                         {
                             if (orderItemInfo.Activity_ID != 0 && orderItemInfo.Activity_Type == "2")
                             {
-                                if (orderInfo.PayType_Code == PayType.AccountPay.ToString("d") || orderInfo.PayType_Code == PayType.OnlinePay.ToString("d"))
+                                if (orderInfo.PayType_Code == PayType.AccountPay.ToString("d"))
                                 {
                                     DateTime applyTime = DateTime.Now;
                                     string sql = "UPDATE " + Config.DBConfig.Tb_Prefix + "FlashsaleActivities SET Ordered_Quantity=Ordered_Quantity+" + orderItemInfo.Quantity.ToString() + ",Last_Ordered_Date='" + applyTime.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.DateTimeFormatInfo.InvariantInfo) + "' WHERE Activity_ID=" + orderItemInfo.Activity_ID.ToString();

@@ -218,9 +218,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Operation.Flashsale
                     int orderedQtu = Convert.ToInt32(m["Ordered_Quantity"]);
                     otherBuyCnt += orderedQtu;
                 }
-                // The total compared here excludes toBuyQuantity, e.g. limit 5, already bought 5,
-                // asking for 2 passes this check even though the member would end with 7.
-                if (otherBuyCnt > entity.Limit_Quantity)
+                if (otherBuyCnt + toBuyQuantity > entity.Limit_Quantity)
                 {
                     result = false;
                     reason = "超出每人限购数量！";

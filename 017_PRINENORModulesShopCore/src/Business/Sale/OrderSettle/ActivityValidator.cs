@@ -81,9 +81,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale.OrderSettle
                 if (productCost >= activity.Limit_Min_Order_Amount)
                 {
                     orderPrepayResult = new ActivityResult();
-                    // The coupon number is reported through GiftID, not CouponID, so callers tell
-                    // coupon from gift only by the activity type.
-                    orderPrepayResult.GiftID = activity.BeDonate_Coupon_No.ToString();
+                    orderPrepayResult.CouponID = activity.BeDonate_Coupon_No.ToString();
                     //结账成功
                     is_Activity_Success = true;
                 }
