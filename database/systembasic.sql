@@ -11,3 +11,102 @@ GO
 INSERT INTO va_Payments(PayType_Code,PayType_Name,Status) VALUES('1','账户余额支付','1')
 INSERT INTO va_Payments(PayType_Code,PayType_Name,Status) VALUES('2','在线支付','1')
 GO
+
+-- 员工（va_Employees 见 shops.sql，与 UPMS 共用）：系统基础数据读取的列
+-- Status：1 在职，2 离职；Is_Show：1 显示
+ALTER TABLE va_Employees ADD Input_Code varchar(50) NULL
+ALTER TABLE va_Employees ADD Status varchar(10) NOT NULL DEFAULT '1'
+ALTER TABLE va_Employees ADD Is_Show varchar(1) NOT NULL DEFAULT '1'
+GO
+
+-- 收费项目（商品、服务等）
+CREATE TABLE va_ChargeItems (
+    RID int IDENTITY(1,1) PRIMARY KEY,
+    Item_Type varchar(20),
+    Item_Code varchar(50) NOT NULL UNIQUE,
+    Item_Name varchar(200),
+    Input_Code varchar(50),
+    Unit varchar(20),
+    Price decimal(18,2) NOT NULL DEFAULT 0,
+    Purchase_Price decimal(18,2) NOT NULL DEFAULT 0,
+    Create_Date datetime,
+    Operator_Code varchar(50),
+    Operator_Name varchar(50),
+    Category_Code varchar(50),
+    Commision_Type varchar(10),
+    Commision_XS decimal(18,2) NOT NULL DEFAULT 0,
+    Is_Support_SaleActivity varchar(1),
+    Is_SysDefine varchar(1),
+    Is_Auto_StockManage varchar(1),
+    Min_Level_Number decimal(18,2) NOT NULL DEFAULT 0,
+    Max_Level_Number decimal(18,2) NOT NULL DEFAULT 0,
+    Is_Spec_Enabled varchar(1),
+    Member_Discount decimal(18,2) NOT NULL DEFAULT 0,
+    Member_Price decimal(18,2) NOT NULL DEFAULT 0,
+    Status varchar(10),
+    Stars int NOT NULL DEFAULT 0,
+    Order_Count int NOT NULL DEFAULT 0,
+    Comment_Count int NOT NULL DEFAULT 0,
+    Haoping_Count int NOT NULL DEFAULT 0,
+    Chaping_Count int NOT NULL DEFAULT 0,
+    Share_Count int NOT NULL DEFAULT 0,
+    Is_Support_Comment varchar(1),
+    Shop_Code varchar(20)
+)
+GO
+
+-- 礼品
+CREATE TABLE va_Gifts (
+    RID int IDENTITY(1,1) PRIMARY KEY,
+    Item_Type varchar(20),
+    Item_Code varchar(50) NOT NULL UNIQUE,
+    Item_Name varchar(200),
+    Input_Code varchar(50),
+    Unit varchar(20),
+    Purchase_Price decimal(18,2) NOT NULL DEFAULT 0,
+    Create_Date datetime,
+    Operator_Code varchar(50),
+    Operator_Name varchar(50),
+    Category_Code varchar(50),
+    Item_Image varchar(200),
+    Cost_Points int NOT NULL DEFAULT 0,
+    Is_Auto_StockManage varchar(1),
+    Status varchar(10),
+    Shop_Code varchar(20)
+)
+GO
+
+-- 支付接口
+CREATE TABLE va_PaymentInterfaces (
+    RID int IDENTITY(1,1) PRIMARY KEY,
+    Interface_ID varchar(50) NOT NULL UNIQUE,
+    Interface_Name varchar(200),
+    Interface_ConfigPage_URL varchar(500),
+    Interface_OrderPay_URL varchar(500),
+    Interface_Refund_URL varchar(500)
+)
+GO
+
+-- 快递公司（Status：1 正常，2 停用）
+CREATE TABLE va_ExpressCompanies (
+    Company_Code varchar(20) NOT NULL PRIMARY KEY,
+    Company_Name varchar(200),
+    Status varchar(10) NOT NULL DEFAULT '1'
+)
+GO
+
+-- 会员级别（Level_Code 为数字文本；Status：1 正常，2 停用）
+CREATE TABLE va_MemberLevelDict (
+    Level_Code varchar(20) NOT NULL PRIMARY KEY,
+    Level_Name varchar(200),
+    Status varchar(10) NOT NULL DEFAULT '1'
+)
+GO
+
+-- 计量单位
+CREATE TABLE va_Units (
+    RID int IDENTITY(1,1) PRIMARY KEY,
+    Unit_Name varchar(50) NOT NULL,
+    Input_Code varchar(50)
+)
+GO

@@ -41,7 +41,7 @@ namespace PRINENOR.FX.Maintenance
 
                 if (actType == "1")
                 {
-                    DataTable dt = ClassLibrary.DBUtils.ExecuteDataSet(sqlText).Tables[0];
+                    DataTable dt = PRINENOR.FX.Core.Business.DBUtils.ExecuteDataSet(sqlText).Tables[0];
                     gvMain.DataSource = dt;
                     gvMain.DataBind();
                     gvMain.Visible = true;
@@ -50,7 +50,7 @@ namespace PRINENOR.FX.Maintenance
                 else if (actType == "2")
                 {
                     gvMain.Visible = false;
-                    int I = ClassLibrary.DBUtils.ExecuteNonQuery(sqlText);
+                    int I = PRINENOR.FX.Core.Business.DBUtils.ExecuteNonQuery(sqlText);
                     lblActResult.Text = "命令执行完毕，受影响的行数为：" + I.ToString();
                     divExport.Visible = false;
                 }
@@ -68,7 +68,7 @@ namespace PRINENOR.FX.Maintenance
             string sqlText = txtSqlcmdText.Text.Trim();
             try
             {
-                DataTable dt = ClassLibrary.DBUtils.ExecuteDataSet(sqlText).Tables[0];
+                DataTable dt = PRINENOR.FX.Core.Business.DBUtils.ExecuteDataSet(sqlText).Tables[0];
                 List<DataTable> dtList = new List<DataTable>();
                 dtList.Add(dt);
                 PRINENOR.Utils.ExcelHelper.ExportToExcel_AspNet(dt.TableName, dtList, 

@@ -51,7 +51,7 @@ namespace PRINENOR.Modules.Shop.WebBase
             this._ShopConfig = (SystemConfig)base.Cache["SHOP_BIZCONFIG"];
             if (this._ShopConfig == null)
             {
-                SystemConfig.Load(ref _ShopConfig);
+                PRINENOR.Modules.Shop.Core.Config.SystemConfig.Load(out _ShopConfig);
                 base.Cache.Insert("SHOP_BIZCONFIG", this._ShopConfig, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(20));
             }
 

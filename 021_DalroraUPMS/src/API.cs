@@ -8,6 +8,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Dalrora.UPMS.Components;
 using Dalrora.UPMS.Components.Utils;
+using SecurityHelper = PRINENOR.Utils.SecurityHelper;
 
 namespace Dalrora.UPMS
 {

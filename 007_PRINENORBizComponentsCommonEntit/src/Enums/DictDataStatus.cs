@@ -13,6 +13,11 @@ namespace PRINENOR.BizComponents.CommonEntities.Enums
         /// <summary>
         /// 停用
         /// </summary>
-        Disabled = 2
+        Disabled = 2,
+
+        /// <summary>
+        /// 正常（Enabled 的其它叫法）
+        /// </summary>
+        Running = Enabled, Normal = Enabled, Active = Enabled, Approved = Enabled, Able = Enabled, Open = Enabled
     }
 }

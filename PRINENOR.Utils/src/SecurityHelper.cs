@@ -4,7 +4,7 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Web.Security;
 
-namespace Dalrora.UPMS.Components.Utils
+namespace PRINENOR.Utils
 {
     public enum CryptProvider { MD5, SHA1, DES };
 
@@ -65,6 +65,20 @@ namespace Dalrora.UPMS.Components.Utils
             }
 
             return "";
+        }
+
+        /// <summary>
+        /// 过滤SQL注入字符（单引号、分号、注释符），用于拼入SQL条件的查询值；null返回空字符串
+        /// </summary>
+        /// <param name="str">待过滤的字符串</param>
+        public static string FiltrateSqlInjectionCharacters(string str)
+        {
+            if (string.IsNullOrEmpty(str))
+            {
+                return "";
+            }
+
+            return str.Replace("'", "").Replace(";", "").Replace("--", "").Replace("/*", "").Replace("*/", "");
         }
 
         //MD5加密

@@ -1,8 +1,9 @@
 using System.Data;
 using System.Data.SqlClient;
 using PRINENOR.Utils;
+using PRINENOR.FX.Core.Config;
 
-namespace PRINENOR.FX.Maintenance.ClassLibrary
+namespace PRINENOR.FX.Core.Business
 {
     public class DBUtils
     {

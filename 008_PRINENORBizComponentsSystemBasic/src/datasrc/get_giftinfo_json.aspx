@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PRINENOR.BizComponents.SystemBasic.WebDataSrc.datasrc.get_giftinfo_json" %>
+<form id="form1" runat="server"></form>
