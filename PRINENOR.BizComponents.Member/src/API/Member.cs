@@ -15,6 +15,7 @@ namespace PRINENOR.BizComponents.Member.API
     {
         private const string CODE_PATH = "BizComponents.Member.API.Member.";
 
+        private const string SQL_GET_ENTITY = "SELECT * FROM va_Members WHERE MemberID=@MemberID";
         private const string SQL_GET_BASICINFO = "SELECT MemberID,MemberName,Account_Balance FROM va_Members WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_BALANCE = "UPDATE va_Members SET Account_Balance=Account_Balance+@Amount WHERE MemberID=@MemberID";
         private const string SQL_GET_BALANCE = "SELECT Account_Balance FROM va_Members WHERE MemberID=@MemberID";
@@ -22,6 +23,40 @@ namespace PRINENOR.BizComponents.Member.API
         private const string SQL_UPDATE_TOTALORDERAMOUNT = "UPDATE va_Members SET Total_Order_Amount=Total_Order_Amount+@Amount WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_TOTALORDERCOUNT = "UPDATE va_Members SET Total_Order_Count=Total_Order_Count+@Count WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_LASTCONSUMEDATE = "UPDATE va_Members SET Last_Consume_Date=@Last_Consume_Date WHERE MemberID=@MemberID";
+
+        /// <summary>
+        /// 取会员基本信息（会员不存在时返回空实体，其MemberID为空）
+        /// </summary>
+        /// <param name="memberID">会员编号</param>
+        public static MemberBasicInfo GetEntity(string memberID)
+        {
+            try
+            {
+                MemberBasicInfo entity = new MemberBasicInfo();
+                DataTable dt = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, SQL_GET_ENTITY, SQLHelper.MakeInParam("@MemberID", SqlDbType.VarChar, memberID)).Tables[0];
+                if (dt.Rows.Count == 0)
+                    return entity;
+
+                DataRow dr = dt.Rows[0];
+                foreach (System.Reflection.PropertyInfo prop in typeof(MemberBasicInfo).GetProperties())
+                {
+                    if (!dt.Columns.Contains(prop.Name))
+                        continue;
+                    object value = dr[prop.Name];
+                    if (prop.PropertyType == typeof(DateTime))
+                        prop.SetValue(entity, value == DBNull.Value ? DateHelper.NULL_DATE : Convert.ToDateTime(value), null);
+                    else if (prop.PropertyType == typeof(decimal))
+                        prop.SetValue(entity, value == DBNull.Value ? 0M : Convert.ToDecimal(value), null);
+                    else
+                        prop.SetValue(entity, value.ToString(), null);
+                }
+                return entity;
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(CODE_PATH + "GetEntity(" + memberID + "):" + ex.Message);
+            }
+        }
 
         /// <summary>
         /// 消费预检：验证会员是否存在，以及账户余额是否足以支付其中的余额支付部分
