@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using VA.Utils;
+using PRINENOR.Utils;
 
 
 namespace PRINENOR.Modules.Membershop.API.DataAccess

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using VA.Utils;
+using PRINENOR.Utils;
 using PRINENOR.BizComponents.Biz.Entities.Models;
 using PRINENOR.Modules.Membershop.API.Config;
 
