@@ -66,3 +66,14 @@ CREATE TABLE va_Member_AccountBooks (
     Summary varchar(2000)
 )
 GO
+
+-- 会员登录日志
+CREATE TABLE va_Member_LoginLogs (
+    RID int IDENTITY(1,1) PRIMARY KEY,
+    MemberID varchar(50),
+    Member_Name varchar(200),
+    Login_System varchar(50),
+    Login_IP varchar(50),
+    Login_DateTime datetime
+)
+GO

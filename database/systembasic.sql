@@ -110,3 +110,46 @@ CREATE TABLE va_Units (
     Input_Code varchar(50)
 )
 GO
+
+-- 门店（va_Shops 见 shops.sql）：门户的门店查询读取的列
+ALTER TABLE va_Shops ADD Province_Code varchar(20) NULL
+ALTER TABLE va_Shops ADD Province_Name varchar(50) NULL
+ALTER TABLE va_Shops ADD City_Code varchar(20) NULL
+ALTER TABLE va_Shops ADD City_Name varchar(50) NULL
+ALTER TABLE va_Shops ADD City_InputCode varchar(20) NULL
+ALTER TABLE va_Shops ADD District_Name varchar(50) NULL
+ALTER TABLE va_Shops ADD Shop_Address varchar(200) NULL
+GO
+
+-- 收费项目：是否发布到门户、是否支持预约（1 是，0 否）
+ALTER TABLE va_ChargeItems ADD Is_ReleasedToPortal varchar(1) NOT NULL DEFAULT '0'
+ALTER TABLE va_ChargeItems ADD Is_Support_Appointment varchar(1) NOT NULL DEFAULT '0'
+GO
+
+-- 收费项目分类（Category_Path 为自根至本分类的代码路径，如“|01|0101|”；IsLastNode：1 末级；Status：1 正常，2 停用）
+CREATE TABLE va_ChargeItemCategories (
+    Category_Code varchar(50) NOT NULL PRIMARY KEY,
+    Category_Name varchar(200),
+    Category_Path varchar(500),
+    IsLastNode varchar(1) NOT NULL DEFAULT '1',
+    Order_Index int NOT NULL DEFAULT 0,
+    Status varchar(10) NOT NULL DEFAULT '1'
+)
+GO
+
+-- 会员级别：默认级别（Is_Default：1 是）与级别值（排序）
+ALTER TABLE va_MemberLevelDict ADD Is_Default varchar(1) NOT NULL DEFAULT '0'
+ALTER TABLE va_MemberLevelDict ADD Level_Value int NOT NULL DEFAULT 0
+GO
+
+-- 短信接口（验证码发送页面为站内相对地址；stubs/SmsGateway 为短信网关的替身）
+CREATE TABLE va_SMSInterfaces (
+    Interface_ID varchar(50) NOT NULL PRIMARY KEY,
+    Interface_Name varchar(200),
+    Interface_VerificationCodeSendPage_URL varchar(500)
+)
+GO
+
+INSERT INTO va_SMSInterfaces(Interface_ID,Interface_Name,Interface_VerificationCodeSendPage_URL) VALUES('1','短信网关','/stubs/SmsGateway/send.aspx')
+UPDATE va_Params SET ConfigValue='1' WHERE ConfigKey='SMS_INTERFACE_ID'
+GO

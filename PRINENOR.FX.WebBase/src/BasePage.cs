@@ -35,5 +35,22 @@ namespace PRINENOR.FX.WebBase
 
             base.OnInit(e);
         }
+
+        /// <summary>
+        /// 当前操作是否由子账号执行（本系统无子账号）
+        /// </summary>
+        public bool IsSubAction()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// 子账号是否有权执行该操作（本系统无子账号，一律无权）
+        /// </summary>
+        /// <param name="actionType">操作</param>
+        public bool SubUserHasActPermission(PRINENOR.BizComponents.CommonEntities.Enums.RoleActionType actionType)
+        {
+            return false;
+        }
     }
 }

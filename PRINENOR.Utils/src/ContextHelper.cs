@@ -45,5 +45,13 @@ namespace PRINENOR.Utils
         {
             return HttpContext.Current.Request.PhysicalApplicationPath;
         }
+
+        /// <summary>
+        /// 当前操作员信息：会员登录信息（Session“MEMBER_LOGININFO”，未登录时为null）
+        /// </summary>
+        public object CurrentOperatorInfo
+        {
+            get { return HttpContext.Current.Session == null ? null : HttpContext.Current.Session["MEMBER_LOGININFO"]; }
+        }
     }
 }

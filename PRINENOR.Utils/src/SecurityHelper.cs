@@ -6,7 +6,7 @@ using System.Web.Security;
 
 namespace PRINENOR.Utils
 {
-    public enum CryptProvider { MD5, SHA1, DES };
+    public enum CryptProvider { MD5, SHA1, DES, AES };
 
     public class SecurityHelper
     {
@@ -19,6 +19,7 @@ namespace PRINENOR.Utils
                     case CryptProvider.MD5: return Encrypt_MD5(str);
                     case CryptProvider.SHA1: return Encrypt_SHA1(str);
                     case CryptProvider.DES: return Encrypt_DES(str);
+                    case CryptProvider.AES: return Encrypt_AES(str);
                     default: return Encrypt_DES(str);
                 }
             }
@@ -33,6 +34,7 @@ namespace PRINENOR.Utils
                 switch (cryptProvider)
                 {
                     case CryptProvider.DES: return Decrypt_DES(str);
+                    case CryptProvider.AES: return Decrypt_AES(str);
                     default: return Decrypt_DES(str);
                 }
             }
@@ -151,5 +153,30 @@ namespace PRINENOR.Utils
 
         }
 
+
+        //AES加密
+        private static string Encrypt_AES(string str)
+        {
+            byte[] inArray = UTF8Encoding.UTF8.GetBytes(str);
+            using (Aes aes = Aes.Create())
+            using (ICryptoTransform encryptor = aes.CreateEncryptor(AES_KEY, AES_IV))
+            {
+                return Convert.ToBase64String(encryptor.TransformFinalBlock(inArray, 0, inArray.Length));
+            }
+        }
+
+        //AES解密
+        private static string Decrypt_AES(string str)
+        {
+            byte[] inArray = Convert.FromBase64String(str);
+            using (Aes aes = Aes.Create())
+            using (ICryptoTransform decryptor = aes.CreateDecryptor(AES_KEY, AES_IV))
+            {
+                return UTF8Encoding.UTF8.GetString(decryptor.TransformFinalBlock(inArray, 0, inArray.Length));
+            }
+        }
+
+        private static readonly byte[] AES_KEY = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
+        private static readonly byte[] AES_IV = { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 };
     }
 }

@@ -14,6 +14,10 @@ namespace PRINENOR.BizComponents.Biz.Entities.Enums
             NewAppointment = 1,
             Confirmed = 2,
             Canceled = 3,
+            /// <summary>
+            /// 待确认（NewAppointment 的其它叫法）
+            /// </summary>
+            WaitConfirm = NewAppointment,
         }
     }
 }

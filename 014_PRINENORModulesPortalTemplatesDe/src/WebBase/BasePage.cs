@@ -5,12 +5,10 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using PRINENOR.BizComponents.SystemBasic.Enums;
 using PRINENOR.FX.WebBase;
 using PRINENOR.Modules.Portal.TemplateBase.Pages;
 using PRINENOR.BizComponents.CommonEntities.Enums;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 
 namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.WebBase
 {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using PRINENOR.Modules.Portal.Templates.Default.Mobile.WebBase;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 using PRINENOR.BizComponents.CommonEntities.Enums;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 using System.Collections.Generic;
 
 namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
@@ -16,13 +15,12 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
     {
         protected List<ShopInfo> shopList;
         public int shopCount = 0;
-        private Shop shop = new Shop();
 
         protected void Page_Load(object sender, EventArgs e)
         {
             // Only shops with the Normal status are listed, ordered by City_InputCode so the page
             // can group stores by city.
-            shopList = shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "City_InputCode ASC");
+            shopList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "City_InputCode ASC");
             // Exposed for the markup; zero when no shop is in Normal status.
             shopCount = shopList.Count;
         }

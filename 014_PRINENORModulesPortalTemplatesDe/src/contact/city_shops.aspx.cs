@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 using PRINENOR.BizComponents.CommonEntities.Enums;
 using PRINENOR.BizComponents.SystemBasic.DataInterface;
 using PRINENOR.BizComponents.SystemBasic.Entities;
-using PRINENOR.BizComponents.SystemBasic.Entities.Lists;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 using PRINENOR.Modules.Portal.Templates.Default.Mobile.WebBase;
 using PRINENOR.Utils;
@@ -78,7 +77,7 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
         /// </summary>
         private static string FindCityCode(string normalStatus, string cityCode)
         {
-            var shops = new PRINENOR.Modules.Membershop.Core.Business.Basic.Shop().GetList(normalStatus, "Shop_Code ASC");
+            var shops = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList(normalStatus, "Shop_Code ASC");
             if (shops != null)
             {
                 foreach (ShopInfo info in shops)

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 using PRINENOR.BizComponents.CommonEntities.Enums;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 using System.Collections.Generic;
 
 namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
@@ -20,8 +19,7 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
         {
             if (!Page.IsPostBack)
             {
-                Shop shop = new Shop();
-                List<ShopInfo> shopList = shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
+                List<ShopInfo> shopList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
 
                 // With zero shops shopList[0] throws, so this branch assumes at least one Normal
                 // shop.

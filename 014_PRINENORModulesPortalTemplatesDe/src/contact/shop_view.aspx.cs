@@ -8,14 +8,12 @@ using System.Web.UI.WebControls.WebParts;
 using PRINENOR.Modules.Portal.Templates.Default.Mobile.WebBase;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 using PRINENOR.BizComponents.CommonEntities.Enums;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 
 namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
 {
     public class shop_view : PRINENOR.Modules.Portal.Templates.Default.Mobile.WebBase.BasePage
     {
         public ShopInfo shopInfo;
-        private Shop shop = new Shop();
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -29,7 +27,7 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
 
             if (!Page.IsPostBack)
             {
-                shopInfo = shop.GetEntity(shopcode);
+                shopInfo = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetEntity(shopcode);
 
                 // An entity with empty Shop_Code is treated as not found, same as null.
                 if (shopInfo == null || String.IsNullOrEmpty(shopInfo.Shop_Code))

@@ -56,7 +56,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Controls
             {
                 // Load fills the field by reference, and the result is then cached. Whatever Load
                 // leaves there is stored as is.
-                SystemConfig.Load(ref _PortalConfig);
+                SystemConfig.Load(out _PortalConfig);
                 Cache.Insert("PORTAL_BIZCONFIG", _PortalConfig, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(20));
             }
 

@@ -12,6 +12,7 @@ using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 using PRINENOR.Modules.Membershop.API;
 using PRINENOR.Modules.MobileVerify;
 using PRINENOR.Utils;
+using Enums = PRINENOR.BizComponents.CommonEntities.Enums;
 
 namespace PRINENOR.Modules.Portal.TemplateBase.Pages
 {
@@ -283,7 +284,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                     if (!this.SubUserHasActPermission(Enums.RoleActionType.Appointment_Add)) { errorInfo = "您没有执行此操作的权限！"; return false; }
                 }
                 #endregion
-                if (!bi.Add(entity, ref strResult, this.context.CurrentOperatorInfo))
+                if (!bi.Add(entity, out strResult, this.context.CurrentOperatorInfo))
                 {
                     errorInfo = strResult;
                     return false;

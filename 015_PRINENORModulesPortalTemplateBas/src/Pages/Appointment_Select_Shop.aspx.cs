@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using PRINENOR.BizComponents.CommonEntities;
 using PRINENOR.Utils;
+using Enums = PRINENOR.BizComponents.CommonEntities.Enums;
 
 namespace PRINENOR.Modules.Portal.TemplateBase.Pages
 {

@@ -4,6 +4,7 @@ using System.Text;
 using PRINENOR.Modules.Portal.Core.Business.CM;
 using PRINENOR.Modules.Portal.Core.Models.CM;
 using PRINENOR.Utils;
+using JsHelper = Dalrora.UPMS.Components.Utils.JsHelper;
 
 namespace PRINENOR.Modules.Portal.TemplateBase.Pages
 {

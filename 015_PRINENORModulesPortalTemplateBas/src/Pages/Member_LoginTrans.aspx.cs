@@ -9,6 +9,7 @@ using PRINENOR.BizComponents.CommonEntities;
 using PRINENOR.BizComponents.Member.Entities.Models;
 using PRINENOR.Modules.MobileVerify;
 using PRINENOR.Utils;
+using Net = Dalrora.UPMS.Components.Utils.Net;
 
 namespace PRINENOR.Modules.Portal.TemplateBase.Pages
 {

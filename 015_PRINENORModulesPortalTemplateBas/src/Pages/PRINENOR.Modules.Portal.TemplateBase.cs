@@ -16,11 +16,9 @@ using PRINENOR.BizComponents.CommonEntities.Enums;
 using PRINENOR.Modules.MobileVerify;
 
 using PRINENOR.Modules.Portal.Core;
-using PRINENOR.Modules.Portal.Core.Models.SAAS;
 using PRINENOR.Modules.Portal.Core.Models.CM;
 using PRINENOR.Modules.Portal.Core.Business.CM;
 
-using PRINENOR.Modules.Membership.API;
 using PRINENOR.BizComponents.Member.Entities;
 using PRINENOR.BizComponents.Member.API;
 using PRINENOR.BizComponents.CommonEntities;
@@ -90,7 +88,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
             _PortalConfig = (Core.Config.SystemConfig)Cache["PORTAL_BIZCONFIG"];
             if (_PortalConfig == null)
             {
-                Core.Config.SystemConfig.Load(ref _PortalConfig);
+                Core.Config.SystemConfig.Load(out _PortalConfig);
 
                 Cache.Insert("PORTAL_BIZCONFIG", _PortalConfig, null, System.Web.Caching.Cache.NoAbsoluteExpiration, TimeSpan.FromMinutes(20));
             }
@@ -384,7 +382,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                 Response.End();
             }
 
-            if (!Core.Membership.MemberIsLogon(ref memberID, ref memberName))
+            if (!Core.Membership.MemberIsLogon(out memberID, out memberName))
             {
                 Response.Redirect("/shop/member/login.aspx", true);
             }

@@ -27,6 +27,47 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
         }
 
         /// <summary>
+        /// 根据记录号获取收费项目（不存在时返回空实体，其RID为0）
+        /// </summary>
+        /// <param name="rid">记录号</param>
+        public static ChargeItemInfo GetEntity(int rid)
+        {
+            try
+            {
+                DataRow dr = DataList.GetRow("va_ChargeItems", "RID", rid.ToString());
+                return dr == null ? new ChargeItemInfo() : ConvertDataRowToEntity(dr);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception("SystemBasic.DataInterface.ChargeItem.GetEntity(...):" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 获取一页收费项目
+        /// </summary>
+        public static DataTable GetDataList(int currPage, int pageSize, string sqlFilter, string orderBy)
+        {
+            return DataList.GetDataList("va_ChargeItems", "RID", currPage, pageSize, sqlFilter, orderBy);
+        }
+
+        /// <summary>
+        /// 获取收费项目数
+        /// </summary>
+        public static int GetDataListCnt(string sqlFilter)
+        {
+            return DataList.GetDataListCnt("va_ChargeItems", sqlFilter);
+        }
+
+        /// <summary>
+        /// 获取前若干个收费项目
+        /// </summary>
+        public static DataTable GetTopXDataList(int topNum, string sqlFilter, string orderBy)
+        {
+            return DataList.GetTopXDataList("va_ChargeItems", topNum, sqlFilter, orderBy);
+        }
+
+        /// <summary>
         /// 数据行转换为收费项目实体
         /// </summary>
         private static ChargeItemInfo ConvertDataRowToEntity(DataRow dr)
@@ -63,6 +104,7 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
             entity.Share_Count = Convert.ToInt32(dr["Share_Count"]);
             entity.Is_Support_Comment = dr["Is_Support_Comment"].ToString();
             entity.Shop_Code = dr["Shop_Code"].ToString();
+            entity.Is_Support_Appointment = dr["Is_Support_Appointment"].ToString();
             return entity;
         }
     }

@@ -22,7 +22,13 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
         /// <param name="orderBy">排序</param>
         public static DataTable GetDataList(string tableName, string sqlFilter, string orderBy)
         {
-            string strSQL = "SELECT * FROM " + tableName;
+            return Select("* FROM " + tableName, sqlFilter, orderBy);
+        }
+
+        //SELECT 之后的部分（列与表），加上条件与排序后执行
+        private static DataTable Select(string selectFrom, string sqlFilter, string orderBy)
+        {
+            string strSQL = "SELECT " + selectFrom;
             if (!string.IsNullOrEmpty(sqlFilter))
             {
                 strSQL += " WHERE " + sqlFilter;
@@ -32,6 +38,18 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
                 strSQL += " ORDER BY " + orderBy;
             }
             return SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, strSQL).Tables[0];
+        }
+
+        /// <summary>
+        /// 获取前若干行数据
+        /// </summary>
+        /// <param name="tableName">表名</param>
+        /// <param name="topNum">行数</param>
+        /// <param name="sqlFilter">条件</param>
+        /// <param name="orderBy">排序</param>
+        public static DataTable GetTopXDataList(string tableName, int topNum, string sqlFilter, string orderBy)
+        {
+            return Select("TOP " + topNum + " * FROM " + tableName, sqlFilter, orderBy);
         }
 
         /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using PRINENOR.BizComponents.CommonEntities.Enums;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 using PRINENOR.Modules.Portal.TemplateBase.Controls;
 using PRINENOR.Modules.Portal.Templates.Default.Mobile.usercontrols;
 using PRINENOR.Utils;
@@ -57,8 +56,7 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.usercontrols.biz
                 _CurrCityCode = cookie["CityCode"];
                 _CurrCityName = Server.UrlDecode(cookie["CityName"]);
 
-                var shop = new Shop();
-                var shopList = shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
+                var shopList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
                 // Comparison uses the filtered code, so a cookie code altered by the filter finds
                 // no shop.
                 string cityCode = SecurityHelper.FiltrateSqlInjectionCharacters(_CurrCityCode);
@@ -80,8 +78,7 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.usercontrols.biz
             {
                 // No cookie yet: the first Normal shop by Shop_Code sets the region and is
                 // remembered for later requests.
-                var shop = new Shop();
-                var shopList = shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
+                var shopList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
                 if (shopList != null && shopList.Count > 0)
                 {
                     _CurrShopInfo = shopList[0];

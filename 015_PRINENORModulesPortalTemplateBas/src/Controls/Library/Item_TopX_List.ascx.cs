@@ -6,6 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using PRINENOR.Utils;
+using Control = System.Web.UI.Control;
 
 namespace PRINENOR.Modules.Portal.TemplateBase.Controls.Library
 {
@@ -67,7 +68,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Controls.Library
                 if (PortalConfig.BizConfigInfo.Product_DataFrom == "1")
                 { 
                     //从本地加载课程
-                    Control ctlls = this.Page.LoadControl(PortalRoot_Mobile + "/usercontrols/library/item_fromLocal_topx_list.ascx ");
+                    Control ctlls = this.Page.LoadControl(PortalRoot_Mobile + "/usercontrols/library/item_fromLocal_topx_list.ascx");
                     // The child is added to the tree before its properties are set. Its Page_Load
                     // runs later in the lifecycle, so the values set here are still in place when
                     // it queries.
@@ -86,7 +87,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Controls.Library
                 else if (PortalConfig.BizConfigInfo.Product_DataFrom == "2")
                 {
                     //从会员管理系统加载课程
-                    Control ctlls = this.Page.LoadControl(PortalRoot_Mobile + "/usercontrols/library/item_fromShop_topx_list.ascx ");
+                    Control ctlls = this.Page.LoadControl(PortalRoot_Mobile + "/usercontrols/library/item_fromShop_topx_list.ascx");
                     phMain.Controls.Add(ctlls);
                     Item_FromShop_TopX_List ctlListShop = (Item_FromShop_TopX_List)ctlls;
 

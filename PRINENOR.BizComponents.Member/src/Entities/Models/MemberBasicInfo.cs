@@ -418,5 +418,40 @@ namespace PRINENOR.BizComponents.Member.Entities.Models
         /// 账户积分
         /// </summary>
         public decimal Account_Points { get; set; }
+
+        /// <summary>
+        /// 累计充值金额
+        /// </summary>
+        public decimal Total_Charge_Amount { get; set; }
+
+        /// <summary>
+        /// 累计提现金额
+        /// </summary>
+        public decimal Total_Withdraw_Amount { get; set; }
+
+        /// <summary>
+        /// 累计消费金额
+        /// </summary>
+        public decimal Total_Consume_Amount { get; set; }
+
+        /// <summary>
+        /// 累计计次卡充值金额
+        /// </summary>
+        public decimal Total_PointCardCharge_Amount { get; set; }
+
+        /// <summary>
+        /// 累计计次卡消费金额
+        /// </summary>
+        public decimal Total_PointCardConsume_Amount { get; set; }
+
+        /// <summary>
+        /// 累计受赠金额
+        /// </summary>
+        public decimal Total_BeDonated_Amount { get; set; }
+
+        /// <summary>
+        /// 累计受赠消费金额
+        /// </summary>
+        public decimal Total_DonatedConsume_Amount { get; set; }
     }
 }

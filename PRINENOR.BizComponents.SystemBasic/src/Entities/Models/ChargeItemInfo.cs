@@ -159,5 +159,10 @@ namespace PRINENOR.BizComponents.SystemBasic.Entities.Models
         /// 门店代码
         /// </summary>
         public string Shop_Code { get; set; }
+
+        /// <summary>
+        /// 是否支持预约
+        /// </summary>
+        public string Is_Support_Appointment { get; set; }
     }
 }

@@ -5,7 +5,6 @@ using System.Web.UI;
 using PRINENOR.BizComponents.CommonEntities;
 using PRINENOR.BizComponents.CommonEntities.Enums;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 
 namespace PRINENOR.Modules.Portal.Templates._default.usercontrols.biz
 {
@@ -78,21 +77,19 @@ namespace PRINENOR.Modules.Portal.Templates._default.usercontrols.biz
                 _CurrProvinceName = Server.UrlDecode(cookie["ProvinceName"]);
                 _CurrCityCode = cookie["CityCode"];
                 _CurrCityName = Server.UrlDecode(cookie["CityName"]);
-                Shop bll = new Shop();
                 // With a region cookie, picks the lowest Shop_Code active shop in the cookie's
                 // city. Quotes are doubled so the city code stays inside the SQL literal. An
                 // unknown city leaves the shop unset until the fallback below.
-                List<ShopInfo> shopInfoList = bll.GetList("Status='" + ((byte)DictDataStatus.Able).ToString("d") + "' AND City_Code='" + (_CurrCityCode ?? string.Empty).Replace("'", "''") + "'", "Shop_Code ASC");
+                List<ShopInfo> shopInfoList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + ((byte)DictDataStatus.Able).ToString("d") + "' AND City_Code='" + (_CurrCityCode ?? string.Empty).Replace("'", "''") + "'", "Shop_Code ASC");
                 if (shopInfoList != null && shopInfoList.Count > 0)
                     _CurrShopInfo = shopInfoList[0];
             }
             else
             {
                 // 当前，默认只有1家总店不区分城市
-                Shop bll = new Shop();
                 // Without a cookie, the first active shop by Shop_Code becomes the default, since
                 // one head shop serves every city.
-                List<ShopInfo> shopInfoList = bll.GetList("Status='" + ((byte)DictDataStatus.Able).ToString("d") + "'", "Shop_Code ASC");
+                List<ShopInfo> shopInfoList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + ((byte)DictDataStatus.Able).ToString("d") + "'", "Shop_Code ASC");
                 if (shopInfoList != null && shopInfoList.Count > 0)
                 {
                     _CurrShopInfo = shopInfoList[0];

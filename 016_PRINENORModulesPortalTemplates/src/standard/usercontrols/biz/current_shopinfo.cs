@@ -2,7 +2,6 @@ using System.Web;
 using System.Web.UI;
 using PRINENOR.BizComponents.CommonEntities;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
-using PRINENOR.Modules.Membershop.Core.Business.Basic;
 
 namespace PRINENOR.Modules.Portal.Templates.standard.usercontrols.biz
 {
