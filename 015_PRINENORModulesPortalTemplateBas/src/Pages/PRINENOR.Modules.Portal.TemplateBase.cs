@@ -1014,6 +1014,9 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                     Response.End();
                 }
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+            }
             catch (Exception ex)
             {
                 Response.Write("加载广告信息失败：" + ex.Message);

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PRINENOR.Modules.Portal.TemplateBase.Pages.Items" %>
+<!DOCTYPE html>
+<html>
+<head><title>项目</title></head>
+<body>
+
+</body>
+</html>

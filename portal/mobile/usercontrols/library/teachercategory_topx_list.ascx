@@ -1,0 +1,6 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="PRINENOR.Modules.Portal.TemplateBase.Controls.Library.TeacherCategory_TopX_List" %>
+<ul class="teachercategories">
+<asp:Repeater ID="rpMain" runat="server">
+<ItemTemplate><li><a href="<%# DetailPage %>?categoryID=<%# Eval("Category_ID") %>" target="<%# Target %>"><%# Server.HtmlEncode(PRINENOR.Utils.StringHelper.CutString(Eval("Category_Name").ToString(), MaxLength)) %></a></li></ItemTemplate>
+</asp:Repeater>
+</ul>
