@@ -55,5 +55,33 @@ namespace Enterprise.Tests.ShopCore
             File.WriteAllText(path, "x");
             return path;
         }
+
+        /// <summary>Stores a shop order and its items as the sale jobs leave them (for the statistics that read them).</summary>
+        protected int StoreOrder(string memberID, string status, decimal charges, DateTime date)
+        {
+            return Convert.ToInt32(SQLHelper.ExecuteScalar(Cs, CommandType.Text,
+                "INSERT INTO va_Shop_Orders(Order_No,MemberID,Member_Name,Order_Status,Order_Charges,Create_Date)VALUES(@No,@MemberID,@Name,@Status,@Charges,@Date);SELECT SCOPE_IDENTITY() AS ID",
+                SQLHelper.MakeInParam("@No", SqlDbType.VarChar, memberID + date.Ticks), SQLHelper.MakeInParam("@MemberID", SqlDbType.VarChar, memberID),
+                SQLHelper.MakeInParam("@Name", SqlDbType.VarChar, Tag), SQLHelper.MakeInParam("@Status", SqlDbType.VarChar, status),
+                SQLHelper.MakeInParam("@Charges", SqlDbType.Decimal, charges), SQLHelper.MakeInParam("@Date", SqlDbType.DateTime, date)));
+        }
+
+        protected void StoreItem(int orderID, int productID, int brandID, decimal quantity, decimal charges)
+        {
+            SQLHelper.ExecuteNonQuery(Cs, CommandType.Text,
+                "INSERT INTO va_Shop_Order_Items(Order_ID,Product_ID,Product_Code,Product_Name,Unit,Brand_ID,Quantity,Charges)VALUES(@Order_ID,@Product_ID,@Code,@Name,'件',@Brand_ID,@Quantity,@Charges)",
+                SQLHelper.MakeInParam("@Order_ID", SqlDbType.Int, orderID), SQLHelper.MakeInParam("@Product_ID", SqlDbType.Int, productID),
+                SQLHelper.MakeInParam("@Code", SqlDbType.VarChar, "S" + productID), SQLHelper.MakeInParam("@Name", SqlDbType.VarChar, "商品" + productID),
+                SQLHelper.MakeInParam("@Brand_ID", SqlDbType.Int, brandID), SQLHelper.MakeInParam("@Quantity", SqlDbType.Decimal, quantity),
+                SQLHelper.MakeInParam("@Charges", SqlDbType.Decimal, charges));
+        }
+
+        protected static object[] Row(DataTable dt, int i, params string[] cols)
+        {
+            object[] r = new object[cols.Length];
+            for (int c = 0; c < cols.Length; c++)
+                r[c] = dt.Rows[i][cols[c]] is decimal ? (object)Convert.ToDecimal(dt.Rows[i][cols[c]]).ToString("0.##") : dt.Rows[i][cols[c]].ToString();
+            return r;
+        }
     }
 }

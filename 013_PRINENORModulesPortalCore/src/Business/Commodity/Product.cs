@@ -76,6 +76,14 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
                             }
                         }
 
+                        //添加商品-标签、相关商品对照关系
+                        if (productTagList != null)
+                            foreach (string tagID in productTagList)
+                                if (!DataRelationUtils.AddRelation(DBConfig.Tb_Prefix + "Products_VS_Tags", new Dictionary<string, string> { { "Product_ID", newID.ToString() }, { "Tag_ID", tagID } }, idbTran)) throw new Exception("添加商品-标签对照关系失败！");
+                        if (relatedProductList != null)
+                            foreach (int relatedID in relatedProductList)
+                                if (!DataRelationUtils.AddRelation(DBConfig.Tb_Prefix + "RelatedProducts", new Dictionary<string, string> { { "Product_ID", newID.ToString() }, { "Related_Product_ID", relatedID.ToString() } }, idbTran)) throw new Exception("添加相关商品对照关系失败！");
+
                         tran.Complete();
                         return true;
                     }

@@ -112,6 +112,11 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
 
             try
             {
+                //删除类型及其品牌对照关系、属性（规格）和属性值
+                System.Data.SqlClient.SqlParameter typeParam = PRINENOR.Utils.SQLHelper.MakeInParam("@ProductType_ID", SqlDbType.Int, type_ID);
+                PRINENOR.Utils.SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, "DELETE FROM " + DBConfig.Tb_Prefix + "Brands_VS_ProductTypes WHERE ProductType_ID=@ProductType_ID;"
+                    + "DELETE FROM " + DBConfig.Tb_Prefix + "AttributeValues WHERE Attribute_ID IN (SELECT Attribute_ID FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID);"
+                    + "DELETE FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID", typeParam);
                 return productTypeObj.Delete(type_ID);
             }
             catch (Exception ex)
@@ -422,7 +427,7 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
             errorMsg = null;
 
             PRINENOR.Modules.Portal.Core.DataAccess.Commodity.Attribute att = new PRINENOR.Modules.Portal.Core.DataAccess.Commodity.Attribute();
-            if (att.GetDataListCnt("ProductType_ID=" + entity.Attribute_ID.ToString() + " AND Attribute_Name='" + (entity.Attribute_Name ?? "").Replace("'", "''") + "' AND UsageMode='" + (entity.UsageMode ?? "").Replace("'", "''") + "'") > 0)
+            if (att.GetDataListCnt("ProductType_ID=" + entity.ProductType_ID.ToString() + " AND Attribute_Name='" + (entity.Attribute_Name ?? "").Replace("'", "''") + "' AND UsageMode='" + (entity.UsageMode ?? "").Replace("'", "''") + "'") > 0)
             {
                 errorMsg = "该商品类型中已经存在名为“" + entity.Attribute_Name + "”的属性或规格！";
                 return false;

@@ -33,7 +33,7 @@ namespace PRINENOR.Modules.Portal.Core.DataAccess.CM
 
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "CM_Articles WHERE Article_ID=@Article_ID";
 
-        private string SQL_GETLIST = "SELECT Article_ID,Category_ID,Title,Title_LinkURL,Summary,Article_Image,Hits,Is_Highlight,Is_SetTop,Is_Headline,Article_Author,Article_From,Attachment,SEO_Title,SEO_Keywords,SEO_Description,Create_Date,Create_Operator_Code,Create_Operator_Name,Status FROM " + Tb_Prefix + "CM_Articles";
+        private string SQL_GETLIST = "SELECT Article_ID,Category_ID,Title,Title_LinkURL,Summary,Article_Image,Hits,Is_Highlight,Is_SetTop,Is_Headline,Article_Author,Article_From,Attachment,SEO_Title,SEO_Keywords,SEO_Description,Create_Date,Create_Operator_Code,Create_Operator_Name,Status,Content,Article_Image_Is_ShowInView,Attachment_Download_Cnt,Is_Locked FROM " + Tb_Prefix + "CM_Articles";
 
         private string SQL_GETLIST_CNT = "SELECT COUNT(*) FROM " + Tb_Prefix + "CM_Articles";
 

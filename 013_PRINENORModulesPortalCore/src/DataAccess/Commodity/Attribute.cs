@@ -37,7 +37,7 @@ namespace PRINENOR.Modules.Portal.Core.DataAccess.Commodity
 			try
 			{				
 				parms = GetParameters(entity);
-				int impact = SQLHelper.ExecuteNonQuery(Config.DBConfig.ConnectionString, CommandType.Text, SQL_INSERT, parms);
+				int impact = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, SQL_INSERT, parms);
 				
 				return impact>0;
 			}

@@ -42,7 +42,7 @@ namespace PRINENOR.Modules.Portal.Core.DataAccess.Commodity
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "Products WHERE Product_ID=@Product_ID";
         private string SQL_EXISTS_BY_PRODUCTCODE = "SELECT * FROM " + Tb_Prefix + "Products WHERE Product_Code=@Product_Code";
         private string SQL_EXISTS_BY_NAME = "SELECT * FROM " + Tb_Prefix + "Products WHERE Product_Name=@Product_Name";
-        private string SQL_GETLIST = "SELECT " + SELECT_LIST_FIELDS + " FROM " + Tb_Prefix + "Products";
+        private string SQL_GETLIST = "SELECT " + SELECT_LIST_FIELDS + ",Product_Desc,SaleSupport_Desc,Parameters_Desc,PackingList_Desc FROM " + Tb_Prefix + "Products";
         private string SQL_GETLIST_CNT = "SELECT COUNT(*) FROM " + Tb_Prefix + "Products";
         private string SQL_GETTAGLIST = "SELECT * FROM " + Tb_Prefix + "Products_VS_Tags";
         private string SQL_GET_TOPX_LIST = "SELECT TOP {0} " + SELECT_LIST_FIELDS + " FROM " + Tb_Prefix + "Products";

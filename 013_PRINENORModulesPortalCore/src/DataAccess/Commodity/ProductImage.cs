@@ -50,7 +50,7 @@ namespace PRINENOR.Modules.Portal.Core.DataAccess.Commodity
             try
             {
                 this.parms = this.GetParameters(entity);
-                int result = SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, this.SQL_INSERT, parms);
+                int result = SQLHelper.ExecuteNonQuery(trans, CommandType.Text, this.SQL_INSERT, parms);
                 return result > 0;
             }
             catch (Exception ex)

@@ -281,7 +281,7 @@ namespace PRINENOR.Modules.Portal.Core.DataAccess.Query
 
         private string SQL_GET_BRAND_SALE_RANK = "SELECT \r\nb.Brand_ID,\r\nb.Brand_Name,\t\r\nt.TotalCharges\r\nFROM va_Shop_Brands b\r\nINNER JOIN (\r\n\tSELECT Brand_ID,SUM(i.Charges) AS TotalCharges FROM va_Shop_Orders m INNER JOIN va_Shop_Order_Items i ON m.Order_ID=i.Order_ID WHERE 1>0 {SQLFilter} AND m.Order_Status IN('107','110','113','116') GROUP BY Brand_ID\r\n) AS t ON b.Brand_ID=t.Brand_ID ORDER BY TotalCharges DESC";
 
-        private string SQL_GET_MEMBERCONSUME_SALE_RANK = "SELECT TOP 500\r\nMemberID,\r\nMember_Name,\r\nISNULL(TotalConsumes, 0) AS TotalConsumes\r\nFROM  (\r\n\tSELECT MemberID,Member_Name,SUM(Order_Charges) AS TotalConsumes FROM va_Shop_Orders m INNER JOIN va_Shop_Order_Items i ON m.Order_ID=i.Order_ID WHERE 1>0 {SQLFilter} AND m.Order_Status IN('107','110','113','116') GROUP BY MemberID,Member_Name\r\n) as t\r\nORDER BY TotalConsumes DESC";
+        private string SQL_GET_MEMBERCONSUME_SALE_RANK = "SELECT TOP 500\r\nMemberID,\r\nMember_Name,\r\nISNULL(TotalConsumes, 0) AS TotalConsumes\r\nFROM  (\r\n\tSELECT MemberID,Member_Name,SUM(Order_Charges) AS TotalConsumes FROM va_Shop_Orders m WHERE 1>0 {SQLFilter} AND m.Order_Status IN('107','110','113','116') GROUP BY MemberID,Member_Name\r\n) as t\r\nORDER BY TotalConsumes DESC";
         #endregion
     }
 }
