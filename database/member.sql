@@ -66,3 +66,28 @@ CREATE TABLE va_Member_AccountBooks (
     Summary varchar(2000)
 )
 GO
+
+-- 会员收货地址簿（Is_Default：1 默认地址，0 否）
+CREATE TABLE va_Member_ShippingAddresses (
+    RID int IDENTITY(1,1) PRIMARY KEY,
+    MemberID varchar(50),
+    Customer_Name varchar(50),
+    Customer_Phone varchar(50),
+    Customer_Mobile varchar(50),
+    Customer_Email varchar(50),
+    Province_Code varchar(50),
+    Province_Name varchar(50),
+    City_Code varchar(50),
+    City_Name varchar(50),
+    District_Code varchar(50),
+    District_Name varchar(50),
+    Address varchar(500),
+    Address_Name varchar(50),
+    Is_Default varchar(1) NOT NULL DEFAULT '0',
+    Create_Date datetime
+)
+GO
+
+-- 示例会员（会员登录 /mycenter/login.aspx：M0001 / member123，密码存其MD5）
+INSERT INTO va_Members(MemberID,MemberName,MobileNo,Password,Status,Create_Date,Account_Points) VALUES('M0001','示例会员','13800000000','A510166163833C79AA703646F59C04BB','1','2026-01-01',1000)
+GO

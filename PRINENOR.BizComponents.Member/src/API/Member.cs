@@ -11,7 +11,7 @@ namespace PRINENOR.BizComponents.Member.API
     /// <summary>
     /// 会员接口：供各业务模块调用的会员账户与统计操作
     /// </summary>
-    public static class Member
+    public static partial class Member
     {
         private const string CODE_PATH = "BizComponents.Member.API.Member.";
 

@@ -7,7 +7,7 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
     /// <summary>
     /// 数据列表查询（各数据接口共用）：条件与排序不含WHERE、ORDER BY关键词
     /// </summary>
-    internal static class DataList
+    public static class DataList
     {
         /// <summary>
         /// 分页存储过程名称

@@ -12,6 +12,10 @@ namespace PRINENOR.BizComponents.SystemBasic.Entities.Enums.Payment
         /// <summary>
         /// 在线支付
         /// </summary>
-        OnlinePay = 2
+        OnlinePay = 2,
+        /// <summary>
+        /// 网上银行支付（OnlinePay 的其它叫法）
+        /// </summary>
+        OnlineBankingPayment = OnlinePay
     }
 }

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="PRINENOR.Modules.GiftShop._default" %>
