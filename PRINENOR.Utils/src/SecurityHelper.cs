@@ -6,7 +6,7 @@ using System.Web.Security;
 
 namespace PRINENOR.Utils
 {
-    public enum CryptProvider { MD5, SHA1, DES };
+    public enum CryptProvider { MD5, SHA1, DES, TripleDes };
 
     public class SecurityHelper
     {
@@ -19,6 +19,7 @@ namespace PRINENOR.Utils
                     case CryptProvider.MD5: return Encrypt_MD5(str);
                     case CryptProvider.SHA1: return Encrypt_SHA1(str);
                     case CryptProvider.DES: return Encrypt_DES(str);
+                    case CryptProvider.TripleDes: return Encrypt_TripleDes(str);
                     default: return Encrypt_DES(str);
                 }
             }
@@ -33,6 +34,7 @@ namespace PRINENOR.Utils
                 switch (cryptProvider)
                 {
                     case CryptProvider.DES: return Decrypt_DES(str);
+                    case CryptProvider.TripleDes: return Decrypt_TripleDes(str);
                     default: return Decrypt_DES(str);
                 }
             }
@@ -151,5 +153,28 @@ namespace PRINENOR.Utils
 
         }
 
+        //TripleDes密钥（24字节）及初始向量
+        private static readonly byte[] TripleDes_Key = Encoding.ASCII.GetBytes("PRINENOR.FX.TripleDesKey");
+        private static readonly byte[] TripleDes_IV = { 8, 7, 6, 5, 4, 3, 2, 1 };
+
+        //TripleDes加密
+        private static string Encrypt_TripleDes(string str)
+        {
+            using (TripleDESCryptoServiceProvider csp = new TripleDESCryptoServiceProvider())
+            {
+                byte[] inArray = Encoding.UTF8.GetBytes(str);
+                return Convert.ToBase64String(csp.CreateEncryptor(TripleDes_Key, TripleDes_IV).TransformFinalBlock(inArray, 0, inArray.Length));
+            }
+        }
+
+        //TripleDes解密
+        private static string Decrypt_TripleDes(string str)
+        {
+            using (TripleDESCryptoServiceProvider csp = new TripleDESCryptoServiceProvider())
+            {
+                byte[] inArray = Convert.FromBase64String(str);
+                return Encoding.UTF8.GetString(csp.CreateDecryptor(TripleDes_Key, TripleDes_IV).TransformFinalBlock(inArray, 0, inArray.Length));
+            }
+        }
     }
 }

@@ -1,0 +1,13 @@
+namespace PRINENOR.FX.Core.Config
+{
+    /// <summary>
+    /// 网站属性（缓存于“WebSiteConfig”，由页面基类按Cookie“ThemeName”设置当前主题）
+    /// </summary>
+    public class WebSiteProperties
+    {
+        /// <summary>
+        /// 当前主题名称
+        /// </summary>
+        public string ThemeName { get; set; }
+    }
+}
