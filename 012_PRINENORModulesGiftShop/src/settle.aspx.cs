@@ -14,6 +14,7 @@ using PRINENOR.Modules.Membershop.Core.Business.GiftShop;
 using PRINENOR.BizComponents.Member.Entities.Models;
 using PRINENOR.BizComponents.Member.Entities.Enums;
 using PRINENOR.BizComponents.Member.API;
+using Member = PRINENOR.BizComponents.Member.API.Member;
 using PRINENOR.Modules.Membershop.Core.Enums.Transaction;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 using PRINENOR.BizComponents.SystemBasic.Entities.Enums;
