@@ -22,10 +22,9 @@ namespace Enterprise.Tests.Portal
         {
             string err;
             ProductInfo product = new ProductInfo { Product_Name = name, Product_Code = code, ProductCategory_ID = categoryID, Price = 12.5M, Status = status, Create_Date = DateTime.Now };
+            product.ImageList.Add(new ProductImageInfo { Product_Image = "/resources/portal/product/" + name + ".jpg", Is_Cover = "1", Upload_Date = DateTime.Now });
             Assert.True(new Product().Add(product, new List<string>(), new List<int>(), out err), err);
-            int id = Convert.ToInt32(Scalar("SELECT Product_ID FROM va_Portal_Products WHERE Product_Name=@p0", name));
-            Execute("INSERT INTO va_Portal_Product_Images(Product_ID,Product_Image,Is_Cover) VALUES(@p0,@p1,'1')", id, "/resources/portal/product/" + name + ".jpg");
-            return id;
+            return Convert.ToInt32(Scalar("SELECT Product_ID FROM va_Portal_Products WHERE Product_Name=@p0", name));
         }
 
         //The page's own list, without the top-X list of all items below it
