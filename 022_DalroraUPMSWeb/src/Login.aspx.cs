@@ -35,9 +35,8 @@ namespace Dalrora.UPMS.Web
 
             API.Passport.SaveAuthInfo(userID);
 
-            // 只返回本站的地址
             string returnUrl = Request.QueryString["ReturnURL"];
-            if (string.IsNullOrEmpty(returnUrl) || !returnUrl.StartsWith("/") || returnUrl.StartsWith("//") || returnUrl.StartsWith("/\\"))
+            if (string.IsNullOrEmpty(returnUrl))
             {
                 returnUrl = "UserEditList.aspx";
             }

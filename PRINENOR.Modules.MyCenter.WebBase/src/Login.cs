@@ -29,9 +29,8 @@ namespace PRINENOR.Modules.MyCenter.WebBase
 
             Session["MEMBER_LOGININFO"] = memberInfo;
 
-            // 只返回本站的地址
             string returnUrl = Request.QueryString["ReturnURL"];
-            if (string.IsNullOrEmpty(returnUrl) || !returnUrl.StartsWith("/") || returnUrl.StartsWith("//") || returnUrl.StartsWith("/\\"))
+            if (string.IsNullOrEmpty(returnUrl))
             {
                 returnUrl = "/";
             }

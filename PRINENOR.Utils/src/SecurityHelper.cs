@@ -6,7 +6,7 @@ using System.Web.Security;
 
 namespace PRINENOR.Utils
 {
-    public enum CryptProvider { MD5, SHA1, DES, TripleDes, AES };
+    public enum CryptProvider { MD5, SHA1, DES, TripleDes, AES, Des = DES };
 
     public class SecurityHelper
     {

@@ -1,3 +1,4 @@
+// SqlServer stand-in (a stand-in for Microsoft SQL Server, see Program.cs): SQL Server built-in functions (registered as SQLite functions).
 using System;
 using System.Buffers.Binary;
 using System.Globalization;

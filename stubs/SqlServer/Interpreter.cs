@@ -1,3 +1,4 @@
+// SqlServer stand-in (a stand-in for Microsoft SQL Server, see Program.cs): runs batches, procedures and transactions.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+// SqlServer stand-in (a stand-in for Microsoft SQL Server, see Program.cs): parses procedural T-SQL.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+// SqlServer stand-in (a stand-in for Microsoft SQL Server, see Program.cs): the TDS 7.4 protocol.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,3 +1,4 @@
+// SqlServer stand-in (a stand-in for Microsoft SQL Server, see Program.cs): translates T-SQL statements to SQLite.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

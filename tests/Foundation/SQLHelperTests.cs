@@ -8,7 +8,7 @@ using Xunit;
 namespace Enterprise.Tests.Foundation
 {
     /// <summary>The one SQL helper against the SQL Server stand-in.</summary>
-    public class SQLHelperTests
+    public class SQLHelperTests : IDisposable
     {
         private readonly string cs = Env.ConnectionString;
         private readonly string table = "test_Notes_" + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -17,6 +17,11 @@ namespace Enterprise.Tests.Foundation
         {
             SQLHelper.ExecuteNonQuery(cs, CommandType.Text,
                 "CREATE TABLE " + table + " (RID int IDENTITY(1,1) PRIMARY KEY, Title varchar(50) NOT NULL, Price decimal(18,2), Create_Date datetime)");
+        }
+
+        public void Dispose()
+        {
+            SQLHelper.ExecuteNonQuery(cs, CommandType.Text, "DROP TABLE " + table);
         }
 
         private int Insert(string title, SqlTransaction trans = null)

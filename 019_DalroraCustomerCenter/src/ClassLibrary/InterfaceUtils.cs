@@ -1,6 +1,6 @@
 using System;
 using System.Web;
-using VA.Utils;
+using PRINENOR.Utils;
 
 namespace Dalrora.CustomerCenter.ClassLibrary
 {
@@ -15,7 +15,7 @@ namespace Dalrora.CustomerCenter.ClassLibrary
         public static bool InterfacePasswordCheck(string encryptedPwd, out string errorMsg)
         {
             errorMsg = null;
-            string decryptedPwd = SecurityHelper.Decrypt(encryptedPwd, VA.Utils.CryptProvider.TripleDes);
+            string decryptedPwd = SecurityHelper.Decrypt(encryptedPwd, CryptProvider.TripleDes);
             string[] arr = decryptedPwd.Split('|');
             string pwd = arr[0];
             string datastr = arr[1];

@@ -1,5 +1,5 @@
 using System;
-using VA.Utils;
+using PRINENOR.Utils;
 
 namespace Dalrora.ProductStat.ClassLibrary
 {

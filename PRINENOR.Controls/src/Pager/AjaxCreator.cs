@@ -19,15 +19,18 @@ namespace PRINENOR.Controls.Pager
     /// </summary>
     public class AjaxCreator
     {
-        private Stlye _Style;
-
+        /// <summary>
+        /// 默认样式的分页条
+        /// </summary>
         public AjaxCreator() : this(Stlye.Default)
         {
         }
 
+        /// <summary>
+        /// 指定样式的分页条（仅有默认样式）
+        /// </summary>
         public AjaxCreator(Stlye pagerStyle)
         {
-            _Style = pagerStyle;
         }
 
         /// <summary>
@@ -42,12 +45,20 @@ namespace PRINENOR.Controls.Pager
         public string ShowPageNavigation(int currPage, int rdCnt, int pageSize, int maxPages, string pageName, out int pageCount)
         {
             pageCount = pageSize > 0 ? (rdCnt + pageSize - 1) / pageSize : 0;
+            return Render(Math.Max(1, Math.Min(currPage, pageCount)), pageCount, rdCnt, maxPages,
+                page => "<a href=\"javascript:void(0);\" onclick=\"doCallBack('PageTo|" + pageName + "|" + page + "');\">");
+        }
+
+        /// <summary>
+        /// 生成分页条HTML（首页、上一页、页码窗口、下一页、末页及记录数），链接的起始标签由openLink按页码给出
+        /// </summary>
+        internal static string Render(int currPage, int pageCount, int rdCnt, int maxPages, Func<int, string> openLink)
+        {
             if (pageCount <= 1)
             {
                 return string.Empty;
             }
-            currPage = Math.Max(1, Math.Min(currPage, pageCount));
-
+            maxPages = Math.Max(1, maxPages);
             int first = Math.Max(1, currPage - maxPages / 2);
             int last = Math.Min(pageCount, first + maxPages - 1);
             first = Math.Max(1, last - maxPages + 1);
@@ -55,23 +66,18 @@ namespace PRINENOR.Controls.Pager
             StringBuilder sb = new StringBuilder("<div class='pager'>");
             if (currPage > 1)
             {
-                sb.Append(Link(pageName, 1, "首页")).Append(Link(pageName, currPage - 1, "上一页"));
+                sb.Append(openLink(1)).Append("首页</a> ").Append(openLink(currPage - 1)).Append("上一页</a> ");
             }
             for (int i = first; i <= last; i++)
             {
-                sb.Append(i == currPage ? "<span class='current'>" + i + "</span> " : Link(pageName, i, i.ToString()));
+                sb.Append(i == currPage ? "<span class='current'>" + i + "</span> " : openLink(i) + i + "</a> ");
             }
             if (currPage < pageCount)
             {
-                sb.Append(Link(pageName, currPage + 1, "下一页")).Append(Link(pageName, pageCount, "末页"));
+                sb.Append(openLink(currPage + 1)).Append("下一页</a> ").Append(openLink(pageCount)).Append("末页</a> ");
             }
             sb.Append("共" + rdCnt + "条记录，" + pageCount + "页</div>");
             return sb.ToString();
-        }
-
-        private static string Link(string pageName, int page, string text)
-        {
-            return "<a href=\"javascript:void(0);\" onclick=\"doCallBack('PageTo|" + pageName + "|" + page + "');\">" + text + "</a> ";
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 
 namespace PRINENOR.Controls.Pager
 {
@@ -29,41 +28,13 @@ namespace PRINENOR.Controls.Pager
         {
             int pageCount = pageSize > 0 ? (rdCnt + pageSize - 1) / pageSize : 0;
             currPage = Math.Max(1, Math.Min(currPage, Math.Max(1, pageCount)));
-            if (pageCount <= 1)
-            {
-                return string.Empty;
-            }
 
             string url = pageName ?? "";
             if (!url.EndsWith("?") && !url.EndsWith("&"))
             {
                 url += url.Contains("?") ? "&" : "?";
             }
-            maxPages = Math.Max(1, maxPages);
-            int first = Math.Max(1, currPage - maxPages / 2);
-            int last = Math.Min(pageCount, first + maxPages - 1);
-            first = Math.Max(1, last - maxPages + 1);
-
-            StringBuilder sb = new StringBuilder("<div class='pager'>");
-            if (currPage > 1)
-            {
-                sb.Append(Link(url, 1, "首页", urlSuffix)).Append(Link(url, currPage - 1, "上一页", urlSuffix));
-            }
-            for (int i = first; i <= last; i++)
-            {
-                sb.Append(i == currPage ? "<span class='current'>" + i + "</span> " : Link(url, i, i.ToString(), urlSuffix));
-            }
-            if (currPage < pageCount)
-            {
-                sb.Append(Link(url, currPage + 1, "下一页", urlSuffix)).Append(Link(url, pageCount, "末页", urlSuffix));
-            }
-            sb.Append("共" + rdCnt + "条记录，" + pageCount + "页</div>");
-            return sb.ToString();
-        }
-
-        private static string Link(string url, int page, string text, string urlSuffix)
-        {
-            return "<a href=\"" + url + "Page=" + page + urlSuffix + "\">" + text + "</a> ";
+            return AjaxCreator.Render(currPage, pageCount, rdCnt, maxPages, page => "<a href=\"" + url + "Page=" + page + urlSuffix + "\">");
         }
     }
 }
