@@ -1,8 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
-using PRINENOR.Utils;
-using PRINENOR.FX.Core.Config;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 
 namespace PRINENOR.BizComponents.SystemBasic.DataInterface
@@ -12,8 +9,6 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
     /// </summary>
     public static class Payment
     {
-        private const string SQL_GETENTITY = "SELECT * FROM va_Payments WHERE PayType_Code=@PayType_Code";
-
         /// <summary>
         /// 根据支付方式代码获取支付方式（不存在时返回空实体）
         /// </summary>
@@ -23,14 +18,12 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
             try
             {
                 PaymentInfo entity = new PaymentInfo();
-                using (SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, SQL_GETENTITY, SQLHelper.MakeInParam("@PayType_Code", SqlDbType.VarChar, payTypeCode)))
+                DataRow dr = DataList.GetRow("va_Payments", "PayType_Code", payTypeCode);
+                if (dr != null)
                 {
-                    if (dr.Read())
-                    {
-                        entity.PayType_Code = dr["PayType_Code"].ToString();
-                        entity.PayType_Name = dr["PayType_Name"].ToString();
-                        entity.Status = dr["Status"].ToString();
-                    }
+                    entity.PayType_Code = dr["PayType_Code"].ToString();
+                    entity.PayType_Name = dr["PayType_Name"].ToString();
+                    entity.Status = dr["Status"].ToString();
                 }
                 return entity;
             }

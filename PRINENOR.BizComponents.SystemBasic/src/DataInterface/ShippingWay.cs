@@ -1,8 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
-using PRINENOR.Utils;
-using PRINENOR.FX.Core.Config;
 using PRINENOR.BizComponents.SystemBasic.Entities.Models;
 
 namespace PRINENOR.BizComponents.SystemBasic.DataInterface
@@ -12,8 +9,6 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
     /// </summary>
     public static class ShippingWay
     {
-        private const string SQL_GETENTITY = "SELECT * FROM va_Shop_ShippingWays WHERE Way_ID=@Way_ID";
-
         /// <summary>
         /// 根据配送方式ID获取配送方式（不存在时返回空实体，其Way_ID为0）
         /// </summary>
@@ -23,14 +18,12 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
             try
             {
                 ShippingWayInfo entity = new ShippingWayInfo();
-                using (SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, SQL_GETENTITY, SQLHelper.MakeInParam("@Way_ID", SqlDbType.Int, wayID)))
+                DataRow dr = DataList.GetRow("va_Shop_ShippingWays", "Way_ID", wayID.ToString());
+                if (dr != null)
                 {
-                    if (dr.Read())
-                    {
-                        entity.Way_ID = Convert.ToInt32(dr["Way_ID"]);
-                        entity.Way_Name = dr["Way_Name"].ToString();
-                        entity.Status = dr["Status"].ToString();
-                    }
+                    entity.Way_ID = Convert.ToInt32(dr["Way_ID"]);
+                    entity.Way_Name = dr["Way_Name"].ToString();
+                    entity.Status = dr["Status"].ToString();
                 }
                 return entity;
             }
