@@ -1,15 +1,26 @@
--- Shops and employees as UPMS reads them (002 DAL.Shop, DAL.Employee, DAL.User): shared with the system-basic data.
--- '000' is the head office and '0000' its system employee (both left out of UPMS's lists); UserEdit preselects shop '001'.
+-- 门店与员工：UPMS（002 DAL.Shop、DAL.Employee、DAL.User）与系统基础数据（门户的门店查询、员工下拉与列表）共用
+-- '000' 为总部，'0000' 为其系统员工（UPMS 的列表中均不显示）；UserEdit 默认选中门店 '001'
+-- 员工 Status：1 在职，2 离职；Is_Show：1 显示
 CREATE TABLE va_Shops (
     Shop_Code varchar(20) NOT NULL PRIMARY KEY,
     Shop_Name varchar(100) NOT NULL,
-    Status varchar(1) NOT NULL DEFAULT '1'
+    Status varchar(1) NOT NULL DEFAULT '1',
+    Province_Code varchar(20) NULL,
+    Province_Name varchar(50) NULL,
+    City_Code varchar(20) NULL,
+    City_Name varchar(50) NULL,
+    City_InputCode varchar(20) NULL,
+    District_Name varchar(50) NULL,
+    Shop_Address varchar(200) NULL
 )
 GO
 CREATE TABLE va_Employees (
     Employee_Code varchar(20) NOT NULL PRIMARY KEY,
     Employee_Name varchar(50) NOT NULL,
-    Shop_Code varchar(20) NOT NULL
+    Shop_Code varchar(20) NOT NULL,
+    Input_Code varchar(50) NULL,
+    Status varchar(10) NOT NULL DEFAULT '1',
+    Is_Show varchar(1) NOT NULL DEFAULT '1'
 )
 GO
 CREATE TABLE va_Employee_CanLogin_Shops (

@@ -1,4 +1,4 @@
--- 系统基础数据（PRINENOR.BizComponents.SystemBasic）的表
+-- 系统基础数据（PRINENOR.BizComponents.SystemBasic）的表（门店、员工见 shops.sql）
 
 -- 支付方式（PayType_Code 与枚举 PayType 的值一致）
 CREATE TABLE va_Payments (
@@ -12,14 +12,7 @@ INSERT INTO va_Payments(PayType_Code,PayType_Name,Status) VALUES('1','账户余�
 INSERT INTO va_Payments(PayType_Code,PayType_Name,Status) VALUES('2','在线支付','1')
 GO
 
--- 员工（va_Employees 见 shops.sql，与 UPMS 共用）：系统基础数据读取的列
--- Status：1 在职，2 离职；Is_Show：1 显示
-ALTER TABLE va_Employees ADD Input_Code varchar(50) NULL
-ALTER TABLE va_Employees ADD Status varchar(10) NOT NULL DEFAULT '1'
-ALTER TABLE va_Employees ADD Is_Show varchar(1) NOT NULL DEFAULT '1'
-GO
-
--- 收费项目（商品、服务等）
+-- 收费项目（商品、服务等；Is_ReleasedToPortal 是否发布到门户、Is_Support_Appointment 是否支持预约：1 是，0 否）
 CREATE TABLE va_ChargeItems (
     RID int IDENTITY(1,1) PRIMARY KEY,
     Item_Type varchar(20),
@@ -51,7 +44,9 @@ CREATE TABLE va_ChargeItems (
     Chaping_Count int NOT NULL DEFAULT 0,
     Share_Count int NOT NULL DEFAULT 0,
     Is_Support_Comment varchar(1),
-    Shop_Code varchar(20)
+    Shop_Code varchar(20),
+    Is_ReleasedToPortal varchar(1) NOT NULL DEFAULT '0',
+    Is_Support_Appointment varchar(1) NOT NULL DEFAULT '0'
 )
 GO
 
@@ -95,11 +90,13 @@ CREATE TABLE va_ExpressCompanies (
 )
 GO
 
--- 会员级别（Level_Code 为数字文本；Status：1 正常，2 停用）
+-- 会员级别（Level_Code 为数字文本；Status：1 正常，2 停用；Is_Default：1 默认级别；Level_Value 级别值，排序用）
 CREATE TABLE va_MemberLevelDict (
     Level_Code varchar(20) NOT NULL PRIMARY KEY,
     Level_Name varchar(200),
-    Status varchar(10) NOT NULL DEFAULT '1'
+    Status varchar(10) NOT NULL DEFAULT '1',
+    Is_Default varchar(1) NOT NULL DEFAULT '0',
+    Level_Value int NOT NULL DEFAULT 0
 )
 GO
 
@@ -111,21 +108,6 @@ CREATE TABLE va_Units (
 )
 GO
 
--- 门店（va_Shops 见 shops.sql）：门户的门店查询读取的列
-ALTER TABLE va_Shops ADD Province_Code varchar(20) NULL
-ALTER TABLE va_Shops ADD Province_Name varchar(50) NULL
-ALTER TABLE va_Shops ADD City_Code varchar(20) NULL
-ALTER TABLE va_Shops ADD City_Name varchar(50) NULL
-ALTER TABLE va_Shops ADD City_InputCode varchar(20) NULL
-ALTER TABLE va_Shops ADD District_Name varchar(50) NULL
-ALTER TABLE va_Shops ADD Shop_Address varchar(200) NULL
-GO
-
--- 收费项目：是否发布到门户、是否支持预约（1 是，0 否）
-ALTER TABLE va_ChargeItems ADD Is_ReleasedToPortal varchar(1) NOT NULL DEFAULT '0'
-ALTER TABLE va_ChargeItems ADD Is_Support_Appointment varchar(1) NOT NULL DEFAULT '0'
-GO
-
 -- 收费项目分类（Category_Path 为自根至本分类的代码路径，如“|01|0101|”；IsLastNode：1 末级；Status：1 正常，2 停用）
 CREATE TABLE va_ChargeItemCategories (
     Category_Code varchar(50) NOT NULL PRIMARY KEY,
@@ -135,11 +117,6 @@ CREATE TABLE va_ChargeItemCategories (
     Order_Index int NOT NULL DEFAULT 0,
     Status varchar(10) NOT NULL DEFAULT '1'
 )
-GO
-
--- 会员级别：默认级别（Is_Default：1 是）与级别值（排序）
-ALTER TABLE va_MemberLevelDict ADD Is_Default varchar(1) NOT NULL DEFAULT '0'
-ALTER TABLE va_MemberLevelDict ADD Level_Value int NOT NULL DEFAULT 0
 GO
 
 -- 短信接口（验证码发送页面为站内相对地址；stubs/SmsGateway 为短信网关的替身）

@@ -20,11 +20,6 @@ namespace PRINENOR.FX.WebBase
         private int _PageSize = 50;
 
         /// <summary>
-        /// 分页后的总页数
-        /// </summary>
-        public int PageCnt;
-
-        /// <summary>
         /// 查询所返回的总行数（子类赋值后读取）
         /// </summary>
         public int RdCnt
@@ -111,9 +106,8 @@ namespace PRINENOR.FX.WebBase
             this.RpMainData.DataBind();
             if (dtbMain.Rows.Count > 0)
             {
-                int pageCount = 0;
+                int pageCount;
                 this.pageInfo = new AjaxCreator().ShowPageNavigation(currPage, this.RdCnt, PageSize, 5, string.Empty, out pageCount);
-                this.PageCnt = pageCount;
             }
         }
 

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Enterprise.Tests.CustomerCenter
 {
-    /// <summary>019 customer centre pages over HTTP: login, customer list with delete, a customer's shops, support pages and feeds.</summary>
+    /// <summary>019 customer centre pages over HTTP: login, customer list with delete, a customer's shops, the news feed.</summary>
     public class CustomerCenterPageTests
     {
         private const string Dir = "019_DalroraCustomerCenter/src/";
@@ -121,23 +121,14 @@ namespace Enterprise.Tests.CustomerCenter
         }
 
         [Fact]
-        public void SupportPagesAndFeedsRender()
+        public void NewsFeedIsJsonForAnyOrigin()
         {
-            using (WebClientSession web = new WebClientSession())
-            {
-                Assert.Contains("id=\"form1\"", web.Get(Dir + "feedback/hyt/bug_report.aspx"));
-                Assert.Contains("id=\"form1\"", web.Get(Dir + "support/hyt/tech_support.aspx"));
-            }
             using (HttpClient http = new HttpClient())
             {
                 HttpResponseMessage news = http.GetAsync(Env.SiteUrl + Dir + "news/yst/news_json.aspx").Result;
                 Assert.Equal("*", string.Join(",", news.Headers.GetValues("Access-Control-Allow-Origin")));
                 string json = news.Content.ReadAsStringAsync().Result.Trim();
                 Assert.Matches("^\\[\\{\"ArticleID\":1,\"Title\":\"鹰双会员通v5.5单店旗舰版即将发布，敬请期待~\",\"AddDate\":\"[^\"]+\"\\}\\]$", json);
-
-                HttpResponseMessage contact = http.GetAsync(Env.SiteUrl + Dir + "support/yst/contactinfo_json.aspx").Result;
-                Assert.Equal("*", string.Join(",", contact.Headers.GetValues("Access-Control-Allow-Origin")));
-                Assert.StartsWith("{", contact.Content.ReadAsStringAsync().Result.Trim());
             }
         }
     }

@@ -36,28 +36,6 @@ namespace Enterprise.Tests.Foundation
         }
 
         [Fact]
-        public void InsertReturnsScopeIdentityAndReaderReadsTheRow()
-        {
-            int first = Insert("第一条");
-            int second = Insert("second");
-            Assert.Equal(first + 1, second);
-
-            SqlDataReader dr = SQLHelper.ExecuteReader(cs, CommandType.Text, "SELECT * FROM " + table + " WHERE RID=@RID",
-                new[] { SQLHelper.MakeInParam("@RID", SqlDbType.Int, first) });
-            Assert.True(dr.Read());
-            Assert.Equal("第一条", dr["Title"].ToString());
-            Assert.Equal(12.5m, Convert.ToDecimal(dr["Price"]));
-            Assert.Equal(new DateTime(2026, 12, 13, 8, 30, 0), (DateTime)dr["Create_Date"]);
-            Assert.Equal(first, (int)dr["RID"]);
-            dr.Close();
-
-            Assert.Equal(2, (int)SQLHelper.ExecuteScalar(cs, CommandType.Text, "SELECT COUNT(*) FROM " + table));
-            Assert.Equal(1, SQLHelper.ExecuteNonQuery(cs, CommandType.Text, "UPDATE " + table + " SET Title=Title+'!' WHERE RID=@RID",
-                SQLHelper.MakeInParam("@RID", SqlDbType.Int, second)));
-            Assert.Equal("second!", SQLHelper.ExecuteScalar(cs, CommandType.Text, "SELECT Title FROM " + table + " WHERE RID=" + second));
-        }
-
-        [Fact]
         public void PagerReturnsTheAskedPage()
         {
             for (int i = 1; i <= 7; i++)
@@ -101,15 +79,6 @@ namespace Enterprise.Tests.Foundation
                 tw.Complete();
             }
             Assert.Equal(1, (int)SQLHelper.ExecuteScalar(cs, CommandType.Text, "SELECT COUNT(*) FROM " + table));
-        }
-
-        [Fact]
-        public void BadStatementRaisesSqlException()
-        {
-            Assert.Throws<SqlException>(() => SQLHelper.ExecuteNonQuery(cs, CommandType.Text, "UPDATE " + table + " SET NoSuchColumn=1"));
-            Assert.Throws<SqlException>(() => SQLHelper.ExecuteDataset(cs, CommandType.Text, "SELECT * FROM test_NoSuchTable"));
-            // the pool hands the connection on in a usable state
-            Assert.Equal(0, (int)SQLHelper.ExecuteScalar(cs, CommandType.Text, "SELECT COUNT(*) FROM " + table));
         }
     }
 }

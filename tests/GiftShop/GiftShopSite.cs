@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Enterprise.Tests.Support;
 using Enterprise.Tests.UPMS;
+using PRINENOR.Utils;
 using Xunit;
 
 namespace Enterprise.Tests.GiftShop
@@ -17,7 +18,7 @@ namespace Enterprise.Tests.GiftShop
         public static string NewMember()
         {
             string memberID = Upms.Unique("M");
-            Upms.Execute("INSERT INTO va_Members(MemberID,MemberName,MobileNo,Password,Status) VALUES(@p0,@p1,'13900000000',@p2,'1')", memberID, "会员" + memberID, Upms.Md5(Password));
+            Upms.Execute("INSERT INTO va_Members(MemberID,MemberName,MobileNo,Password,Status) VALUES(@p0,@p1,'13900000000',@p2,'1')", memberID, "会员" + memberID, SecurityHelper.Encrypt(Password, CryptProvider.MD5));
             return memberID;
         }
 

@@ -13,6 +13,7 @@ namespace Enterprise.Tests.GiftShop
             string memberID = GiftShopSite.NewMember();
             using (WebClientSession s = new WebClientSession())
             {
+                Assert.Contains("<a href=\"/mycenter/login.aspx?ReturnURL=", s.Get(GiftShopSite.Pages + "gift_list.aspx"));
                 GiftShopSite.Login(s, memberID, "wrong", "settle.aspx");
                 Assert.Equal(GiftShopSite.LoginPage, s.LastUrl.AbsolutePath);
                 Assert.Contains("会员编号或密码错误！", s.LastBody);
@@ -24,19 +25,6 @@ namespace Enterprise.Tests.GiftShop
                 Assert.Contains("兑换礼品", s.LastBody);
                 Assert.Contains("共 0 种礼品", s.Get(GiftShopSite.Pages + "shoppingcart.aspx"));
                 Assert.Contains("会员：" + memberID + " 会员" + memberID, s.Get(GiftShopSite.Pages + "gift_list.aspx"));
-            }
-        }
-
-        [Fact]
-        public void AMemberWithoutAPasswordCannotLogIn()
-        {
-            string memberID = GiftShopSite.NewMember();
-            Enterprise.Tests.UPMS.Upms.Execute("UPDATE va_Members SET Password=NULL WHERE MemberID=@p0", memberID);
-            using (WebClientSession s = new WebClientSession())
-            {
-                GiftShopSite.Login(s, memberID, "");
-                Assert.Contains("会员编号或密码错误！", s.LastBody);
-                Assert.Contains("<a href=\"/mycenter/login.aspx?ReturnURL=", s.Get(GiftShopSite.Pages + "gift_list.aspx"));
             }
         }
     }

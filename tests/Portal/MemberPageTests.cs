@@ -12,21 +12,21 @@ namespace Enterprise.Tests.Portal
     /// <summary>Job 8: the member login transfer (sign = AES(id|AES(password)|time)) and the registration redirect.</summary>
     public class MemberPageTests : PortalWeb
     {
-        private string NewMember(string mobileNo)
+        private MemberBasicInfo MemberInfo(string mobileNo)
         {
-            string memberID, err;
             MemberBasicInfo info = new MemberBasicInfo { MemberID = "m" + Tag, MemberName = "会员" + Tag, MobileNo = mobileNo, CardNo = mobileNo, Level_Code = "1", Status = "1", Password = SecurityHelper.Encrypt("pwd123", CryptProvider.MD5), Create_Date = DateTime.Now, Operate_Date = DateTime.Now };
             info.BirthDate = info.Got_MemberCard_Date = info.Last_Charge_Date = info.Last_Consume_Date = info.Last_Login_Date = DateHelper.NULL_DATE;
             info.Membership_ExpirationDate = new DateTime(9999, 12, 31);
+            return info;
+        }
+
+        private string NewMember(string mobileNo)
+        {
+            string memberID, err;
+            MemberBasicInfo info = MemberInfo(mobileNo);
             Assert.True(MemberAPI.Create(info, false, 0M, 5, null, null, null, null, out memberID, out err), err);
             Assert.Equal(info.MemberID, memberID);
-            Assert.False(MemberAPI.Create(info, false, 0M, 0, null, null, null, null, out memberID, out err));
-            Assert.Equal("该会员编号已经存在！", err);
-            string id = info.MemberID;
-            info.MemberID = "n" + Tag;
-            Assert.False(MemberAPI.Create(info, false, 0M, 0, null, null, null, null, out memberID, out err));
-            Assert.Equal("该手机号已经登记为会员！", err);
-            return id;
+            return memberID;
         }
 
         private static string Sign(string memberID, string password, DateTime time)
@@ -38,7 +38,16 @@ namespace Enterprise.Tests.Portal
         [Fact]
         public void AValidSignLogsTheMemberIn()
         {
-            string id = NewMember(NewMobileNo());
+            string mobileNo = NewMobileNo();
+            string id = NewMember(mobileNo);
+            // Create refuses the same member ID, and under another ID the same mobile number
+            string memberID, err;
+            MemberBasicInfo info = MemberInfo(mobileNo);
+            Assert.False(MemberAPI.Create(info, false, 0M, 0, null, null, null, null, out memberID, out err));
+            Assert.Equal("该会员编号已经存在！", err);
+            info.MemberID = "n" + Tag;
+            Assert.False(MemberAPI.Create(info, false, 0M, 0, null, null, null, null, out memberID, out err));
+            Assert.Equal("该手机号已经登记为会员！", err);
             Assert.Equal(5M, MemberAPI.GetEntity(id).Account_Points);
             using (WebClientSession s = new WebClientSession())
             {

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Reflection;
 using System.Text.RegularExpressions;
+using Enterprise.Tests.ShopCore;
 using Enterprise.Tests.Support;
 using PRINENOR.Utils;
 using PRINENOR.Modules.Portal.Core.Business.CM;
@@ -15,16 +15,8 @@ namespace Enterprise.Tests.Portal
     /// The portal pages (015/014/016) run in the site; their data is entered here as the program enters it:
     /// portal content through 013's business classes, shops and charge items (no writer in the project) by SQL.
     /// </summary>
-    public abstract class PortalWeb
+    public abstract class PortalWeb : ShopTestBase
     {
-        protected readonly string Tag = Guid.NewGuid().ToString("N").Substring(0, 8);
-        protected static readonly string Cs = Env.ConnectionString;
-
-        static PortalWeb()
-        {
-            typeof(PRINENOR.FX.Core.Config.DBConfig).GetField("_ConnectionString", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Cs);
-        }
-
         /// <summary>A shop of the given city (code = "S" + tag + suffix).</summary>
         protected string NewShop(string suffix, string cityCode, string cityName, string province = "测试省", string status = "1")
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using Enterprise.Tests.ShopCore;
+using Enterprise.Tests.UPMS;
 using PRINENOR.Modules.Portal.Core.Business.Commodity;
 using PRINENOR.Modules.Portal.Core.Models.Commodity;
 using PRINENOR.Utils;
@@ -154,7 +155,7 @@ namespace Enterprise.Tests.PortalCore
             Assert.False(bus.Add(new ProductInfo { Product_Code = "P" + Tag, Create_Date = DateTime.Now }, null, null, out err));
             Assert.Contains("相同编码", err);
             Assert.Equal(new List<int> { tagID }, new PRINENOR.Modules.Portal.Core.DataAccess.Commodity.Product().GetTagList(id));
-            Assert.Equal(other, Convert.ToInt32(Scalar("SELECT Related_Product_ID FROM va_Portal_RelatedProducts WHERE Product_ID=" + id)));
+            Assert.Equal(other, Convert.ToInt32(Upms.Scalar("SELECT Related_Product_ID FROM va_Portal_RelatedProducts WHERE Product_ID=" + id)));
 
             // images added to a product without a cover: the first becomes the cover
             Assert.True(bus.AddImages(new List<ProductImageInfo> { new ProductImageInfo { Product_ID = id, Product_Image = "b" + Tag + ".jpg", Upload_Date = DateTime.Now } }, out err), err);

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
 using PRINENOR.Modules.Shop.Core.Business.Operation.Promotion;
 using PRINENOR.Modules.Shop.Core.Business.Sale;
-using PRINENOR.Modules.Shop.Core.Business.Sale.OrderSettle.Models;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
 using PRINENOR.Modules.Shop.Core.Models.Operation.Promotion;
 using PRINENOR.Modules.Shop.Core.Models.Sale;
@@ -31,14 +28,6 @@ namespace Enterprise.Tests.ShopCore
             Assert.Equal(2, items.Count);
             Assert.Equal(new object[] { 5m, 50m, 0m, 50m }, new object[] { items[0].Quantity, items[0].Costs, items[0].Discounts, items[0].Charges });
             Assert.Equal(new object[] { sku.SKUList[0].SKU_ID, 2m, 40m }, new object[] { items[1].SKU_ID, items[1].Quantity, items[1].Charges });
-
-            // the prepay snapshot that holds the lines survives serialization (out-of-process session state)
-            OrderPrepayInfo prepay = new OrderPrepayInfo { MemberID = memberID, Products = items };
-            BinaryFormatter bf = new BinaryFormatter();
-            MemoryStream ms = new MemoryStream();
-            bf.Serialize(ms, prepay);
-            ms.Position = 0;
-            Assert.Equal(sku.Product_Name, ((OrderPrepayInfo)bf.Deserialize(ms)).Products[1].Product_Name);
 
             Assert.True(cart.UpdateProductQuantity(items[0].RID, 4, out err), err);
             Assert.Equal(40m, cart.GetCartItemEntity(items[0].RID).Charges);

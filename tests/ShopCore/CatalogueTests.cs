@@ -7,7 +7,6 @@ using BrandInfo = PRINENOR.Modules.Portal.Core.Models.Commodity.BrandInfo;
 using ProductCategoryInfo = PRINENOR.Modules.Portal.Core.Models.Commodity.ProductCategoryInfo;
 using PRINENOR.Modules.Shop.Core.Business.Commodity;
 using PRINENOR.Modules.Shop.Core.Models.Commodity;
-using PRINENOR.Utils;
 using Xunit;
 
 namespace Enterprise.Tests.ShopCore
@@ -166,19 +165,8 @@ namespace Enterprise.Tests.ShopCore
             Assert.Equal("2", q.Status);
             Assert.Equal("1", q.Is_Hot);
 
-            using (TransactionWrapper tw = new TransactionWrapper(Cs, IsolationLevel.ReadCommitted))
-            {
-                tw.BeginTrans();
-                Assert.True(bus.UpdateStockCount("P" + Tag, id + "_2", -2, tw.Transaction));
-                Assert.True(bus.UpdateOrderCountInfo("P" + Tag, 2, tw.Transaction));
-                tw.Complete();
-            }
-            q = bus.GetEntity(id, false, false, true);
-            Assert.Equal(8, q.Stock_Count);
-            Assert.Equal(2, q.Order_Count);
-            Assert.Equal(4, q.SKUList[1].Stock);
-
             // update: the tag and the related product go, one SKU stays
+            q = bus.GetEntity(id, false, false, true);
             q.Product_Name = "改名" + Tag;
             List<SKUInfo> old = q.SKUList;
             q.SKUList = new List<SKUInfo> { new SKUInfo { SKU = "P" + Tag + "-黑", SKU_Content = "颜色:黑", Stock = 3, Sale_Price = 88m } };

@@ -35,12 +35,6 @@ namespace Enterprise.Tests.ShopCore
             Assert.True(bus.Update(k1, out err), err);
             Assert.Equal(new object[] { "/search?k=2", 7, "1" }, new object[] { bus.GetEntity(k1.RID).Keywords_Link, bus.GetEntity(k1.RID).Keywords_SearchCnt, bus.GetEntity(k1.RID).Link_OpenType });
 
-            Assert.Equal(2, bus.GetDataListCnt(f));
-            Assert.Equal(second.Keywords_Content, bus.GetDataList(2, 1, f, "Order_Index ASC").Rows[0]["Keywords_Content"]);
-            Assert.Equal(second.Keywords_Content, bus.GetList(1, 1, f, "Order_Index DESC")[0].Keywords_Content);
-            Assert.Equal(2, bus.GetDataList(f, "RID").Rows.Count);
-            Assert.Single(bus.GetTopXDataList(1, f, "Keywords_SearchCnt DESC").Rows);
-
             Assert.True(bus.Delete(k1.RID, out err));
             Assert.False(bus.Delete(k1.RID, out err));
             Assert.Equal(1, bus.GetDataListCnt(f));

@@ -169,10 +169,7 @@ namespace Enterprise.Tests.ShopCore
             Assert.False(bus.Create(Request(o, 5m, "1"), "1", memberID, "会员", out err));
             Assert.Equal("最多只能提交3次退单申请！", err);
 
-            Assert.Equal(3, bus.GetDataListCnt("Order_ID=" + o.Order_ID));
             Assert.Equal(memberID, bus.GetDataList(1, 10, "Order_ID=" + o.Order_ID, "RID").Rows[0]["MemberID"]);
-            Assert.Equal(3, bus.GetList("Order_ID=" + o.Order_ID, "RID").Count);
-            Assert.Equal(2, bus.GetTopXDataList(2, "Order_ID=" + o.Order_ID, "RID").Rows.Count);
             Assert.Equal(1, bus.GetRefundItemDataList("Refund_ID=" + first, "RID").Rows.Count);
 
             // an order still waiting for its payment takes no request

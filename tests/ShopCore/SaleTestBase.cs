@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using Enterprise.Tests.UPMS;
 using PRINENOR.FX.Core.Config;
 using PRINENOR.Modules.Shop.Core.Business.Commodity;
 using PRINENOR.Modules.Shop.Core.Business.Operation.Promotion;
@@ -37,7 +38,7 @@ namespace Enterprise.Tests.ShopCore
 
         protected static decimal Member(string memberID, string column)
         {
-            return Convert.ToDecimal(Scalar("SELECT " + column + " FROM va_Members WHERE MemberID='" + memberID + "'"));
+            return Convert.ToDecimal(Upms.Scalar("SELECT " + column + " FROM va_Members WHERE MemberID='" + memberID + "'"));
         }
 
         /// <summary>A product with stock; with a SKU, the SKU holds the same stock and price.</summary>

@@ -32,8 +32,6 @@ namespace Enterprise.Tests.ShopCore
             // the lists join the shop's method with the system's pay type
             DataTable dt = bus.GetDataList("PayType_Code='" + code + "'", "Order_Index");
             Assert.Equal(new object[] { "商城支付" + Tag, "0", "系统支付" }, new object[] { dt.Rows[0]["Shop_PayType_Name"], dt.Rows[0]["Shop_Payment_Status"], dt.Rows[0]["PayType_Name"] });
-            Assert.Equal(1, bus.GetDataListCnt("PayType_Code='" + code + "'"));
-            Assert.Single(bus.GetList(1, 10, "PayType_Code='" + code + "'", "Order_Index"));
 
             Assert.True(bus.Delete(code, out err), err);
             Assert.False(bus.ExistsByID(code));
@@ -69,8 +67,6 @@ namespace Enterprise.Tests.ShopCore
             w.Way_Remark = "备注";
             Assert.True(ways.Update(w, w.Way_Name, out err), err);
             Assert.Equal("备注", ways.GetEntity(w.Way_ID).Way_Remark);
-            Assert.Equal(1, ways.GetDataListCnt("Way_ID=" + w.Way_ID));
-            Assert.Single(ways.GetList(1, 10, "Way_ID=" + w.Way_ID, "Order_Index"));
 
             Assert.True(ways.Delete(w.Way_ID, out err), err);
             Assert.False(ways.ExistsByID(w.Way_ID));

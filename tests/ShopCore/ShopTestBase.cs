@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Web;
 using System.Web.Hosting;
 using Enterprise.Tests.Support;
+using Enterprise.Tests.UPMS;
 using PRINENOR.Utils;
 
 namespace Enterprise.Tests.ShopCore
@@ -36,14 +37,9 @@ namespace Enterprise.Tests.ShopCore
             public override string MapPath(string virtualPath) { return Path.Combine(Env.Root, virtualPath.TrimStart('/')); }
         }
 
-        protected static object Scalar(string sql)
-        {
-            return SQLHelper.ExecuteScalar(Cs, CommandType.Text, sql);
-        }
-
         protected static int Count(string sql)
         {
-            return Convert.ToInt32(Scalar(sql));
+            return Convert.ToInt32(Upms.Scalar(sql));
         }
 
         /// <summary>Creates a file (and its folder) under the site root, as an upload would leave it.</summary>

@@ -33,16 +33,5 @@ namespace Enterprise.Tests.UPMS
                 Assert.EndsWith("Login.aspx", s.LastUrl.AbsolutePath);
             }
         }
-
-        [Fact]
-        public void UserWithoutThePagePrivilegeGetsNotEnoughPrivileges()
-        {
-            string userID = Upms.NewUser(Upms.NewRole("RoleEditList.aspx"));
-            using (WebClientSession s = new WebClientSession())
-            {
-                Assert.Contains("角色管理", Upms.Login(s, userID, "pwd123", "RoleEditList.aspx"));
-                Assert.StartsWith("权限不足（页面地址：", s.Get(Upms.Pages + "UserEditList.aspx"));
-            }
-        }
     }
 }

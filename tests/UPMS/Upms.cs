@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using System.Text.RegularExpressions;
 using Enterprise.Tests.Support;
 using PRINENOR.Utils;
@@ -67,14 +64,6 @@ namespace Enterprise.Tests.UPMS
             throw new Exception("no button " + caption + " in a row with " + rowText);
         }
 
-        /// <summary>The __doPostBack target of a link button or auto-post-back control named like id.</summary>
-        public static string PostBackTarget(string html, string idPart)
-        {
-            Match m = Regex.Match(html, "__doPostBack\\(&#39;([^&]*" + Regex.Escape(idPart) + ")&#39;");
-            Assert.True(m.Success, "no post-back target " + idPart);
-            return m.Groups[1].Value;
-        }
-
         public static object Scalar(string sql, params object[] values)
         {
             return SQLHelper.ExecuteScalar(Env.ConnectionString, CommandType.Text, sql, Params(values));
@@ -120,7 +109,7 @@ namespace Enterprise.Tests.UPMS
             string shop, employee = NewEmployee(out shop);
             string userID = "u" + employee;
             Execute("INSERT INTO ys_UPMS_Users(UserID,Password,Nickname,Email,CreateTime,Remark,LastLoginTime,LastLoginIP,LoginCount,[State],EmployeeNo,ShopPriv) "
-                + "VALUES(@p0,@p1,'','','2026-01-01','','1900-01-01','',0,1,@p2,'1')", userID, Md5("pwd123"), employee);
+                + "VALUES(@p0,@p1,'','','2026-01-01','','1900-01-01','',0,1,@p2,'1')", userID, SecurityHelper.Encrypt("pwd123", CryptProvider.MD5), employee);
             Execute("INSERT INTO ys_UPMS_User_R_Role(UserID,RoleID) VALUES(@p0,@p1)", userID, roleID);
             return userID;
         }
@@ -157,23 +146,12 @@ namespace Enterprise.Tests.UPMS
             return Convert.ToString(Scalar("SELECT " + column + " FROM ys_UPMS_Privileges WHERE PrivilegeID=@p0", privilegeID));
         }
 
-        public static string Md5(string text)
-        {
-            using (MD5 md5 = MD5.Create())
-                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "");
-        }
-
         public static Dictionary<string, string> Fields(params string[] pairs)
         {
             Dictionary<string, string> d = new Dictionary<string, string>();
             for (int i = 0; i < pairs.Length; i += 2)
                 d[pairs[i]] = pairs[i + 1];
             return d;
-        }
-
-        public static string Decode(string html)
-        {
-            return WebUtility.HtmlDecode(html);
         }
     }
 }

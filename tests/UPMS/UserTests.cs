@@ -1,5 +1,6 @@
 using System.Text.RegularExpressions;
 using Enterprise.Tests.Support;
+using PRINENOR.Utils;
 using Xunit;
 
 namespace Enterprise.Tests.UPMS
@@ -89,7 +90,7 @@ namespace Enterprise.Tests.UPMS
                 s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx");
                 body = s.PostBack(Upms.Fields("txtUserID", userID, "txtPassword", "p1", RoleBox(body, "cklRoles", RoleName(role)), role.ToString()), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
-                Assert.Equal(Upms.Md5("p1"), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
+                Assert.Equal(SecurityHelper.Encrypt("p1", CryptProvider.MD5), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
 
                 body = s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx?UserID=" + userID);
                 body = Upms.PostBackWithout(s, RoleBox(body, "cklRoles", RoleName(role)), Upms.Fields(RoleBox(body, "cklRoles", RoleName(role2)), role2.ToString()), "btnSubmit");
@@ -140,7 +141,7 @@ namespace Enterprise.Tests.UPMS
                 Assert.Equal("原密码不正确！", Upms.Alert(u.PostBack(Upms.Fields("txtPassword", "bad", "txtNewPassword", "n2", "txtReNewPassword", "n2"), "btnSubmit")));
                 Assert.Equal("密码已修改！", Upms.Alert(u.PostBack(Upms.Fields("txtPassword", "pwd123", "txtNewPassword", "n2", "txtReNewPassword", "n2"), "btnSubmit")));
             }
-            Assert.Equal(Upms.Md5("n2"), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
+            Assert.Equal(SecurityHelper.Encrypt("n2", CryptProvider.MD5), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
         }
     }
 }

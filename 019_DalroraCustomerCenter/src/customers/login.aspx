@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Dalrora.CustomerCenter.customers.login" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Dalrora.CustomerCenter.customers.login" %>
 <!DOCTYPE html>
 <html>
 <head>

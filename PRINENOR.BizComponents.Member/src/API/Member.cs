@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using PRINENOR.Utils;
 using PRINENOR.FX.Core.Config;
 using PRINENOR.BizComponents.Member.Entities.Models;
+using DataList = PRINENOR.BizComponents.SystemBasic.DataInterface.DataList;
 using PayType = PRINENOR.BizComponents.SystemBasic.Entities.Enums.Payment.PayType;
 
 namespace PRINENOR.BizComponents.Member.API
@@ -15,8 +16,6 @@ namespace PRINENOR.BizComponents.Member.API
     {
         private const string CODE_PATH = "BizComponents.Member.API.Member.";
 
-        private const string SQL_GET_ENTITY = "SELECT * FROM va_Members WHERE MemberID=@MemberID";
-        private const string SQL_GET_BASICINFO = "SELECT MemberID,MemberName,Account_Balance FROM va_Members WHERE MemberID=@MemberID";
         private const string SQL_UPDATE_BALANCE = "UPDATE va_Members SET Account_Balance=Account_Balance+@Amount WHERE MemberID=@MemberID";
         private const string SQL_GET_BALANCE = "SELECT Account_Balance FROM va_Members WHERE MemberID=@MemberID";
         private const string SQL_INSERT_ACCOUNTBOOK = "INSERT INTO va_Member_AccountBooks(MemberID,Operate_Amount,Balance,Operate_Date,Operator_Code,Operator_Name,Shop_Code,Shop_Name,Summary)VALUES(@MemberID,@Operate_Amount,@Balance,@Operate_Date,@Operator_Code,@Operator_Name,@Shop_Code,@Shop_Name,@Summary)";
@@ -33,14 +32,13 @@ namespace PRINENOR.BizComponents.Member.API
             try
             {
                 MemberBasicInfo entity = new MemberBasicInfo();
-                DataTable dt = SQLHelper.ExecuteDataset(DBConfig.ConnectionString, CommandType.Text, SQL_GET_ENTITY, SQLHelper.MakeInParam("@MemberID", SqlDbType.VarChar, memberID)).Tables[0];
-                if (dt.Rows.Count == 0)
+                DataRow dr = DataList.GetRow("va_Members", "MemberID", memberID);
+                if (dr == null)
                     return entity;
 
-                DataRow dr = dt.Rows[0];
                 foreach (System.Reflection.PropertyInfo prop in typeof(MemberBasicInfo).GetProperties())
                 {
-                    if (!dt.Columns.Contains(prop.Name))
+                    if (!dr.Table.Columns.Contains(prop.Name))
                         continue;
                     object value = dr[prop.Name];
                     if (prop.PropertyType == typeof(DateTime))
@@ -72,18 +70,8 @@ namespace PRINENOR.BizComponents.Member.API
             errorMsg = null;
             try
             {
-                decimal balance = 0;
-                using (SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, SQL_GET_BASICINFO, SQLHelper.MakeInParam("@MemberID", SqlDbType.VarChar, transactionInfo.MemberID)))
-                {
-                    if (dr.Read())
-                    {
-                        memberInfo = new MemberBasicInfo();
-                        memberInfo.MemberID = dr["MemberID"].ToString();
-                        memberInfo.MemberName = dr["MemberName"].ToString();
-                        balance = Convert.ToDecimal(dr["Account_Balance"]);
-                    }
-                }
-                if (memberInfo == null)
+                memberInfo = GetEntity(transactionInfo.MemberID);
+                if (memberInfo.MemberID == "")
                 {
                     errorMsg = "会员不存在！";
                     return false;
@@ -95,7 +83,7 @@ namespace PRINENOR.BizComponents.Member.API
                     if (payment.PayType_Code == PayType.AccountPay.ToString("d"))
                         accountPayAmount += payment.PayAmount;
                 }
-                if (accountPayAmount > balance)
+                if (accountPayAmount > memberInfo.Account_Balance)
                 {
                     errorMsg = "会员账户余额不足！";
                     return false;

@@ -18,8 +18,6 @@ namespace PRINENOR.BizComponents.SystemBasic.DataInterface
             DataRow dr = DataList.GetRow("va_Employees", "Employee_Code", employeeCode);
             if (dr != null)
             {
-                entity.Employee_Code = dr["Employee_Code"].ToString();
-                entity.Employee_Name = dr["Employee_Name"].ToString();
                 entity.Shop_Code = dr["Shop_Code"].ToString();
             }
             return entity;

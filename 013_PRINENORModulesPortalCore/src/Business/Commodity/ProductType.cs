@@ -112,12 +112,14 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
 
             try
             {
-                //删除类型及其品牌对照关系、属性（规格）和属性值
+                //删除类型，再删除其品牌对照关系、属性（规格）和属性值
+                if (!productTypeObj.Delete(type_ID))
+                    return false;
                 System.Data.SqlClient.SqlParameter typeParam = PRINENOR.Utils.SQLHelper.MakeInParam("@ProductType_ID", SqlDbType.Int, type_ID);
                 PRINENOR.Utils.SQLHelper.ExecuteNonQuery(DBConfig.ConnectionString, CommandType.Text, "DELETE FROM " + DBConfig.Tb_Prefix + "Brands_VS_ProductTypes WHERE ProductType_ID=@ProductType_ID;"
                     + "DELETE FROM " + DBConfig.Tb_Prefix + "AttributeValues WHERE Attribute_ID IN (SELECT Attribute_ID FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID);"
                     + "DELETE FROM " + DBConfig.Tb_Prefix + "Attributes WHERE ProductType_ID=@ProductType_ID", typeParam);
-                return productTypeObj.Delete(type_ID);
+                return true;
             }
             catch (Exception ex)
             {

@@ -1,1 +1,1 @@
-<%@ Page Language="C#" AutoEventWireup="true" ContentType="application/json" Inherits="Dalrora.CustomerCenter.support.yst.contactinfo_json" %>{"Phone":"","Email":"","SiteUrl":""}
+<%@ Page Language="C#" AutoEventWireup="true" ContentType="application/json" Inherits="Dalrora.CustomerCenter.support.yst.contactinfo_json" %>{}

@@ -10,12 +10,8 @@ namespace PRINENOR.BizComponents.SystemBasic.Entities.Enums.Payment
         /// </summary>
         AccountPay = 1,
         /// <summary>
-        /// 在线支付
+        /// 在线支付（网上银行支付）
         /// </summary>
-        OnlinePay = 2,
-        /// <summary>
-        /// 网上银行支付（OnlinePay 的其它叫法）
-        /// </summary>
-        OnlineBankingPayment = OnlinePay
+        OnlineBankingPayment = 2
     }
 }

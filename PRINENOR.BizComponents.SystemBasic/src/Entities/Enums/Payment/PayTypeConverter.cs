@@ -16,7 +16,7 @@ namespace PRINENOR.BizComponents.SystemBasic.Entities.Enums.Payment
             {
                 case PayType.AccountPay:
                     return "账户余额支付";
-                case PayType.OnlinePay:
+                case PayType.OnlineBankingPayment:
                     return "在线支付";
                 default:
                     return value;
