@@ -74,7 +74,7 @@ namespace PRINENOR.FX.Maintenance
                 PRINENOR.Utils.ExcelHelper.ExportToExcel_AspNet(dt.TableName, dtList, 
                     string.Empty);
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 lblActResult.Text = "导出失败：" + ex.Message;
                 lblActResult.ForeColor = System.Drawing.Color.Red;

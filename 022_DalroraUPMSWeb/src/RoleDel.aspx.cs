@@ -47,7 +47,7 @@ namespace Dalrora.UPMS.Web
                     
                 }
             }
-            catch
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 JsHelper.Alert_Back("删除失败！");
             }

@@ -51,7 +51,7 @@ namespace Dalrora.UPMS.Web
                     Response.Redirect("UserEditList.aspx?Page=" + Request.QueryString["Page"], true);
                 }
             }
-            catch
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 JsHelper.Alert_Back("删除失败！");
             } 

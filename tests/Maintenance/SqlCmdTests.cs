@@ -24,6 +24,7 @@ namespace Enterprise.Tests.Maintenance
 
                 string excel = s.PostBack(Upms.Fields(), "btnExport").Replace("ss:", "");
                 Assert.StartsWith("<?xml", excel);
+                Assert.EndsWith("</Workbook>", excel);
                 Assert.Contains("xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\"", excel);
                 Assert.Contains("<Row><Cell><Data Type=\"String\">ConfigKey</Data></Cell><Cell><Data Type=\"String\">ConfigValue</Data></Cell></Row>", excel);
                 Assert.Contains("<Row><Cell><Data Type=\"String\">SYSTEM_RUN_MODE</Data></Cell><Cell><Data Type=\"String\">2</Data></Cell></Row>", excel);

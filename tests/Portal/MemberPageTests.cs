@@ -65,7 +65,7 @@ namespace Enterprise.Tests.Portal
             string id = NewMember(NewMobileNo());
             using (WebClientSession s = new WebClientSession())
             {
-                Assert.StartsWith("时间戳无效！", s.Get("portal/member_logintrans.aspx?memberid=" + id + "&sign=" + Sign(id, "pwd123", DateTime.Now.AddMinutes(-10))));
+                Assert.Equal("时间戳无效！<br /><hr /><a href='/mycenter/login.aspx'>返回登录页</a>", s.Get("portal/member_logintrans.aspx?memberid=" + id + "&sign=" + Sign(id, "pwd123", DateTime.Now.AddMinutes(-10))));
                 Assert.StartsWith("密码错误！", s.Get("portal/member_logintrans.aspx?memberid=" + id + "&sign=" + Sign(id, "wrong", DateTime.Now)));
                 Assert.StartsWith("签名信息无效！", s.Get("portal/member_logintrans.aspx?memberid=other&sign=" + Sign(id, "pwd123", DateTime.Now)));
                 Assert.StartsWith("参数[sign]的值无效！", s.Get("portal/member_logintrans.aspx?memberid=" + id));

@@ -94,11 +94,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                 Session["MEMBER_LOGININFO"] = memberInfo;
                 Response.Redirect("/mycenter/default.aspx", true);
             }
-            catch (System.Threading.ThreadAbortException)
-            {
-
-            }
-            catch (System.Exception ex)
+            catch (System.Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 this.ShowError("发生异常了：" + ex.Message);
             }

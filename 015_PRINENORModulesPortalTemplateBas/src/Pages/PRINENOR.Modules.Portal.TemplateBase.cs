@@ -1014,10 +1014,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                     Response.End();
                 }
             }
-            catch (System.Threading.ThreadAbortException)
-            {
-            }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
             {
                 Response.Write("加载广告信息失败：" + ex.Message);
                 Response.End();
