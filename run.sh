@@ -67,6 +67,9 @@ http {
         listen 127.0.0.1:$SITE_PORT;
         root $ROOT;
         index default.aspx index.aspx;
+        # IIS sends the responseEncoding of Web.config as the pages' charset
+        charset utf-8;
+        charset_types application/json;
         location / {
             include /etc/nginx/fastcgi_params;
             fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;

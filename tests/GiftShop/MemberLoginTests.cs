@@ -26,6 +26,12 @@ namespace Enterprise.Tests.GiftShop
                 Assert.Contains("共 0 种礼品", s.Get(GiftShopSite.Pages + "shoppingcart.aspx"));
                 Assert.Contains("会员：" + memberID + " 会员" + memberID, s.Get(GiftShopSite.Pages + "gift_list.aspx"));
             }
+            using (WebClientSession s = new WebClientSession())
+            {
+                s.Get(GiftShopSite.LoginPage);
+                s.PostBack(new Dictionary<string, string> { { "txtMemberID", memberID }, { "txtPassword", GiftShopSite.Password } }, "btnSubmit");
+                Assert.Equal("/portal/default.aspx", s.LastUrl.AbsolutePath);
+            }
         }
     }
 }

@@ -66,7 +66,9 @@ namespace Enterprise.Tests.Portal
 
             using (WebClientSession s = new WebClientSession())
             {
-                string home = s.Get("portal/default.aspx");
+                string home = s.Get("");
+                Assert.Equal("/portal/default.aspx", s.LastUrl.AbsolutePath);
+                Assert.Equal("text/html; charset=utf-8", s.LastContentType);
                 Assert.Contains("<a href=\"/portal/" + Tag + "\" target=\"_self\">电脑导航" + Tag + "</a>", home);
                 Assert.DoesNotContain("手机导航" + Tag, home);
                 Assert.Contains("<div class=\"ad\">\n<a href=\"/portal/ad_click.aspx?adID=" + ad.Ad_ID + "\" target=\"_blank\">在投" + Tag + "</a>", home);

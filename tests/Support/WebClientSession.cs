@@ -14,6 +14,7 @@ namespace Enterprise.Tests.Support
         public string LastBody { get; private set; }
         public Uri LastUrl { get; private set; }
         public HttpStatusCode LastStatus { get; private set; }
+        public string LastContentType { get; private set; }
 
         public WebClientSession()
         {
@@ -101,6 +102,7 @@ namespace Enterprise.Tests.Support
             LastStatus = resp.StatusCode;
             LastUrl = resp.RequestMessage.RequestUri;
             LastBody = resp.Content.ReadAsStringAsync().Result;
+            LastContentType = resp.Content.Headers.ContentType?.ToString();
             return LastBody;
         }
 
