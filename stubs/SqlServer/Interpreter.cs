@@ -197,6 +197,7 @@ sealed class Session : IDisposable
         progress = _ => Cancelled() ? 1 : 0;
         raw.sqlite3_progress_handler(Db.Handle, 50000, progress, null);
         Db.Run($"CREATE TABLE IF NOT EXISTS {ObjectsTable} (name TEXT PRIMARY KEY COLLATE NOCASE, type TEXT NOT NULL, source TEXT NOT NULL)");
+        foreach (var row in Db.Run($"SELECT name, source FROM {ObjectsTable} WHERE type = 'SN'").Rows) Parser.Synonyms[(string)row[0]] = (string)row[1];
         Functions.Register(Db.Connection);
         var c = Db.Connection;
         c.CreateFunction("tsql_identity", (object[] a) => { long id = raw.sqlite3_last_insert_rowid(Db.Handle); return id == 0 ? null : (object)id; }, false);
@@ -655,6 +656,7 @@ sealed class Session : IDisposable
             throw new TsqlException(208, $"Invalid object name '{s.Name}'.");
         Db.Run($"INSERT OR REPLACE INTO {ObjectsTable} (name, type, source) VALUES (@n, @t, @s)",
             p => p switch { "@n" => s.Name, "@t" => s.Kind, _ => s.Source });
+        if (s.Kind == "SN") Parser.Synonyms[s.Name] = s.Source;
         if (s.Kind == "FN")
         {
             Interlocked.Increment(ref FunctionsVersion);

@@ -39,7 +39,7 @@ sealed class ExecStmt : Stmt
     public List<(string Name, string Value, bool Output)> Args = new();   // Value null = DEFAULT
 }
 
-sealed class RoutineStmt : Stmt { public string Name, Kind, Source; public bool Create, Alter; }   // Kind: P or FN
+sealed class RoutineStmt : Stmt { public string Name, Kind, Source; public bool Create, Alter; }   // Kind: P, FN or SN (synonym, Source: its table)
 sealed class DropRoutineStmt : Stmt { public List<string> Names = new(); public string Kind; public bool IfExists; }
 
 /// <summary>A parsed stored procedure or scalar function.</summary>
@@ -386,6 +386,12 @@ sealed partial class Parser
             if (AcceptKw("WITH")) Name();
             ExpectKw("AS");
             return Sql($"CREATE VIEW {Q(v)} AS {Query()}", 0);
+        }
+        if (AcceptKw("SYNONYM"))
+        {
+            string n = ObjectName();
+            ExpectKw("FOR");
+            return new RoutineStmt { Name = n, Kind = "SN", Source = ObjectName(), Create = true };
         }
         if (AcceptKw("SCHEMA") || AcceptKw("DATABASE")) { while (!AtEnd && !Op(";") && !IsStatementStart()) pos++; return new NoopStmt(); }
         throw Unsupported("CREATE " + Cur.Text);

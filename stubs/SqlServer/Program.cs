@@ -13,7 +13,8 @@
 //    CLUSTERED, WITH (...), ON [PRIMARY], TEXTIMAGE_ON, COLLATE and FOREIGN KEY/REFERENCES are accepted (FKs not enforced).
 //  - ALTER TABLE ADD column | ADD [CONSTRAINT x] DEFAULT v FOR col | ADD PRIMARY KEY/UNIQUE (a unique index) | DROP COLUMN;
 //    CREATE [UNIQUE] INDEX, CREATE VIEW, DROP TABLE/VIEW/INDEX/PROCEDURE/FUNCTION [IF EXISTS], TRUNCATE TABLE,
-//    #temp tables, SELECT ... INTO, SET IDENTITY_INSERT (explicit identity values are always allowed).
+//    #temp tables, SELECT ... INTO, SET IDENTITY_INSERT (explicit identity values are always allowed);
+//    CREATE SYNONYM name FOR table (kept in __tsql_objects; queries and DML on the name use the table).
 //  - SELECT [DISTINCT] [TOP n|(expr)] with INNER/LEFT/RIGHT/FULL/CROSS and comma joins, derived tables, subqueries,
 //    IN/EXISTS/BETWEEN/LIKE, CASE, GROUP BY/HAVING, UNION [ALL]/EXCEPT/INTERSECT, ROW_NUMBER()/RANK() OVER (...),
 //    WITH cte, OFFSET/FETCH; INSERT VALUES/SELECT; UPDATE and DELETE, also with FROM/JOIN; WITH (NOLOCK) is ignored.

@@ -1,5 +1,6 @@
 // SqlServer stand-in (a stand-in for Microsoft SQL Server, see Program.cs): translates T-SQL statements to SQLite.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -235,6 +236,10 @@ sealed partial class Parser
         return tokens[pos++].Text;
     }
 
+    /// <summary>Synonyms (CREATE SYNONYM name FOR table, kept in __tsql_objects): name -> table.</summary>
+    public static readonly ConcurrentDictionary<string, string> Synonyms = new(StringComparer.OrdinalIgnoreCase);
+    static string BaseTable(string name) => Synonyms.TryGetValue(name, out string table) ? table : name;
+
     /// <summary>[db.][schema.]name: returns the last part (schemas are dropped).</summary>
     public string ObjectName() => ObjectName(out _);
 
@@ -269,7 +274,7 @@ sealed partial class Parser
         ["INFORMATION_SCHEMA.TABLES"] = "SELECT 'Enterprise' AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'table' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE "
             + "FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%' AND name <> '__tsql_objects'",
         ["INFORMATION_SCHEMA.COLUMNS"] = Columns,
-        ["INFORMATION_SCHEMA.ROUTINES"] = "SELECT name AS ROUTINE_NAME, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE FROM __tsql_objects",
+        ["INFORMATION_SCHEMA.ROUTINES"] = "SELECT name AS ROUTINE_NAME, CASE type WHEN 'P' THEN 'PROCEDURE' ELSE 'FUNCTION' END AS ROUTINE_TYPE FROM __tsql_objects WHERE type <> 'SN'",
     };
 
     public SqlType TypeName()
@@ -939,7 +944,7 @@ sealed partial class Parser
 
     string TableSource(List<Source> sources)
     {
-        string sql, table = null;
+        string sql, table = null, synonym = null;
         if (Op("("))
         {
             pos++;
@@ -952,6 +957,7 @@ sealed partial class Parser
         {
             table = ObjectName(out string schema);
             if (Op("(")) throw Unsupported("table-valued functions");
+            if (Synonyms.TryGetValue(table, out string baseTable)) { synonym = table; table = baseTable; }
             sql = Q(table);
             if (Catalog.TryGetValue(schema is null or "dbo" ? table : schema + "." + table, out string view))
             {
@@ -965,6 +971,7 @@ sealed partial class Parser
         if (AcceptKw("AS") || Cur.IsName) alias = Name();
         if (alias != null && Op("(") && table == null) throw Unsupported("derived table column lists");
         SkipTableHints();
+        alias ??= synonym;      // synonym.column still names the base table's column
         if (alias != null) sql += " AS " + Q(alias);
         sources?.Add(new Source { Table = table, Alias = alias ?? table });
         return sql;
@@ -996,7 +1003,7 @@ sealed partial class Parser
     {
         ExpectKw("INSERT");
         AcceptKw("INTO");
-        string table = ObjectName();
+        string table = BaseTable(ObjectName());
         SkipTableHints();
         var sb = new StringBuilder("INSERT INTO " + Q(table));
         if (Op("(") && !(Peek().Is("SELECT") || Peek().Is("WITH")))
@@ -1030,7 +1037,7 @@ sealed partial class Parser
     {
         ExpectKw("UPDATE");
         if (Kw("TOP")) throw Unsupported("UPDATE TOP");
-        string target = ObjectName();
+        string target = BaseTable(ObjectName());
         SkipTableHints();
         ExpectKw("SET");
         var sets = new List<(string col, string expr)>();
@@ -1074,7 +1081,7 @@ sealed partial class Parser
         ExpectKw("DELETE");
         if (Kw("TOP")) throw Unsupported("DELETE TOP");
         AcceptKw("FROM");
-        string target = ObjectName();
+        string target = BaseTable(ObjectName());
         SkipTableHints();
         if (Kw("OUTPUT")) throw Unsupported("OUTPUT clause");
         string from = null, where = null;

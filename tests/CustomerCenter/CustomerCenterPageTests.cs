@@ -9,11 +9,11 @@ using Xunit;
 
 namespace Enterprise.Tests.CustomerCenter
 {
-    /// <summary>019 customer centre pages over HTTP: login, customer list with delete, a customer's shops, the news feed.</summary>
+    /// <summary>019 customer centre pages over HTTP: login, customer list with delete, the news feed (its shops page: ProductStatTests).</summary>
     public class CustomerCenterPageTests
     {
         private const string Dir = "019_DalroraCustomerCenter/src/";
-        private const string Password = "<login-password>"; // the literal in customers/login.aspx.cs
+        internal const string Password = "<login-password>"; // the literal in customers/login.aspx.cs
         private readonly string cs = Env.ConnectionString;
         private readonly string tag = Guid.NewGuid().ToString("N").Substring(0, 8);
 
@@ -45,7 +45,7 @@ namespace Enterprise.Tests.CustomerCenter
             return (int)SQLHelper.ExecuteScalar(cs, CommandType.Text, sql, SQLHelper.MakeInParam("@ID", SqlDbType.Int, id));
         }
 
-        private static void Login(WebClientSession web, string password)
+        internal static void Login(WebClientSession web, string password)
         {
             web.Get(Dir + "customers/login.aspx");
             web.PostBack(new Dictionary<string, string> { { "txtPassword", password } }, "btnLogin");
@@ -97,27 +97,6 @@ namespace Enterprise.Tests.CustomerCenter
             Assert.Equal(0, Count("SELECT COUNT(*) FROM va_ZenraLix_Customers WHERE RID=@ID", olderID));
             Assert.Equal(0, Count("SELECT COUNT(*) FROM va_ZenraLix_CustomerShops WHERE Customer_ID=@ID", olderID));
             Assert.Equal(1, Count("SELECT COUNT(*) FROM va_ZenraLix_CustomerShops WHERE Customer_ID=@ID", newerID));
-        }
-
-        [Fact]
-        public void ShopsPageListsOnlyThatCustomersShops()
-        {
-            int mine = AddCustomer("客户甲" + tag), other = AddCustomer("客户乙" + tag);
-            AddShop(mine, "甲一店" + tag);
-            AddShop(mine, "甲二店" + tag);
-            AddShop(other, "乙一店" + tag);
-
-            using (WebClientSession web = new WebClientSession())
-            {
-                string body = web.Get(Dir + "customers/customer_shops.aspx?customerid=" + mine);
-                Assert.True(body.IndexOf("甲二店" + tag) >= 0 && body.IndexOf("甲二店" + tag) < body.IndexOf("甲一店" + tag), "newest first");
-                Assert.DoesNotContain("乙一店" + tag, body);
-
-                // a customer id that is no number lists nothing
-                body = web.Get(Dir + "customers/customer_shops.aspx?customerid=x" + mine);
-                Assert.Equal(System.Net.HttpStatusCode.OK, web.LastStatus);
-                Assert.DoesNotContain("甲一店" + tag, body);
-            }
         }
 
         [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Enterprise.Tests.CustomerCenter
 {
-    /// <summary>020 product-stat collector: the two POST endpoints an installed product's admin entry page calls.</summary>
+    /// <summary>020 product-stat collector: the two POST endpoints an installed product's admin entry page calls, and what they gather in 019's pages.</summary>
     public class ProductStatTests
     {
         private const string Dir = "020_DalroraProductStat/src/";
@@ -70,6 +70,24 @@ namespace Enterprise.Tests.CustomerCenter
                 Assert.NotEqual(old, rid);
                 Assert.Equal(0, (int)Scalar("SELECT COUNT(*) FROM va_ValnonorMember_Customers WHERE RID=@ID", old));
                 Assert.Equal(0, (int)Scalar("SELECT COUNT(*) FROM va_ValnonorMember_Customers_Shops WHERE Customer_ID=@ID", old));
+            }
+        }
+
+        [Fact]
+        public void RegisteredCompanyIsListedWithItsShopsInTheCustomerCentre()
+        {
+            string name = "绍兴测试公司" + tag;
+            using (WebClientSession web = new WebClientSession())
+            {
+                int rid = Register(web, name);
+                Assert.Equal("ok", web.Post(Dir + "post_customershops.aspx?customerid=" + rid, new Dictionary<string, string> {
+                    { "shopName", "一店" + tag + "|二店" + tag }, { "shopPhone", "111|222" }, { "shopAddress", "中山路1号|解放路2号" } }));
+
+                CustomerCenterPageTests.Login(web, CustomerCenterPageTests.Password);
+                Assert.Contains(name, web.LastBody);
+                Assert.Contains("customer_shops.aspx?customerid=" + rid, web.LastBody);
+                string body = web.Get("019_DalroraCustomerCenter/src/customers/customer_shops.aspx?customerid=" + rid);
+                Assert.True(body.IndexOf("二店" + tag) >= 0 && body.IndexOf("二店" + tag) < body.IndexOf("一店" + tag), "newest first");
             }
         }
 
