@@ -143,10 +143,10 @@ namespace Dalrora.UPMS.Components
         /// <summary>
         /// 获取用户总数
         /// </summary>
-        public static int GetUserDataListCnt()
+        public static int GetUserDataListCnt(string shopCode)
         {
             DAL.User userDAL = new DAL.User();
-            return userDAL.GetUserDataListCnt();
+            return userDAL.GetUserDataListCnt(shopCode);
         }
 
         /// <summary>

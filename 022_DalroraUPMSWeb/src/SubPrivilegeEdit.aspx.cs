@@ -105,8 +105,9 @@ namespace Dalrora.UPMS.Web
 		private void InitPage()
 		{
 			// Only the parent itself goes into the dropdown here, so a new item defaults to
-			// sitting directly under ParentID. GetPrivilegeRow returning null for an unknown
-			// ParentID would throw on the indexer.
+			// sitting directly under ParentID; the edit branch refills it with the pages for a
+			// button. GetPrivilegeRow returning null for an unknown ParentID would throw on the
+			// indexer.
 			DataRow drPrivileges = Dalrora.UPMS.Components.Privilege.GetPrivilegeRow(parentID);
 			ListItem li = new ListItem();
 			li.Text		= drPrivileges["PrivilegeName"].ToString();
@@ -140,15 +141,16 @@ namespace Dalrora.UPMS.Web
 					// Each FindByValue returns null when the stored value has no matching item.
 					// The empty catch then leaves that control with no selection instead of
 					// failing the page.
-					ddlPrivilegeList.ClearSelection();
-					ddlPrivilegeList.Items.FindByValue(drPrivilege["ParentID"].ToString()).Selected = true;
+					rbnPrivilegeType.ClearSelection();
+					rbnPrivilegeType.Items.FindByValue(drPrivilege["PrivilegeType"].ToString()).Selected = true;
+					rbnPrivilegeType_SelectedIndexChanged(null, null);
 				}
 				catch {}
 
 				try
 				{
-					rbnPrivilegeType.ClearSelection();
-					rbnPrivilegeType.Items.FindByValue(drPrivilege["PrivilegeType"].ToString()).Selected = true;
+					ddlPrivilegeList.ClearSelection();
+					ddlPrivilegeList.Items.FindByValue(drPrivilege["ParentID"].ToString()).Selected = true;
 				}
 				catch {}
 

@@ -82,8 +82,6 @@ namespace Dalrora.UPMS.Web
 
         private void BindData()
         {
-            // The selected shop filters the rows, but the total count below is taken without it,
-            // so the page count reflects all operators.
             string shopCode = this.ddlShops.SelectedValue;
             DataTable dt = Dalrora.UPMS.Components.User.GetUserDataList_2015(shopCode, this.CurrPage, this.PageSize);
             int rows = dt.Rows.Count;
@@ -101,7 +99,7 @@ namespace Dalrora.UPMS.Web
                 pagerBar.Visible = false;
             }
             //-------------处理分页----------------------------
-            RecordCount = Dalrora.UPMS.Components.User.GetUserDataListCnt();
+            RecordCount = Dalrora.UPMS.Components.User.GetUserDataListCnt(shopCode);
             // Ceiling division: 25 records at page size 10 gives 3 pages; zero records are clamped
             // to 1 page below.
             if ((RecordCount % PageSize) == 0)

@@ -74,6 +74,8 @@ namespace Dalrora.UPMS.Web
                     // Only a new user gets a password and default fields; on edit the read-only
                     // password box shows asterisks and is never copied.
                     this.userInfo.Password = this.txtPassword.Text.Trim();
+                    // 本页不选可登录门店，取 UserEdit 的默认：本人所在门店
+                    this.userInfo.ShopPriv = "1";
                     this.userInfo.Nickname = string.Empty;
                     this.userInfo.Email = string.Empty;
                     this.userInfo.CreateTime = DateTime.Now;
@@ -120,6 +122,14 @@ namespace Dalrora.UPMS.Web
             base.Response.Redirect("UserEditList.aspx");
         }
 
+        private void LoadEmployees()
+        {
+            this.ddLstEmployee.DataSource = Employee.GetEmployeeDataList("Employee_Code<>'0000'", "Employee_Code ASC");
+            this.ddLstEmployee.DataTextField = "Employee_Name";
+            this.ddLstEmployee.DataValueField = "Employee_Code";
+            this.ddLstEmployee.DataBind();
+        }
+
         private void LoadRoles()
         {
             DataTable roleDataList = Role.GetRoleDataList();
@@ -141,6 +151,7 @@ namespace Dalrora.UPMS.Web
             if (!base.Page.IsPostBack)
             {
                 this.LoadRoles();
+                this.LoadEmployees();
                 if (this.flag == 1)
                 {
                     this.userInfo = Dalrora.UPMS.Components.User.GetUserInfo(this.userID);
@@ -157,6 +168,8 @@ namespace Dalrora.UPMS.Web
                     {
                         this.txtUserID.Text = this.userInfo.UserID;
                         this.txtPassword.Text = "******";
+                        if (this.ddLstEmployee.Items.FindByValue(this.userInfo.EmployeeNo) != null)
+                            this.ddLstEmployee.Items.FindByValue(this.userInfo.EmployeeNo).Selected = true;
                         try //设置Role
                         {
                             // Roles that are no longer in the list are skipped, and any error

@@ -77,6 +77,12 @@ namespace Enterprise.Tests.UPMS
                 Assert.Contains("javascript:del('" + btn + "')", tree);
                 Assert.DoesNotContain("javascript:del('" + n + "')", tree);
 
+                // editing the button (SubTree's edit link) offers the node's pages and keeps it under its page
+                s.Get(Upms.Pages + "SubPrivilegeEdit.aspx?" + query + "&PrivilegeID=" + btn);
+                Assert.Contains("操作成功！", s.PostBack(Upms.Fields(), "btnSubmit"));
+                Assert.Equal(p.ToString(), Upms.PrivilegeColumn(btn, "ParentID"));
+                Assert.Equal("/x/p.aspx", Upms.PrivilegeColumn(btn, "PageURL"));
+
                 // editing the page moves its buttons to the new address
                 s.Get(Upms.Pages + "SubPrivilegeEdit.aspx?" + query + "&PrivilegeID=" + p);
                 Assert.Contains("value=\"/x/p.aspx\"", s.LastBody);

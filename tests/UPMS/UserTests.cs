@@ -34,6 +34,7 @@ namespace Enterprise.Tests.UPMS
                 string body = s.PostBack(Upms.Fields("ddlShops", shop), null, "ddlShops");
                 Assert.Contains(userID, body);
                 Assert.Single(Regex.Matches(body, "UserDel.aspx\\?UserID="));
+                Assert.Contains("共 <b>1</b> 条记录，分 <b>1</b> 页", body);
 
                 s.Get(Upms.Pages + "UserEditList.aspx");
                 Assert.Contains("当前是第 <b>2</b> 页", s.PostBack(Upms.Fields(), null, "lbnNext"));
@@ -81,21 +82,24 @@ namespace Enterprise.Tests.UPMS
         [Fact]
         public void AddAndEditAUserWithEmployeePage()
         {
-            string userID = Upms.Unique("w");
+            string userID = Upms.Unique("w"), shop, employee = Upms.NewEmployee(out shop);
             int role = Upms.NewRole(), role2 = Upms.NewRole();
             using (WebClientSession s = Upms.Admin())
             {
                 string body = s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx");
                 Assert.Equal("必须为该用户指定至少一个角色！", Upms.Alert(s.PostBack(Upms.Fields("txtUserID", userID, "txtPassword", "p1"), "btnSubmit")));
                 s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx");
-                body = s.PostBack(Upms.Fields("txtUserID", userID, "txtPassword", "p1", RoleBox(body, "cklRoles", RoleName(role)), role.ToString()), "btnSubmit");
+                body = s.PostBack(Upms.Fields("ddLstEmployee", employee, "txtUserID", userID, "txtPassword", "p1", RoleBox(body, "cklRoles", RoleName(role)), role.ToString()), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
                 Assert.Equal(SecurityHelper.Encrypt("p1", CryptProvider.MD5), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
+                Assert.Equal("1", Upms.Scalar("SELECT ShopPriv FROM ys_UPMS_Users WHERE UserID=@p0", userID));
 
                 body = s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx?UserID=" + userID);
+                Assert.Contains("selected=\"selected\" value=\"" + employee + "\"", body);
                 body = Upms.PostBackWithout(s, RoleBox(body, "cklRoles", RoleName(role)), Upms.Fields(RoleBox(body, "cklRoles", RoleName(role2)), role2.ToString()), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
                 Assert.Equal(role2, (int)Upms.Scalar("SELECT RoleID FROM ys_UPMS_User_R_Role WHERE UserID=@p0", userID));
+                Assert.Equal(employee, Upms.Scalar("SELECT EmployeeNo FROM ys_UPMS_Users WHERE UserID=@p0", userID));
             }
         }
 

@@ -481,18 +481,21 @@ namespace Dalrora.UPMS.Components.DAL
         /// 获取所有用户列表总记录数（分页）
         /// </summary>
         /// <returns>DataTable</returns>
-        public int GetUserDataListCnt()
+        public int GetUserDataListCnt(string shopCode)
         {
             try
             {
+                parms = new SqlParameter[] { 
+						SqlHelper.MakeInParam("@ShopCode", SqlDbType.VarChar, 20, shopCode ?? string.Empty)};
                 cmdText = "SELECT COUNT(*) FROM "
                     + "("
                     + "    SELECT UserID,dbo." + DBConfig.FNfix + "GetUserRoles(UserID) AS Role FROM "
-                    + "       (SELECT u.UserID,role.RoleName,role.RoleID FROM " + DBConfig.Tbfix + "Users u," + DBConfig.Tbfix + "User_R_Role r," + DBConfig.Tbfix + "Roles role WHERE u.UserID=r.UserID and r.RoleID=role.RoleID) AS t"
+                    + "       (SELECT u.UserID,role.RoleName,role.RoleID FROM " + DBConfig.Tbfix + "Users u," + DBConfig.Tbfix + "User_R_Role r," + DBConfig.Tbfix + "Roles role WHERE u.UserID=r.UserID and r.RoleID=role.RoleID"
+                    + "        AND (@ShopCode='' OR u.EmployeeNo IN (SELECT Employee_Code FROM va_Employees WHERE Shop_Code=@ShopCode))) AS t"
                     + "     WHERE UserID<>'administrator' GROUP BY UserID "
                     + ") AS T";
 
-                return (int)SqlHelper.ExecuteScalar(DBConfig.ConnectionString, CommandType.Text, cmdText);
+                return (int)SqlHelper.ExecuteScalar(DBConfig.ConnectionString, CommandType.Text, cmdText, parms);
             }
             catch (Exception e)
             {
