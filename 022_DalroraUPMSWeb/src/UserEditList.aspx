@@ -10,7 +10,7 @@
 门店：<asp:DropDownList ID="ddlShops" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlShops_OnSelectedIndexChanged" /></p>
 <table>
     <tr><th>登录账号</th><th>员工</th><th>门店</th><th>角色</th><th>状态</th><th>创建时间</th><th>操作</th></tr>
-<asp:Repeater ID="rpUsers" runat="server">
+<asp:Repeater ID="rpUsers" runat="server" EnableViewState="false">
     <ItemTemplate>
     <tr>
         <td><%# Eval("UserID") %></td>

@@ -25,7 +25,8 @@ namespace Enterprise.Tests.UPMS
         public void UserListFiltersByShopAndPages()
         {
             string userID = Upms.NewUser(Upms.NewRole());
-            string shop = (string)Upms.Scalar("SELECT e.Shop_Code FROM va_Employees e, ys_UPMS_Users u WHERE u.EmployeeNo=e.Employee_Code AND u.UserID=@p0", userID);
+            string shop = (string)Upms.Scalar("SELECT e.Shop_Code FROM va_Employees e, ys_UPMS_Users u WHERE u.EmployeeNo=e.Employee_Code AND u.UserID=@p0", userID), emptyShop;
+            Upms.NewEmployee(out emptyShop);
             for (int i = 0; i < 11; i++)
                 Upms.NewUser(Upms.NewRole());
             using (WebClientSession s = Upms.Admin())
@@ -35,6 +36,9 @@ namespace Enterprise.Tests.UPMS
                 Assert.Contains(userID, body);
                 Assert.Single(Regex.Matches(body, "UserDel.aspx\\?UserID="));
                 Assert.Contains("共 <b>1</b> 条记录，分 <b>1</b> 页", body);
+                body = s.PostBack(Upms.Fields("ddlShops", emptyShop), null, "ddlShops");
+                Assert.Contains("没有操作员", body);
+                Assert.DoesNotContain("UserDel.aspx?UserID=", body);
 
                 s.Get(Upms.Pages + "UserEditList.aspx");
                 Assert.Contains("当前是第 <b>2</b> 页", s.PostBack(Upms.Fields(), null, "lbnNext"));
