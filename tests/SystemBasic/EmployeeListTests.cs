@@ -16,7 +16,7 @@ namespace Enterprise.Tests.SystemBasic
             form["__CALLBACKID"] = "__Page";
             form["__CALLBACKPARAM"] = arg;
             string body = s.Post(page, form);
-            return body.StartsWith("ERROR|") ? body : body.Substring(body.IndexOf('|') + 1);
+            return body.Substring(body.IndexOf('|') + 1);
         }
 
         /// <summary>Clicks btnSearch with the keywords and status; returns the list page it redirects to (its path and form).</summary>

@@ -132,8 +132,7 @@ namespace PRINENOR.BizComponents.SystemBasic.WebDataSrc.datasrc
 
                 if (recordIDs.Length == 0)
                 {
-                    Response.Write("ERROR|参数[ids]的长度为0!");
-                    Response.End();
+                    result = "ERROR|参数[ids]的长度为0!";
                     return;
                 }
             }
