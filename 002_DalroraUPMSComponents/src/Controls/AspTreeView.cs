@@ -116,7 +116,10 @@ namespace Dalrora.UPMS.Components.Controls
 
             // Makes sure Nodes is never null before RenderContents reads Count.
             if (this.Nodes == null)
+            {
                 this.Nodes = new AspTreeNodeCollection();
+                this.ViewState.SetItemDirty("AspTreeNodeCollection", true);
+            }
 
             this.rootNode.Text = "根";
             this.rootNode.Value = "0";
