@@ -12,6 +12,7 @@ namespace Dalrora.UPMS.Components.Utils
         public static void Alert(Page page, string s)
         {
             s = s.Replace("\"", "‘");
+            s = HttpUtility.JavaScriptStringEncode(s);
             page.ClientScript.RegisterStartupScript(page.GetType(), "RegMes", "<script>alert(\"" + s + "\")</script>");
         }
 
@@ -21,6 +22,7 @@ namespace Dalrora.UPMS.Components.Utils
         public static void Alert_Back(string s)
         {
             s = s.Replace("\"", "‘");
+            s = HttpUtility.JavaScriptStringEncode(s);
             HttpContext.Current.Response.Write("<script language=Javascript>alert(\"" + s + "\");window.history.go(-1);</script>");
         }
 
@@ -30,6 +32,7 @@ namespace Dalrora.UPMS.Components.Utils
         public static void Alert_Close(string s)
         {
             s = s.Replace("\"", "‘");
+            s = HttpUtility.JavaScriptStringEncode(s);
             HttpContext.Current.Response.Write("<script language=Javascript>alert(\"" + s + "\");window.close();</script>");
         }
 
@@ -39,6 +42,7 @@ namespace Dalrora.UPMS.Components.Utils
         public static void Alert_Close_Open(string s, string newWindowUrl)
         {
             s = s.Replace("\"", "‘");
+            s = HttpUtility.JavaScriptStringEncode(s);
             HttpResponse resp = HttpContext.Current.Response;
             resp.Write("<script language=Javascript>alert(\"" + s + "\");window.close();window.open('" + newWindowUrl + "');</script>");
         }
@@ -49,6 +53,7 @@ namespace Dalrora.UPMS.Components.Utils
         public static void Alert_Redirect(string s, string targetUrl)
         {
             s = s.Replace("\"", "‘");
+            s = HttpUtility.JavaScriptStringEncode(s);
             HttpResponse resp = HttpContext.Current.Response;
             resp.Write("<script language=Javascript>alert(\"" + s + "\");window.location.href=\"" + targetUrl + "\";</script>");
         }
