@@ -27,7 +27,7 @@ namespace Dalrora.UPMS.Components.Utils
             {
                 foreach (XmlNode childNode in childNodeList)
                 {
-                    if (childNode.Attributes["key"].InnerText == "ConnectionString")
+                    if (childNode.Attributes != null && childNode.Attributes["key"].InnerText == "ConnectionString")
                     {
                         childNode.Attributes["value"].Value = "server=(local);uid=sa;pw=YOUR_PASSWORD;database=northwind;";
                     }
