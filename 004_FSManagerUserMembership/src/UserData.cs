@@ -49,7 +49,7 @@ namespace FSManager.UserMembership
         /// </summary>
         public void SetData_MYSPACE_USERSPACE_WWWROOT_DIR(string userID, string MYSPACE_USERSPACE_WWWROOT_DIR)
         {
-            HttpCookie cookie = context.Request.Cookies[cookieName];
+            HttpCookie cookie = context.Request.Cookies[cookieName] ?? new HttpCookie(cookieName);
 
             cookie["UserID"] = userID;
             cookie["MYSPACE_USERSPACE_WWWROOT_DIR"] = HttpContext.Current.Server.UrlEncode(MYSPACE_USERSPACE_WWWROOT_DIR);
@@ -59,7 +59,7 @@ namespace FSManager.UserMembership
 
         public void SetData_MYSPACE_SERVERDOMAIN_TOVISIT_USERSPACE(string userID, string MYSPACE_SERVERDOMAIN_TOVISIT_USERSPACE)
         {
-            HttpCookie cookie = context.Request.Cookies[cookieName];
+            HttpCookie cookie = context.Request.Cookies[cookieName] ?? new HttpCookie(cookieName);
 
             cookie["UserID"] = userID;
             cookie["MYSPACE_SERVERDOMAIN_TOVISIT_USERSPACE"] = MYSPACE_SERVERDOMAIN_TOVISIT_USERSPACE;            
@@ -69,7 +69,7 @@ namespace FSManager.UserMembership
 
         public void SetData_MYSPACE_USERSPACE_WWWROOT_DIR_SPACEUSED(string userID, string MYSPACE_USERSPACE_WWWROOT_DIR_SPACEUSED)
         {
-            HttpCookie cookie = context.Request.Cookies[cookieName];
+            HttpCookie cookie = context.Request.Cookies[cookieName] ?? new HttpCookie(cookieName);
 
             cookie["UserID"] = userID;
             cookie["MYSPACE_USERSPACE_WWWROOT_DIR_SPACEUSED"] = MYSPACE_USERSPACE_WWWROOT_DIR_SPACEUSED;
@@ -79,7 +79,7 @@ namespace FSManager.UserMembership
 
         public void SetData_MYSPACE_USERSPACE_CAPACITY(string userID, string MYSPACE_USERSPACE_CAPACITY)
         {
-            HttpCookie cookie = context.Request.Cookies[cookieName];
+            HttpCookie cookie = context.Request.Cookies[cookieName] ?? new HttpCookie(cookieName);
 
             cookie["UserID"] = userID;
             cookie["MYSPACE_USERSPACE_CAPACITY"] = MYSPACE_USERSPACE_CAPACITY;
