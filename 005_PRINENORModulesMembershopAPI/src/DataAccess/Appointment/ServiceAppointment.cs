@@ -175,43 +175,45 @@ namespace PRINENOR.Modules.Membershop.API.DataAccess.Appointment
                 //获得参数
                 SqlParameter[] sqlParams = GetKeyParameter(rID);
                 //获得结果集
-                SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, SQL_GETENTITY, sqlParams);
-                //读取数据
-                if (dr.Read())
+                using (SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, SQL_GETENTITY, sqlParams))
                 {
-                    entity.RID =Convert.ToInt32(dr["RID"]);
-                    entity.Shop_Code=dr["Shop_Code"].ToString();
-                    entity.Shop_Name=dr["Shop_Name"].ToString();
-                    entity.CardNo=dr["CardNo"].ToString();
-                    entity.MemberID=dr["MemberID"].ToString();
-                    entity.Member_Name=dr["Member_Name"].ToString();
-                    entity.Sex=dr["Sex"].ToString();
-                    entity.MobileNo=dr["MobileNo"].ToString();
-                    entity.Item_Type=dr["Item_Type"].ToString();
-                    entity.Item_Category=dr["Item_Category"].ToString();
-                    entity.Item_Code=dr["Item_Code"].ToString();
-                    entity.Item_Name=dr["Item_Name"].ToString();
-                    entity.Appointment_Date=Convert.ToDateTime(dr["Appointment_Date"]);
-                    entity.PayType_Code=dr["PayType_Code"].ToString();
-                    entity.PayType_Name=dr["PayType_Name"].ToString();
-                    entity.PayAmount=Convert.ToDecimal(dr["PayAmount"]);
-                    entity.Order_Date=Convert.ToDateTime(dr["Order_Date"]);
-                    entity.OrderMan_Code=dr["OrderMan_Code"].ToString();
-                    entity.OrderMan_Name=dr["OrderMan_Name"].ToString();
-                    entity.OrderMan_Type=dr["OrderMan_Type"].ToString();
-                    entity.Customer_Remark =dr["Customer_Remark"].ToString();
-                    entity.Confirm_Operator_Code = dr["Confirm_Operator_Code"].ToString();
-                    entity.Confirm_Operator_Name = dr["Confirm_Operator_Name"].ToString();
-                    entity.Is_PromiseKeeped = dr["Is_PromiseKeeped"].ToString();
-                    entity.Status=dr["Status"].ToString();
-                    entity.Cx_Date=Convert.ToDateTime(dr["Cx_Date"]);
-                    entity.Cx_Operator_Code = dr["Cx_Operator_Code"].ToString();
-                    entity.Cx_Operator_Name = dr["Cx_Operator_Name"].ToString();
-                    entity.Cx_Operator_Type = dr["Cx_Operator_Type"].ToString();
-                    entity.Cx_Reason = dr["Cx_Reason"].ToString(); 
+                    //读取数据
+                    if (dr.Read())
+                    {
+                        entity.RID =Convert.ToInt32(dr["RID"]);
+                        entity.Shop_Code=dr["Shop_Code"].ToString();
+                        entity.Shop_Name=dr["Shop_Name"].ToString();
+                        entity.CardNo=dr["CardNo"].ToString();
+                        entity.MemberID=dr["MemberID"].ToString();
+                        entity.Member_Name=dr["Member_Name"].ToString();
+                        entity.Sex=dr["Sex"].ToString();
+                        entity.MobileNo=dr["MobileNo"].ToString();
+                        entity.Item_Type=dr["Item_Type"].ToString();
+                        entity.Item_Category=dr["Item_Category"].ToString();
+                        entity.Item_Code=dr["Item_Code"].ToString();
+                        entity.Item_Name=dr["Item_Name"].ToString();
+                        entity.Appointment_Date=Convert.ToDateTime(dr["Appointment_Date"]);
+                        entity.PayType_Code=dr["PayType_Code"].ToString();
+                        entity.PayType_Name=dr["PayType_Name"].ToString();
+                        entity.PayAmount=Convert.ToDecimal(dr["PayAmount"]);
+                        entity.Order_Date=Convert.ToDateTime(dr["Order_Date"]);
+                        entity.OrderMan_Code=dr["OrderMan_Code"].ToString();
+                        entity.OrderMan_Name=dr["OrderMan_Name"].ToString();
+                        entity.OrderMan_Type=dr["OrderMan_Type"].ToString();
+                        entity.Customer_Remark =dr["Customer_Remark"].ToString();
+                        entity.Confirm_Operator_Code = dr["Confirm_Operator_Code"].ToString();
+                        entity.Confirm_Operator_Name = dr["Confirm_Operator_Name"].ToString();
+                        entity.Is_PromiseKeeped = dr["Is_PromiseKeeped"].ToString();
+                        entity.Status=dr["Status"].ToString();
+                        entity.Cx_Date=Convert.ToDateTime(dr["Cx_Date"]);
+                        entity.Cx_Operator_Code = dr["Cx_Operator_Code"].ToString();
+                        entity.Cx_Operator_Name = dr["Cx_Operator_Name"].ToString();
+                        entity.Cx_Operator_Type = dr["Cx_Operator_Type"].ToString();
+                        entity.Cx_Reason = dr["Cx_Reason"].ToString(); 
+                    }
+                    //关闭结果集
+                    dr.Close();
                 }
-                //关闭结果集
-                dr.Close();
                 //返回实体 
                 return entity;
             }
