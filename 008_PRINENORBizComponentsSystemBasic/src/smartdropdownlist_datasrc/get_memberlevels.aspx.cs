@@ -47,7 +47,7 @@ namespace PRINENOR.BizComponents.SystemBasic.WebDataSrc.smartdropdownlist_datasr
 
             if (!string.IsNullOrEmpty(keywords))
             {
-                filter = "Level_Name LIKE '%" + keywords + "%'";
+                filter += " AND Level_Name LIKE '%" + keywords + "%'";
             }
 
             DataTable dt = MemberLevelDict.GetDataList(filter, "cast(Level_Code as int) ASC");
