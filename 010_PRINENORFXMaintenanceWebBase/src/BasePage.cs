@@ -136,6 +136,7 @@ namespace PRINENOR.FX.Maintenance.WebBase
             catch (Exception)
             {
 			}
+			base.OnPreRender(e);
 		}
 
 		/// <summary>
