@@ -55,7 +55,7 @@ namespace PRINENOR.FX.Upgrade.Web
                             }
                             else
                             {                                
-                                Response.Write("{\"result\":\"error\",\"packageName\":\""+packageName+"\",\"errorMsg\":\"" + errorInfo + "\"}");
+                                Response.Write("{\"result\":\"error\",\"packageName\":\""+HttpUtility.JavaScriptStringEncode(packageName)+"\",\"errorMsg\":\"" + errorInfo + "\"}");
                             }
                             Response.End();
                         }
@@ -402,6 +402,8 @@ namespace PRINENOR.FX.Upgrade.Web
                 catch (Exception ex)
                 {
                     pi.Log(packageName, "系统配置文件(upgrade.config)更新失败：" + ex.Message);
+                    errorInfo = "系统配置文件(upgrade.config)更新失败：" + ex.Message;
+                    return false;
                 }
 
                 //转移升级包文件
