@@ -207,7 +207,9 @@ namespace Enterprise.Tests.PortalCore
             }
             SKUInfo sku = skus.GetEntity(id + "_1");
             sku.Sale_Price = 88m;
+            sku.SKU_Content = "颜色:蓝";
             Assert.True(skus.Update(sku));
+            Assert.Equal("颜色:蓝", skus.GetEntity(id + "_1").SKU_Content);
             Assert.Equal("颜色", items.GetDataList("SKU_ID='" + id + "_1'", "Spec_ID").Rows[0]["Spec_Name"]);
 
             Product bus = new Product();

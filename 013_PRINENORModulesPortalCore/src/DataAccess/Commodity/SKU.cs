@@ -21,7 +21,7 @@ namespace PRINENOR.Modules.Portal.Core.DataAccess.Commodity
         //删除SQL语句定义
         private string SQL_DELETE = "DELETE FROM " + Tb_Prefix + "SKUs WHERE SKU_ID=@SKU_ID";
         //更新SQL语句定义
-        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "SKUs SET SKU_ID=@SKU_ID,Product_ID=@Product_ID,SKU=@SKU,Weight=@Weight,Stock=@Stock,Cost_Price=@Cost_Price,Sale_Price=@Sale_Price WHERE SKU_ID=@SKU_ID";
+        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "SKUs SET SKU_ID=@SKU_ID,Product_ID=@Product_ID,SKU=@SKU,SKU_Content=@SKU_Content,Weight=@Weight,Stock=@Stock,Cost_Price=@Cost_Price,Sale_Price=@Sale_Price WHERE SKU_ID=@SKU_ID";
         //查询获取实体对象SQL语句定义
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "SKUs WHERE SKU_ID=@SKU_ID";
         //查询是否存在记录（根据ID）SQL语句定义
