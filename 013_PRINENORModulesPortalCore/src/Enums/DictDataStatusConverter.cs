@@ -16,12 +16,14 @@ namespace PRINENOR.Modules.Portal.Core.Enums
                     return "停用";
             }
             
-            return value.ToString();
+            return value;
         }
 
         //Text转换实现
         public static string Convert_Value_ToText(string value,bool showColor)
         {
+            if (!showColor)
+                return Convert_Value_ToText(value);
             switch (value)
             {
                 case "1":
@@ -30,7 +32,7 @@ namespace PRINENOR.Modules.Portal.Core.Enums
                     return "<font color='#aaaaaa'>停用</font>";
             }
 
-            return value.ToString();
+            return value;
         }
     }
 
