@@ -21,9 +21,13 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
             {
                 List<ShopInfo> shopList = PRINENOR.BizComponents.SystemBasic.DataInterface.Shop.GetList("Status='" + PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatus.Normal.ToString("d") + "'", "Shop_Code ASC");
 
-                // With zero shops shopList[0] throws, so this branch assumes at least one Normal
-                // shop.
-                if (shopList.Count <= 1)//只有一家门店，跳转进入其门店详情页。
+                // With zero Normal shops a no-data message is shown; the next branch then has
+                // exactly one shop.
+                if (shopList.Count == 0)
+                {
+                    Response.Write("暂无门店信息。");
+                }
+                else if (shopList.Count <= 1)//只有一家门店，跳转进入其门店详情页。
                 {   
                     // Server.Transfer keeps the browser URL unchanged and ends the current
                     // request.
