@@ -105,7 +105,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Controls.Library
                     List<string> list = new List<string>();
                     // A non-leaf category also takes every category whose Category_Path contains
                     // this code between pipe delimiters.
-                    DataTable dtbData = ChargeItemCategory.GetDataList("Category_Path LIKE '|%" + safeCategoryID + "%|'", "Order_Index ASC");
+                    DataTable dtbData = ChargeItemCategory.GetDataList("Category_Path LIKE '%|" + safeCategoryID + "|%'", "Order_Index ASC");
                     foreach (DataRow dataRow in dtbData.Rows)
                     {
                        string cateId= dataRow["Category_Code"].ToString();
