@@ -36,7 +36,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                     Response.Write("附件不存在！");
                     Response.End();
                 }
-                if (articleInfo.Attachment.ToLower().StartsWith("http://"))
+                if (articleInfo.Attachment.ToLower().StartsWith("http://") || articleInfo.Attachment.ToLower().StartsWith("https://"))
                 {
                     article.UpdateAttachmentDownloadCnt(articleID);
                     Response.Redirect(articleInfo.Attachment);
