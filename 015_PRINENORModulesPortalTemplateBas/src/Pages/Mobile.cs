@@ -13,7 +13,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
         {
             if (!Page.IsPostBack)
             {
-                string s = Request.Url.ToString().ToLower().Replace(Request.CurrentExecutionFilePath.ToLower(), "");
+                string s = Request.Url.GetLeftPart(UriPartial.Path).ToLower().Replace(Request.CurrentExecutionFilePath.ToLower(), "");
                 string s2 = s + "/portal/mobile/default.aspx";
                 System.Web.UI.WebControls.Image imgMobile = this.FindControl("imgQRCode") as System.Web.UI.WebControls.Image;
                 if (imgMobile != null)
