@@ -73,6 +73,9 @@ namespace Enterprise.Tests.Portal
             NewChargeItem("I" + Tag + "3", "未发布" + Tag, leaf, "1", "0");
             NewChargeItem("I" + Tag + "4", "系统项" + Tag, leaf, "1", "1", "3");
             NewChargeItem("I" + Tag + "5", "别类项" + Tag, "X" + Tag);
+            // a category whose code holds the root's code is not under the root
+            NewChargeItemCategory("Y" + root, "相似类" + Tag, "|Y" + root + "|", "1");
+            NewChargeItem("I" + Tag + "6", "相似类项" + Tag, "Y" + root);
 
             using (WebClientSession s = new WebClientSession())
             {
@@ -83,6 +86,7 @@ namespace Enterprise.Tests.Portal
                 Assert.DoesNotContain("未发布" + Tag, all);
                 Assert.DoesNotContain("系统项" + Tag, all);
                 Assert.DoesNotContain("别类项" + Tag, all);
+                Assert.DoesNotContain("相似类项" + Tag, all);
 
                 string leafOnly = ListPart(s.Get("portal/item_list_fromShop.aspx?categoryID=" + leaf));
                 Assert.Contains("护理" + Tag, leafOnly);

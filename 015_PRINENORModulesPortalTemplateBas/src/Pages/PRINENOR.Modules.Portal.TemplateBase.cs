@@ -576,7 +576,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                     else
                     {
                         List<string> subcategoryList = new List<string>();
-                        DataTable dt = PRINENOR.BizComponents.SystemBasic.DataInterface.ChargeItemCategory.GetDataList("Category_Path LIKE '|%" + categoryID.Replace("'", "''") + "%|'", "Order_Index ASC");
+                        DataTable dt = PRINENOR.BizComponents.SystemBasic.DataInterface.ChargeItemCategory.GetDataList("Category_Path LIKE '%|" + categoryID.Replace("'", "''") + "|%'", "Order_Index ASC");
                         foreach (DataRow dr in dt.Rows)
                         {
                             string strSubcate = dr["Category_Code"].ToString();
