@@ -25,7 +25,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale.OrderSettle
             }
             else
             {
-                activities = ActivityPool.GetActivities();
+                activities = ActivityPool.GetActivities() ?? new List<ActivityInfo>();
             }
 
             //活动结果
