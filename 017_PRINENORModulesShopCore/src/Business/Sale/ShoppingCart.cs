@@ -333,10 +333,9 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                 if (!useActivity)
                 {
                     decimal costs = cartItem.Costs;
-                    // The stored Charges is reused as-is. After AddProduct or
-                    // UpdateProductQuantity that value is zero, so discounts becomes the full
-                    // costs.
-                    decimal charges = cartItem.Charges;
+                    // Without a promotion the line is charged its full costs, so discounts is
+                    // zero.
+                    decimal charges = costs;
                     decimal discounts = costs - charges;
                     string promation = "";
                     int activityID = 0;
