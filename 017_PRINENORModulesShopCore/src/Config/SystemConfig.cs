@@ -869,7 +869,7 @@ namespace PRINENOR.Modules.Shop.Core.Config
                 try
                 {
                     SqlParameter[] prams = { 
-                                             SQLHelper.MakeInParam("@ConfigKey", SqlDbType.Text, configKey) 
+                                             SQLHelper.MakeInParam("@ConfigKey", SqlDbType.VarChar, configKey) 
                                            };
                     string strSQL = "SELECT ConfigValue from " + DBConfig.Tb_Prefix + "Params2 WHERE ConfigKey=@ConfigKey";
                     SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, strSQL, prams);
