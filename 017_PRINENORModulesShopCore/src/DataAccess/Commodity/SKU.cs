@@ -24,7 +24,7 @@ namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
 		private string SQL_DELETE  = "DELETE FROM " + Tb_Prefix + "SKUs WHERE SKU_ID=@SKU_ID";
 
 		private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "SKUs "
-		+ "SET SKU_ID=@SKU_ID,Product_ID=@Product_ID,SKU=@SKU,Weight=@Weight,Stock=@Stock,Cost_Price=@Cost_Price,Sale_Price=@Sale_Price "
+		+ "SET SKU_ID=@SKU_ID,Product_ID=@Product_ID,SKU=@SKU,SKU_Content=@SKU_Content,Weight=@Weight,Stock=@Stock,Cost_Price=@Cost_Price,Sale_Price=@Sale_Price "
 		+ "WHERE SKU_ID=@SKU_ID";
 
 		private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "SKUs"
