@@ -167,12 +167,14 @@ namespace PRINENOR.Modules.Shop.Core.DataAccess.Sale
             try
             {
                 SqlParameter[] parms = GetKeyParameter(payType_Code);
-                SqlDataReader dr = SQLHelper.ExecuteReader(Config.DBConfig.ConnectionString, CommandType.Text, this.SQL_GETENTITY, parms);
-                if (dr.Read())
+                using (SqlDataReader dr = SQLHelper.ExecuteReader(Config.DBConfig.ConnectionString, CommandType.Text, this.SQL_GETENTITY, parms))
                 {
-                    this.FillEntity(entity, dr);
+                    if (dr.Read())
+                    {
+                        this.FillEntity(entity, dr);
+                    }
+                    dr.Close();
                 }
-                dr.Close();
                 return entity;
             }
             catch (Exception ex)
