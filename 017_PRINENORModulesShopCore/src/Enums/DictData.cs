@@ -33,8 +33,7 @@ namespace PRINENOR.Modules.Shop.Core.Enums
         public class Converter
         {
             /// <summary>
-            /// There is no null or empty guard here, so a null value reaches value.ToString() and
-            /// throws, unlike the other converters.
+            /// A null value is returned as null, like the other converters.
             /// </summary>
             public static string Convert_Value_ToText(string value)
             {
@@ -43,20 +42,21 @@ namespace PRINENOR.Modules.Shop.Core.Enums
                     case "1": return "正常";
                     case "2": return "停用";
                 }
-                return value.ToString();   // 返回原值
+                return value;   // 返回原值
             }
 
             /// <summary>
-            /// showColor is never read; this overload always returns the colored HTML form.
+            /// Returns the colored HTML form when showColor is true, otherwise the plain text.
             /// </summary>
             public static string Convert_Value_ToText(string value, bool showColor)
             {
+                if (!showColor) return Convert_Value_ToText(value);
                 switch (value)
                 {
                     case "1": return "<font color='green'>正常</font>";
                     case "2": return "<font color='#aaaaaa'>停用</font>";
                 }
-                return value.ToString();
+                return value;
             }
         }
     }
@@ -78,7 +78,7 @@ namespace PRINENOR.Modules.Shop.Core.Enums
                 case "1": return "正常";
                 case "2": return "停用";
             }
-            return value.ToString();   // 返回原值
+            return value;   // 返回原值
         }
 
         /// <summary>
@@ -87,14 +87,14 @@ namespace PRINENOR.Modules.Shop.Core.Enums
         /// <returns></returns>
         public static string Convert_Value_ToText(string value, bool showColor)
         {
-            // showColor is ignored, so the output is always HTML, and null input throws on
-            // ToString.
+            // Plain text when showColor is false; otherwise HTML.
+            if (!showColor) return Convert_Value_ToText(value);
             switch (value)
             {
                 case "1": return "<font color='green'>正常</font>";
                 case "2": return "<font color='#aaaaaa'>停用</font>";
             }
-            return value.ToString();
+            return value;
         }
     }
     #endregion
