@@ -19,13 +19,13 @@ namespace PRINENOR.Modules.Shop.Core.Enums
             public const string BottomNavItem = "2";
 
             /// <summary>
-            /// Only TopNavItem is listed, so a picker built from this list never offers
-            /// BottomNavItem, although the converter still labels "2".
+            /// TopNavItem and BottomNavItem are listed, matching the codes the converter labels.
             /// </summary>
             public static List<string> GetList()
             {
                 List<string> list = new List<string>();
                 list.Add(TopNavItem);
+                list.Add(BottomNavItem);
                 return list;
             }
         }
