@@ -27,7 +27,7 @@ namespace Dalrora.CustomerCenter.ClassLibrary.DataAccess
         private static string Tb_Prefix = DBConfig.Tb_Prefix;
         private string SQL_INSERT = "INSERT INTO va_ZenraLix_Customers(Product_Type,Customer_Name,Customer_Phone,Customer_SiteUrl,Register_Date,Last_Update_Date)VALUES(@Product_Type,@Customer_Name,@Customer_Phone,@Customer_SiteUrl,@Register_Date,@Last_Update_Date);SELECT SCOPE_IDENTITY() AS ID";
         private string SQL_DELETE = "DELETE FROM va_ZenraLix_Customers WHERE RID=@RID";
-        private string SQL_UPDATE = "UPDATE va_ZenraLix_Customers SET RID=@RID,Product_Type=@Product_Type,Customer_Name=@Customer_Name,Customer_Phone=@Customer_Phone,Customer_SiteUrl=@Customer_SiteUrl,Register_Date=@Register_Date,Last_Update_Date=@Last_Update_Date WHERE RID=@RID";
+        private string SQL_UPDATE = "UPDATE va_ZenraLix_Customers SET Product_Type=@Product_Type,Customer_Name=@Customer_Name,Customer_Phone=@Customer_Phone,Customer_SiteUrl=@Customer_SiteUrl,Register_Date=@Register_Date,Last_Update_Date=@Last_Update_Date WHERE RID=@RID";
         private string SQL_GETENTITY = "SELECT * FROM va_ZenraLix_Customers WHERE RID=@RID";
         private string SQL_EXISTS_BY_ID = "SELECT * FROM va_ZenraLix_Customers WHERE RID=@RID";
         private string SQL_EXISTS_BY_NAME = "SELECT * FROM va_ZenraLix_Customers WHERE Customer_Name=@Customer_Name";
