@@ -22,7 +22,7 @@ namespace Dalrora.ProductStat.ClassLibrary.DataAccess
 
         private string SQL_DELETE = "DELETE FROM " + Tb_Prefix + "ValnonorMember_Customers WHERE RID=@RID";
 
-        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "ValnonorMember_Customers SET RID=@RID,Product_Type=@Product_Type,Customer_Name=@Customer_Name,Customer_Phone=@Customer_Phone,Customer_SiteUrl=@Customer_SiteUrl,Register_Date=@Register_Date,Last_Update_Date=@Last_Update_Date WHERE RID=@RID";
+        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "ValnonorMember_Customers SET Product_Type=@Product_Type,Customer_Name=@Customer_Name,Customer_Phone=@Customer_Phone,Customer_SiteUrl=@Customer_SiteUrl,Register_Date=@Register_Date,Last_Update_Date=@Last_Update_Date WHERE RID=@RID";
 
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "ValnonorMember_Customers WHERE RID=@RID";
 
