@@ -272,6 +272,7 @@ namespace Dalrora.UPMS
                         if (!hasOprs)
                         {
                             btn.Attributes.Clear();
+                            btn.Enabled = false;
                             btn.Attributes.Add("onclick", "alert('您没有执行该操作的权限！');return false;");
                         }
                         else
@@ -294,6 +295,7 @@ namespace Dalrora.UPMS
                             else
                             {
                                 btn.Attributes.Clear();
+                                btn.Enabled = false;
                                 btn.Attributes.Add("onclick", "alert('您没有执行该操作的权限！');return false;");
                             }
                         }
@@ -305,6 +307,7 @@ namespace Dalrora.UPMS
                         if (!hasOprs)
                         {
                             btn.Attributes.Clear();
+                            btn.Enabled = false;
                             btn.Attributes.Add("onclick", "alert('您没有执行该操作的权限！');return false;");
                         }
                         else
@@ -327,6 +330,7 @@ namespace Dalrora.UPMS
                             else
                             {
                                 btn.Attributes.Clear();
+                                btn.Enabled = false;
                                 btn.Attributes.Add("onclick", "alert('您没有执行该操作的权限！');return false;");
                             }
                         }
@@ -747,8 +751,8 @@ namespace Dalrora.UPMS
             {
                 List<string> roles = new List<string>();
                 DataTable roleDataTable = GetUserRoles(userID);
-                if(roleDataTable.Rows.Count > 0)
-                roles.Add(roleDataTable.Rows[0]["RoleName"].ToString());
+                for (int i = 0; i < roleDataTable.Rows.Count; i++)
+                    roles.Add(roleDataTable.Rows[i]["RoleName"].ToString());
 
                 return roles.ToArray();
             }
