@@ -70,7 +70,7 @@ namespace Dalrora.UPMS.Web
 			string moduleName=Server.HtmlEncode(((TextBox)e.Item.Cells[1].FindControl("txtModuleName")).Text.Trim());
 			string iconFile=Server.HtmlEncode(((TextBox)e.Item.Cells[1].FindControl("txtIcon")).Text.Trim());
 			string strSortIndex=((TextBox)e.Item.Cells[2].FindControl("txtSortIndex")).Text.Trim();
-			// Stays 0 when the text is not an integer. Execution then continues on to the update.
+			// Stays 0 when the text is not an integer. The handler then returns without updating.
 			int sortIndex=0;
 			try
 			{
@@ -79,6 +79,7 @@ namespace Dalrora.UPMS.Web
 			catch
 			{
 				JsHelper.Alert_Back("排序索引应为正整数！");
+				return;
 			}
 
 			
