@@ -137,8 +137,15 @@ namespace Dalrora.UPMS.Web
                 {
                     this.ddlPrivilegeList.ClearSelection();
                     // FindByValue returns null when the stored parent is not in the list, for
-                    // example a disabled parent; the empty catch then leaves nothing selected.
-                    this.ddlPrivilegeList.Items.FindByValue(row["ParentID"].ToString()).Selected = true;
+                    // example a disabled parent; that parent is then added so it stays selected.
+                    ListItem parentItem = this.ddlPrivilegeList.Items.FindByValue(row["ParentID"].ToString());
+                    if (parentItem == null)
+                    {
+                        DataRow parentRow = Privilege.GetPrivilegeRow(int.Parse(row["ParentID"].ToString()));
+                        parentItem = new ListItem(parentRow != null ? parentRow["PrivilegeName"].ToString() : row["ParentID"].ToString(), row["ParentID"].ToString());
+                        this.ddlPrivilegeList.Items.Add(parentItem);
+                    }
+                    parentItem.Selected = true;
                 }
                 catch { }
                 this.txtPrivilegeName.Text = Server.HtmlDecode(row["PrivilegeName"].ToString());
