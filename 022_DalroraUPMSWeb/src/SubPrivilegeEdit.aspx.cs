@@ -318,7 +318,7 @@ namespace Dalrora.UPMS.Web
 					// response.
 					if(!Page.ClientScript.IsStartupScriptRegistered(GetType(), "SCRIPT_RefreshSubPrivilegeTree"))
 					{
-						Page.ClientScript.RegisterStartupScript(GetType(), "SCRIPT_RefreshSubPrivilegeTree", "window.parent.leftFrame.location='SubTree.aspx?ModuleID=" + moduleID.ToString() + "&ParentID=" + parentID.ToString() + "&Random=" + Server.UrlEncode(DateTime.Now.ToString()) + "'", true);
+						Page.ClientScript.RegisterStartupScript(GetType(), "SCRIPT_RefreshSubPrivilegeTree", "window.parent.leftFrame.location='SubTree.aspx?ModuleID=" + moduleID.ToString() + "&ParentID=" + this.parentID.ToString() + "&Random=" + Server.UrlEncode(DateTime.Now.ToString()) + "'", true);
 					}			
 				}
 			}
