@@ -112,6 +112,7 @@ namespace Dalrora.UPMS.Web
                         try
                         {
                             DataTable dtShopsCanLogin = Dalrora.UPMS.Components.User.GetUserCanLoginShops(userID);
+                            ckblShops.ClearSelection();
                             for (int i = 0; i < dtShopsCanLogin.Rows.Count; i++)
                             {
                                 string shopCode = dtShopsCanLogin.Rows[i]["Shop_Code"].ToString();
@@ -132,11 +133,15 @@ namespace Dalrora.UPMS.Web
                         this.ddlShops.ClearSelection();
                         // The shop must be chosen before LoadEmployees, which filters the employee
                         // list by the selected shop.
-                        this.ddlShops.Items.FindByValue(shopCode).Selected = true;
+                        ListItem shopItem = this.ddlShops.Items.FindByValue(shopCode);
+                        if (shopItem != null)
+                            shopItem.Selected = true;
                         this.LoadEmployees();
 
                         this.ddlEmployees.ClearSelection();
-                        this.ddlEmployees.Items.FindByValue(userInfo.EmployeeNo).Selected = true;
+                        ListItem empItem = this.ddlEmployees.Items.FindByValue(userInfo.EmployeeNo);
+                        if (empItem != null)
+                            empItem.Selected = true;
                     }
                     else
                     {
@@ -187,8 +192,8 @@ namespace Dalrora.UPMS.Web
                 this.ddlShops.Items.Add(new ListItem(shopName, shopCode));
                 this.ckblShops.Items.Add(new ListItem(shopName, shopCode));
             }
-            // This preselects shop "001" for new operators; an edit adds the operator's saved
-            // shops to it.
+            // This preselects shop "001" for new operators; an edit replaces it with the operator's
+            // saved shops.
             this.ckblShops.SelectedValue = "001";
         }
 

@@ -73,6 +73,12 @@ namespace Enterprise.Tests.UPMS
                 s.PostBack(Upms.Fields("ddlEmployees", employee), null, "ddlEmployees");
                 Assert.Equal("已经为该员工创建过登录账号，不能重复创建！", Upms.Alert(s.PostBack(Upms.Fields("txtPassword", "p1", first, role.ToString()), "btnSubmit")));
 
+                // an edit checks the saved shops only: saved as it opens, the first shop is not added back
+                Upms.Execute("DELETE FROM va_Employee_CanLogin_Shops WHERE Employee_Code=@p0 AND Shop_Code='001'", employee);
+                s.Get(Upms.Pages + "UserEdit.aspx?UserID=" + employee);
+                Assert.Equal("保存成功！", Upms.Alert(s.PostBack(Upms.Fields(), "btnSubmit")));
+                Assert.Equal(1, (int)Upms.Scalar("SELECT COUNT(*) FROM va_Employee_CanLogin_Shops WHERE Employee_Code=@p0", employee));
+
                 body = s.Get(Upms.Pages + "UserEdit.aspx?UserID=" + employee);
                 Assert.Contains("checked=\"checked\"", body);
                 body = Upms.PostBackWithout(s, first, Upms.Fields(second, role2.ToString(), "rbnUserState", "2", "rblShopPriv", "2"), "btnSubmit");
