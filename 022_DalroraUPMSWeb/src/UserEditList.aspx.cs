@@ -128,11 +128,11 @@ namespace Dalrora.UPMS.Web
             }
         }
         /// <summary>
-        /// Changing the shop keeps CurrPage, so a later page may come back empty for a smaller
-        /// shop.
+        /// Changing the shop returns to the first page.
         /// </summary>
         public void ddlShops_OnSelectedIndexChanged(Object sender, EventArgs e)
         {
+            this.CurrPage = 1;
             this.BindData();
         }
         //处理翻页请求
