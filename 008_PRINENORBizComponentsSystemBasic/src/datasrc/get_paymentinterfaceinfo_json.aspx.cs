@@ -67,7 +67,7 @@ namespace PRINENOR.BizComponents.SystemBasic.WebDataSrc.datasrc
                     }
 
                     string k = "\"" + key + "\"";
-                    string v = "\"" + value + "\"";
+                    string v = "\"" + HttpUtility.JavaScriptStringEncode(value) + "\"";
 
                     li.Add(k + ":" + v);
                 }
