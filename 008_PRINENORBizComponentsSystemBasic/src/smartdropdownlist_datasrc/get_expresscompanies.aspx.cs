@@ -47,7 +47,7 @@ namespace PRINENOR.BizComponents.SystemBasic.WebDataSrc.smartdropdownlist_datasr
 
             if (!string.IsNullOrEmpty(keywords))
             {
-                filter = "Company_Name LIKE '%" + keywords + "%'";
+                filter += " AND Company_Name LIKE '%" + keywords + "%'";
             }
 
             DataTable dt = ExpressCompanies.GetDataList(filter, "Company_Code ASC");
