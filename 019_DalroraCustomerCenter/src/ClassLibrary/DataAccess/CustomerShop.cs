@@ -27,7 +27,7 @@ namespace Dalrora.CustomerCenter.ClassLibrary.DataAccess
         private string SQL_INSERT = "INSERT INTO va_ZenraLix_CustomerShops(Customer_ID,Shop_Name,Shop_Phone,Shop_Address)VALUES(@Customer_ID,@Shop_Name,@Shop_Phone,@Shop_Address);SELECT SCOPE_IDENTITY() AS ID";
         private string SQL_DELETE = "DELETE FROM va_ZenraLix_CustomerShops WHERE RID=@RID";
         private string SQL_DELETEBYPID = "DELETE FROM va_ZenraLix_CustomerShops WHERE Customer_ID=@Customer_ID";
-        private string SQL_UPDATE = "UPDATE va_ZenraLix_CustomerShops SET RID=@RID,Customer_ID=@Customer_ID,Shop_Name=@Shop_Name,Shop_Phone=@Shop_Phone,Shop_Address=@Shop_Address WHERE RID=@RID";
+        private string SQL_UPDATE = "UPDATE va_ZenraLix_CustomerShops SET Customer_ID=@Customer_ID,Shop_Name=@Shop_Name,Shop_Phone=@Shop_Phone,Shop_Address=@Shop_Address WHERE RID=@RID";
         private string SQL_GETENTITY = "SELECT * FROM va_ZenraLix_CustomerShops WHERE RID=@RID";
         private string SQL_EXISTS_BY_ID = "SELECT * FROM va_ZenraLix_CustomerShops WHERE RID=@RID";
         private string SQL_EXISTS_BY_NAME = "SELECT * FROM va_ZenraLix_CustomerShops WHERE Shop_Name=@Shop_Name";
