@@ -24,7 +24,7 @@ namespace Dalrora.ProductStat.ClassLibrary.DataAccess
 
         private string SQL_DELETE = "DELETE FROM " + Tb_Prefix + "ValnonorMember_Customers_Shops WHERE RID=@RID";
 
-        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "ValnonorMember_Customers_Shops SET RID=@RID,Shop_Name=@Shop_Name,Shop_Phone=@Shop_Phone,Shop_Address=@Shop_Address WHERE RID=@RID";
+        private string SQL_UPDATE = "UPDATE " + Tb_Prefix + "ValnonorMember_Customers_Shops SET Shop_Name=@Shop_Name,Shop_Phone=@Shop_Phone,Shop_Address=@Shop_Address WHERE RID=@RID";
 
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "ValnonorMember_Customers_Shops WHERE RID=@RID";
 
