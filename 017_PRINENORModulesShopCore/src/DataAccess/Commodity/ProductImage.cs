@@ -34,7 +34,7 @@ namespace PRINENOR.Modules.Shop.Core.DataAccess.Commodity
         private string SQL_DELETE = "DELETE FROM " + Tb_Prefix + "Product_Images WHERE RID=@RID";
 
         private string SQL_UPDATE =
-             "UPDATE " + Tb_Prefix + "Product_Images SET RID=@RID,Product_ID=@Product_ID,Product_Image=@Product_Image,Is_Cover=@Is_Cover,Upload_Date=@Upload_Date,Operator_Code=@Operator_Code,Operator_Name=@Operator_Name WHERE RID=@RID";
+             "UPDATE " + Tb_Prefix + "Product_Images SET Product_ID=@Product_ID,Product_Image=@Product_Image,Is_Cover=@Is_Cover,Upload_Date=@Upload_Date,Operator_Code=@Operator_Code,Operator_Name=@Operator_Name WHERE RID=@RID";
 
         private string SQL_GETENTITY = "SELECT * FROM " + Tb_Prefix + "Product_Images WHERE RID=@RID";
 
