@@ -24,7 +24,8 @@ namespace Enterprise.Tests.UPMS
                 // a sort index that is not a number is refused, and the module keeps its own
                 s.PostBack(Upms.Fields(), Upms.RowButton(body, renamed, "编辑"));
                 row = Upms.RowButton(s.LastBody, renamed, "保存");
-                Assert.Equal("排序索引应为正整数！", Upms.Alert(s.PostBack(Upms.Fields(row.Substring(0, row.LastIndexOf('$') + 1) + "txtSortIndex", "x"), row)));
+                prefix = row.Substring(0, row.LastIndexOf('$') + 1);
+                Assert.Equal("排序索引应为正整数！", Upms.Alert(s.PostBack(Upms.Fields(prefix + "txtSortIndex", "x"), row)));
                 Assert.Equal(7, (int)Upms.Scalar("SELECT SortIndex FROM ys_UPMS_Modules WHERE ModuleName=@p0", renamed));
                 body = s.Get(Upms.Pages + "ModuleEdit.aspx");
 
