@@ -184,9 +184,17 @@ namespace Enterprise.Tests.PortalCore
             tags.RemoveProduct(tagID, id);
             Assert.Equal(1, tags.GetProductDataList(1, 10, "Tag_ID=" + tagID, "Product_ID").Rows.Count);
 
-            string[] files = { MakeFile("/resources/portal/commodity/product/s", "b" + Tag + ".jpg"), MakeFile("/resources/portal/commodity/product/src", "b" + Tag + ".jpg") };
+            // a delete takes the product's images and their files, its tags, related products, attributes and SKUs along
+            Assert.True(bus.AddImages(new List<ProductImageInfo> { new ProductImageInfo { Product_ID = id, Product_Image = "c" + Tag + ".jpg", Upload_Date = DateTime.Now } }, out err), err);
+            Assert.True(tags.AddProduct(tagID, id, out err), err);
+            SQLHelper.ExecuteNonQuery(Cs, CommandType.Text, "INSERT INTO va_Portal_SKUs(SKU_ID,Product_ID)VALUES(@SKU_ID,@ID);INSERT INTO va_Portal_SKU_Items(SKU_ID,Spec_ID)VALUES(@SKU_ID,1);INSERT INTO va_Portal_Products_Attributes(Product_ID,Attribute_ID)VALUES(@ID,1)",
+                SQLHelper.MakeInParam("@SKU_ID", SqlDbType.VarChar, id + "_1"), SQLHelper.MakeInParam("@ID", SqlDbType.Int, id));
+            string[] files = { MakeFile("/resources/portal/commodity/product/s", "b" + Tag + ".jpg"), MakeFile("/resources/portal/commodity/product/src", "b" + Tag + ".jpg"), MakeFile("/resources/portal/commodity/product/l", "c" + Tag + ".jpg") };
             Assert.True(bus.Delete(id, out err), err);
-            Assert.False(File.Exists(files[0]) || File.Exists(files[1]));
+            Assert.False(File.Exists(files[0]) || File.Exists(files[1]) || File.Exists(files[2]));
+            foreach (string table in new[] { "Product_Images", "Products_VS_Tags", "RelatedProducts", "Products_Attributes", "SKUs" })
+                Assert.Equal(0, Count("SELECT COUNT(*) FROM va_Portal_" + table + " WHERE Product_ID=" + id));
+            Assert.Equal(0, Count("SELECT COUNT(*) FROM va_Portal_SKU_Items WHERE SKU_ID='" + id + "_1'"));
             Assert.Equal(0, bus.GetEntity(id).Product_ID);
             Assert.True(tags.Delete(tagID, out err), err);
             Assert.Equal(0, Count("SELECT COUNT(*) FROM va_Portal_Products_VS_Tags WHERE Tag_ID=" + tagID));

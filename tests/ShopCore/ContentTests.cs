@@ -122,5 +122,20 @@ namespace Enterprise.Tests.ShopCore
             Assert.True(items.Delete(itemID, out err), err);
             Assert.True(cats.Delete(catID, out err), err);
         }
+
+        [Fact]
+        public void ConvertersGiveThePlainTextWithoutShowColorAndPassNullThrough()
+        {
+            Assert.Equal(new[] { "正常", "<font color='#aaaaaa'>停用</font>", null, null, null, null },
+                new[] { PRINENOR.Modules.Portal.Core.Enums.DictDataStatus.Converter.Convert_Value_ToText("1", false), PRINENOR.Modules.Portal.Core.Enums.DictDataStatus.Converter.Convert_Value_ToText("2", true),
+                    PRINENOR.Modules.Portal.Core.Enums.DictDataStatus.Converter.Convert_Value_ToText(null), PRINENOR.Modules.Portal.Core.Enums.DictDataStatus.Converter.Convert_Value_ToText(null, true),
+                    PRINENOR.Modules.Portal.Core.Enums.YesNo.Converter.Convert_Value_ToText(null), PRINENOR.Modules.Shop.Core.Enums.YesNo.Converter.Convert_Value_ToText(null) });
+            Assert.Equal(new[] { "正常", "<font color='green'>正常</font>", null, "", "会员" },
+                new[] { PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatusConverter.Convert_Value_ToText("1", false), PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatusConverter.Convert_Value_ToText("Enabled", true),
+                    PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatusConverter.Convert_Value_ToText(null), PRINENOR.BizComponents.CommonEntities.Enums.DictDataStatusConverter.Convert_Value_ToText("", true),
+                    PRINENOR.BizComponents.CommonEntities.Enums.BasicData.OperatorTypeConverter.Convert_Value_ToText("1", false) });
+            Assert.Equal("<span class=\"highlight\">" + PRINENOR.Modules.Shop.Core.Helpers.ArticleHelper.ArticleTitle_Format("ABCDEFGHIJ", 5, "0") + "</span>", PRINENOR.Modules.Shop.Core.Helpers.ArticleHelper.ArticleTitle_Format("ABCDEFGHIJ", 5, "1"));
+            Assert.Equal("<font color='green'>是</font>", PRINENOR.Modules.Shop.Core.Enums.ProductCategory.Converter.IsShowInHomepageConverter.Convert_Value_ToText("1", true));
+        }
     }
 }

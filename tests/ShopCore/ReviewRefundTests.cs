@@ -193,5 +193,19 @@ namespace Enterprise.Tests.ShopCore
             Assert.Equal(80m, Member(memberID, "Account_Balance"));
             Assert.True(bus.RefundPostToInterface(id, "op", "客服", "S01", "总店", false, out err));
         }
+
+        [Fact]
+        public void RefundToTheBalanceOfAMemberWhoseCreditFailsIsRefusedAndMarksNothing()
+        {
+            string memberID = AddMember(100m), err = null;
+            OrderInfo o = new Order().GetEntity(PlaceOrder(memberID, "1", AddProduct(10m, 20, false)), true);
+            OrderRefund bus = new OrderRefund();
+            int id = Create(bus, Request(o, 20m, "1"));
+            Assert.True(bus.Approve(id, "1", "9", "op", "客服", "S01", "总店", FxConfig, out err), err);
+            SQLHelper.ExecuteNonQuery(Cs, CommandType.Text, "DELETE FROM va_Members WHERE MemberID=@ID", SQLHelper.MakeInParam("@ID", SqlDbType.VarChar, memberID));
+            Assert.Contains("增加会员账户余额失败！", Assert.Throws<Exception>(() => bus.RefundPost(id, "1", "", "op", "客服", "S01", "总店", FxConfig, out err)).Message);
+            OrderInfo after = new Order().GetEntity(o.Order_ID, false);
+            Assert.Equal(new object[] { "1012", "201", "" }, new object[] { bus.GetEntity(id, false).Refund_Status, after.Order_Status, after.Is_Refunded });
+        }
     }
 }

@@ -14,8 +14,10 @@ namespace PRINENOR.BizComponents.CommonEntities.Enums
 		/// <returns></returns>
 		public static string Convert_Value_ToText(string value)
 		{
-			// Accepts a name or a number, ignoring case; null or an unknown name throws before the
-			// switch is reached.
+			// Accepts a name or a number, ignoring case; null and "" are returned as they are, and
+			// an unknown name throws before the switch is reached.
+			if (string.IsNullOrEmpty(value))
+				return value;
 			DictDataStatus item = (DictDataStatus)System.Enum.Parse(typeof(DictDataStatus), value.ToString(), true);
 			switch (item)
 			{
@@ -38,8 +40,10 @@ namespace PRINENOR.BizComponents.CommonEntities.Enums
 		/// <returns></returns>
 		public static string Convert_Value_ToText(string value, bool showColor)
 		{
-			// Enabled is shown green and Disabled grey; unlike the YesNo converter, showColor is
-			// not consulted.
+			// Enabled is shown green and Disabled grey; without showColor, and for null or "", the
+			// plain overload answers.
+			if (!showColor || string.IsNullOrEmpty(value))
+				return Convert_Value_ToText(value);
 			DictDataStatus item = (DictDataStatus)System.Enum.Parse(typeof(DictDataStatus), value.ToString(), true);
 			switch (item)
 			{

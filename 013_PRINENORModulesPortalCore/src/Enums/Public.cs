@@ -36,8 +36,6 @@ namespace PRINENOR.Modules.Portal.Core.Enums
             /// <returns>显示文本</returns>
             public static string Convert_Value_ToText(string value)
             {
-                // Unlike the other converters, there is no null or empty check, so a null value
-                // reaches value.ToString() and throws NullReferenceException.
                 switch (value)
                 {
                     case DictDataStatus.Enabled:
@@ -47,7 +45,7 @@ namespace PRINENOR.Modules.Portal.Core.Enums
                         return "停用";
                 }
 
-                return value.ToString();
+                return value;
             }
 
             /// <summary>
@@ -57,8 +55,8 @@ namespace PRINENOR.Modules.Portal.Core.Enums
             /// <returns>显示文本</returns>
             public static string Convert_Value_ToText(string value, bool showColor)
             {
-                // showColor is never read; this overload always returns colored markup, even when
-                // false is passed.
+                if (!showColor)
+                    return Convert_Value_ToText(value);
                 switch (value)
                 {
                     case DictDataStatus.Enabled:
@@ -68,8 +66,8 @@ namespace PRINENOR.Modules.Portal.Core.Enums
                         return "<font color='#aaaaaa'>停用</font>";
                 }
 
-                // An unknown code is returned raw; a null value throws here as well.
-                return value.ToString();
+                // An unknown code is returned raw.
+                return value;
             }
         }
     }
@@ -107,7 +105,6 @@ namespace PRINENOR.Modules.Portal.Core.Enums
             /// <returns>显示文本</returns>
             public static string Convert_Value_ToText(string value)
             {
-                // There is no null check, so a null value throws at value.ToString() below.
                 switch (value)
                 {
                     case YesNo.Yes:
@@ -117,7 +114,7 @@ namespace PRINENOR.Modules.Portal.Core.Enums
                         return "否";
                 }
 
-                return value.ToString();
+                return value;
             }
         }
     }

@@ -705,14 +705,14 @@ namespace PRINENOR.Modules.Shop.Core.Config
                                              SQLHelper.MakeInParam("@ConfigKey", SqlDbType.VarChar, configKey) 
                                            };
                     string strSQL = "SELECT ConfigValue from " + DBConfig.Tb_Prefix + "Params WHERE ConfigKey=@ConfigKey";
-                    // The reader is closed only on the success path. If Read or the indexer
-                    // throws, it is left for the catch below to skip over.
-                    SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, strSQL, prams);
-                    if (dr.Read())
+                    using (SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, strSQL, prams))
                     {
-                        configValue = dr["ConfigValue"].ToString();
+                        if (dr.Read())
+                        {
+                            configValue = dr["ConfigValue"].ToString();
+                        }
+                        dr.Close();
                     }
-                    dr.Close();
 
                     // A key that exists but holds an empty string or NULL is reported the same way
                     // as a key that does not exist at all.
@@ -872,12 +872,14 @@ namespace PRINENOR.Modules.Shop.Core.Config
                                              SQLHelper.MakeInParam("@ConfigKey", SqlDbType.VarChar, configKey) 
                                            };
                     string strSQL = "SELECT ConfigValue from " + DBConfig.Tb_Prefix + "Params2 WHERE ConfigKey=@ConfigKey";
-                    SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, strSQL, prams);
-                    if (dr.Read())
+                    using (SqlDataReader dr = SQLHelper.ExecuteReader(DBConfig.ConnectionString, CommandType.Text, strSQL, prams))
                     {
-                        configValue = dr["ConfigValue"].ToString();
+                        if (dr.Read())
+                        {
+                            configValue = dr["ConfigValue"].ToString();
+                        }
+                        dr.Close();
                     }
-                    dr.Close();
 
                     // An empty or NULL stored value counts as not found and raises an exception,
                     // so this method never returns an empty string.

@@ -29,8 +29,7 @@ namespace PRINENOR.Modules.Shop.Core.Enums
             public class IsShowInHomepageConverter
             {
                 /// <summary>
-                /// The colored "1" label and the plain "1" label are different words, so the two
-                /// modes do not show the same text for the same code.
+                /// The colored and the plain modes show the same words, 是 and 否.
                 /// </summary>
                 public static string Convert_Value_ToText(string value,bool showColor)
                 {
@@ -41,7 +40,7 @@ namespace PRINENOR.Modules.Shop.Core.Enums
                     {
                         switch (value)
                         {
-                            case "1": return "<font color='green'>已上架</font>";
+                            case "1": return "<font color='green'>是</font>";
                             case "0": return "<font color='#000000'>否</font>";
                         }
                     }

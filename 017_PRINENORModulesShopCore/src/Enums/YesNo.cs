@@ -30,8 +30,7 @@ namespace PRINENOR.Modules.Shop.Core.Enums
         public class Converter
         {
             /// <summary>
-            /// There is no null guard, so a null value throws at ToString; unknown codes are
-            /// returned unchanged.
+            /// Unknown codes and null are returned unchanged.
             /// </summary>
             public static string Convert_Value_ToText(string value)
             {
@@ -40,7 +39,7 @@ namespace PRINENOR.Modules.Shop.Core.Enums
                     case "1": return "是";
                     case "2": return "否";
                 }
-                return value.ToString();   // 返回原值
+                return value;   // 返回原值
             }
         }
 

@@ -47,8 +47,7 @@ namespace PRINENOR.Modules.Shop.Core.Helpers
         }
 
         /// <summary>
-        /// When highlighted, the span wraps the full encoded title, not the truncated one, so
-        /// maxLength has no effect on highlighted titles.
+        /// When highlighted, the span wraps the truncated, encoded title.
         /// </summary>
         public static string ArticleTitle_Format(string title, int maxLength, string isHighlight)
         {
@@ -59,7 +58,7 @@ namespace PRINENOR.Modules.Shop.Core.Helpers
 
             if (isHighlight == "1")
             {
-                titleContent = "<span class=\"highlight\">" + HttpUtility.HtmlEncode(title) + "</span>";
+                titleContent = "<span class=\"highlight\">" + titleContent + "</span>";
             }
 
             return titleContent;

@@ -64,7 +64,9 @@ namespace PRINENOR.BizComponents.CommonEntities.Enums.BasicData
 		/// <returns></returns>
 		public static string Convert_Value_ToText(string value,bool showColor)
 		{
-			// showColor is never read here, so every known type gets the same black font tag.
+			// Every known type gets the same black font tag; without showColor the plain text is given.
+			if (!showColor)
+				return Convert_Value_ToText(value);
 			OperatorType item = (OperatorType)System.Enum.Parse(typeof(OperatorType), value.ToString(), true);
 			switch (item)
 			{

@@ -216,9 +216,15 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
                     try
                     {
                         tran.BeginTrans();
-                        // Only the product row is deleted here; any removal of its image rows
-                        // depends on the data layer or the database.
                         if (!productObj.Delete(product_ID, tran.Transaction)) throw new Exception("删除产品失败！");
+                        //删除产品的图片、标签、相关产品、特性和SKU记录
+                        SqlParameter productParam = SQLHelper.MakeInParam("@Product_ID", SqlDbType.Int, product_ID);
+                        SQLHelper.ExecuteNonQuery(tran.Transaction, CommandType.Text, "DELETE FROM " + DBConfig.Tb_Prefix + "Product_Images WHERE Product_ID=@Product_ID;"
+                            + "DELETE FROM " + DBConfig.Tb_Prefix + "Products_VS_Tags WHERE Product_ID=@Product_ID;"
+                            + "DELETE FROM " + DBConfig.Tb_Prefix + "RelatedProducts WHERE Product_ID=@Product_ID;"
+                            + "DELETE FROM " + DBConfig.Tb_Prefix + "Products_Attributes WHERE Product_ID=@Product_ID;"
+                            + "DELETE FROM " + DBConfig.Tb_Prefix + "SKU_Items WHERE SKU_ID IN (SELECT SKU_ID FROM " + DBConfig.Tb_Prefix + "SKUs WHERE Product_ID=@Product_ID);"
+                            + "DELETE FROM " + DBConfig.Tb_Prefix + "SKUs WHERE Product_ID=@Product_ID", productParam);
                         
                         tran.Complete();
                         return true;
@@ -252,8 +258,8 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
             errorMsg = null;
             try
             {
-                // Only the cover file named in Product_Image1 is removed, in each of the four size
-                // folders; files of other images of the product stay on disk.
+                // The cover file named in Product_Image1 and the files of every image of the product
+                // are removed, in each of the four size folders.
                 ProductInfo entity = productObj.GetEntity(product_ID);
                 if (entity == null || entity.Product_ID == 0)
                 {
@@ -264,18 +270,27 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
                 //商品中图：（m）
                 //商品原图：（l）
                 //商品原始图：（src）
-                string phySmallPath = ResourceConfig.GetProductPhyRootFolder() + "\\s\\" + entity.Product_Image1;
-                string phyMediumPath = ResourceConfig.GetProductPhyRootFolder() + "\\m\\" + entity.Product_Image1;
-                string phyLargePath = ResourceConfig.GetProductPhyRootFolder() + "\\l\\" + entity.Product_Image1;
-                string phySrcPath = ResourceConfig.GetProductPhyRootFolder() + "\\src\\" + entity.Product_Image1;
+                List<string> imageFiles = new List<string>();
+                imageFiles.Add(entity.Product_Image1);
+                foreach (DataRow row in new ProductImage().GetDataList("Product_ID=" + product_ID.ToString(), "RID ASC").Rows)
+                {
+                    imageFiles.Add(row["Product_Image"].ToString());
+                }
 
                 //首先删除图片文件
                 try
                 {
-                    if (File.Exists(phySmallPath)) { FSHelper.DeleteFile(phySmallPath); }
-                    if (File.Exists(phyMediumPath)) { FSHelper.DeleteFile(phyMediumPath); }
-                    if (File.Exists(phyLargePath)) { FSHelper.DeleteFile(phyLargePath); }
-                    if (File.Exists(phySrcPath)) { FSHelper.DeleteFile(phySrcPath); }
+                    foreach (string imageFile in imageFiles)
+                    {
+                        string phySmallPath = ResourceConfig.GetProductPhyRootFolder() + "\\s\\" + imageFile;
+                        string phyMediumPath = ResourceConfig.GetProductPhyRootFolder() + "\\m\\" + imageFile;
+                        string phyLargePath = ResourceConfig.GetProductPhyRootFolder() + "\\l\\" + imageFile;
+                        string phySrcPath = ResourceConfig.GetProductPhyRootFolder() + "\\src\\" + imageFile;
+                        if (File.Exists(phySmallPath)) { FSHelper.DeleteFile(phySmallPath); }
+                        if (File.Exists(phyMediumPath)) { FSHelper.DeleteFile(phyMediumPath); }
+                        if (File.Exists(phyLargePath)) { FSHelper.DeleteFile(phyLargePath); }
+                        if (File.Exists(phySrcPath)) { FSHelper.DeleteFile(phySrcPath); }
+                    }
 
                     return true;
                 }

@@ -247,7 +247,7 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
             {
                 ProductTypeInfo entity = productTypeObj.GetEntity(type_ID);
 
-                if (entity != null && entity.Type_ID != 0)
+                if (loadRelatedBrands && entity != null && entity.Type_ID != 0)
                 {
                     DataTable dtb = DBUtils.ExecuteDataSet("SELECT Brand_ID,ProductType_ID FROM " + DBConfig.Tb_Prefix + "Brands_VS_ProductTypes WHERE ProductType_ID=" + type_ID.ToString()).Tables[0];
                     if (dtb != null && dtb.Rows.Count > 0)
@@ -628,7 +628,7 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
             {
                 PRINENOR.Modules.Portal.Core.DataAccess.Commodity.Attribute att = new PRINENOR.Modules.Portal.Core.DataAccess.Commodity.Attribute();
                 AttributeInfo entity = att.GetEntity(attribute_ID);
-                if (entity != null && entity.Attribute_ID > 0)
+                if (loadOptions && entity != null && entity.Attribute_ID > 0)
                 {
                     AttributeValue attValue = new AttributeValue();
                     DataTable dtb = attValue.GetDataList("Attribute_ID=" + attribute_ID.ToString(), "Order_Index ASC");

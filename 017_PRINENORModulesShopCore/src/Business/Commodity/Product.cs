@@ -780,8 +780,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
         /// <param name="product_ID">商品ID</param>
         public ProductInfo GetEntity(int product_ID)
         {
-            // Only the product row is loaded. SKUs are still loaded whenever Is_Has_SKU is "1",
-            // because the SKU branch below does not look at its flag.
+            // Only the product row is loaded.
             return GetEntity(product_ID, false, false, false);
         }
 
@@ -893,7 +892,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
                     }
 
                     // 加载商品SKU列表
-                    if (productInfo.Is_Has_SKU == "1")
+                    if (loadSKUList && productInfo.Is_Has_SKU == "1")
                     {
                         #region 装载SKU信息
                         // Ordering by SKU_ID sorts the IDs as strings, so 57_10 comes before 57_2.

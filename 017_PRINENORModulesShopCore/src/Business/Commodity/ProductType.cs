@@ -250,7 +250,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
                 ProductTypeInfo entity = productTypeObj.GetEntity(type_ID);
                 // A missing type may come back as null or with Type_ID 0. Both skip the brand
                 // lookup and are returned as they are.
-                if (entity != null && entity.Type_ID != 0)
+                if (loadRelatedBrands && entity != null && entity.Type_ID != 0)
                 {
                     string strCmdText = "SELECT Brand_ID,ProductType_ID FROM " + DBConfig.Tb_Prefix
                         + "Brands_VS_ProductTypes WHERE ProductType_ID=" + type_ID.ToString();
@@ -634,8 +634,7 @@ namespace PRINENOR.Modules.Shop.Core.Business.Commodity
             {
                 PRINENOR.Modules.Shop.Core.DataAccess.Commodity.Attribute attributeObj = new PRINENOR.Modules.Shop.Core.DataAccess.Commodity.Attribute();
                 AttributeInfo entity = attributeObj.GetEntity(attribute_ID);
-                // Values are loaded whether loadOptions is true or false.
-                if (entity != null && entity.Attribute_ID > 0)
+                if (loadOptions && entity != null && entity.Attribute_ID > 0)
                 {
                     AttributeValue attributeValueObj = new AttributeValue();
                     // Values come back sorted by Order_Index, which AddAttributeValue sets equal

@@ -1069,9 +1069,9 @@ namespace PRINENOR.Modules.Shop.Core.Business.Sale
                         {
                             //#2.增加会员余额
                             decimal amount = entity.Expect_Refund_Amount;
-                            // The balance credit has no result check. It is not undone unless it
-                            // throws, and it joins the transaction through tsWrapper.Transaction.
-                            PRINENOR.BizComponents.Member.API.Member.AddAccountBookItem(orderEntity.MemberID, amount, now, operatorCode, operatorName, shopCode, shopName, "商城退单，退订单号：" + entity.Order_No, systemConfig, tsWrapper.Transaction);
+                            // The balance credit joins the transaction through tsWrapper.Transaction.
+                            if (!PRINENOR.BizComponents.Member.API.Member.AddAccountBookItem(orderEntity.MemberID, amount, now, operatorCode, operatorName, shopCode, shopName, "商城退单，退订单号：" + entity.Order_No, systemConfig, tsWrapper.Transaction))
+                                throw new Exception("增加会员账户余额失败！");
                         }
 
                         //#3.更新原订单表的相应列：订单状态为：已退单 
