@@ -28,7 +28,7 @@ CREATE TABLE va_Employee_CanLogin_Shops (
     Shop_Code varchar(20) NOT NULL
 )
 GO
-INSERT INTO va_Shops(Shop_Code, Shop_Name, Status) VALUES('000', '总部', '1')
-INSERT INTO va_Shops(Shop_Code, Shop_Name, Status) VALUES('001', '一号店', '1')
+INSERT INTO va_Shops(Shop_Code, Shop_Name, Status, Province_Code, Province_Name, City_Code, City_Name, City_InputCode) VALUES('000', '总部', '1', '330000', '浙江省', '330100', '杭州市', 'HZS')
+INSERT INTO va_Shops(Shop_Code, Shop_Name, Status, Province_Code, Province_Name, City_Code, City_Name, City_InputCode) VALUES('001', '一号店', '1', '330000', '浙江省', '330100', '杭州市', 'HZS')
 INSERT INTO va_Employees(Employee_Code, Employee_Name, Shop_Code) VALUES('0000', '系统管理员', '000')
 GO

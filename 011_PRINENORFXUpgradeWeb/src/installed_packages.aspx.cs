@@ -36,7 +36,7 @@ namespace PRINENOR.FX.Upgrade.Web
                             }
                             else
                             {
-                                Response.Write("{\"result\":\"error\", \"errorMsg\":\"" + errorInfo + "\"}");
+                                Response.Write("{\"result\":\"error\", \"errorMsg\":\"" + HttpUtility.JavaScriptStringEncode(errorInfo) + "\"}");
                             }
                             Response.End();
                         }

@@ -35,7 +35,7 @@ namespace PRINENOR.FX.Upgrade.Web
                             }
                             else
                             {
-                                Response.Write("{\"result\":\"error\",\"errorMsg\":\"" + errorInfo + "\"}");
+                                Response.Write("{\"result\":\"error\",\"errorMsg\":\"" + HttpUtility.JavaScriptStringEncode(errorInfo) + "\"}");
                             }
                             Response.End();
                         }
@@ -55,7 +55,7 @@ namespace PRINENOR.FX.Upgrade.Web
                             }
                             else
                             {                                
-                                Response.Write("{\"result\":\"error\",\"packageName\":\""+HttpUtility.JavaScriptStringEncode(packageName)+"\",\"errorMsg\":\"" + errorInfo + "\"}");
+                                Response.Write("{\"result\":\"error\",\"packageName\":\""+HttpUtility.JavaScriptStringEncode(packageName)+"\",\"errorMsg\":\"" + HttpUtility.JavaScriptStringEncode(errorInfo) + "\"}");
                             }
                             Response.End();
                         }
@@ -176,9 +176,6 @@ namespace PRINENOR.FX.Upgrade.Web
                 PackageInstaller pi = new PackageInstaller();
                 if (!pi.ParsePackageInfo(configPath, ref package, ref errorInfo))
                 {
-                    if (errorInfo.IndexOf("\\") != -1) {
-                        errorInfo = errorInfo.Replace("\\", "\\\\");
-                    }
                     return false;
                 }
 

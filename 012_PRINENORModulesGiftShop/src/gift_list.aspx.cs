@@ -99,6 +99,19 @@ namespace PRINENOR.Modules.GiftShop
                     this.SqlCondition += " AND Item_Name LIKE '%" + keywords + "%'";
                     PageName += "&keywords=" + Server.UrlEncode(keywords);
                 }
+                //积分范围
+                int minPrice = context.GetIntFromQueryString("minPrice");
+                if (minPrice != -1)
+                {
+                    this.SqlCondition += " AND Cost_Points >= " + minPrice.ToString();
+                    PageName += "&minPrice=" + minPrice.ToString();
+                }
+                int maxPrice = context.GetIntFromQueryString("maxPrice");
+                if (maxPrice != -1)
+                {
+                    this.SqlCondition += " AND Cost_Points <= " + maxPrice.ToString();
+                    PageName += "&maxPrice=" + maxPrice.ToString();
+                }
 
                 //分页
                 Creator p = new Creator();

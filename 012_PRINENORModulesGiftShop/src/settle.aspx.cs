@@ -388,6 +388,8 @@ namespace PRINENOR.Modules.GiftShop
                 bizNo = AdminId.ToString();
                 if (isSuccess)
                 {                    
+                    //订单已生成，预结算信息随之失效
+                    Session.Remove("GIFTSHOP_SHOPPING_ORDER_PREPAYINFO");
                     return true;
                 }
                 else

@@ -50,9 +50,7 @@ namespace PRINENOR.Modules.GiftShop
                         }
                         else
                         {
-                            // RemoveProduct sets no message, so on failure this writes whatever
-                            // TakeCart left in errorMsg.
-                            Response.Write(errorMsg);
+                            Response.Write("礼物车中不存在该礼品！");
                         }
                         Response.End();
                         break;

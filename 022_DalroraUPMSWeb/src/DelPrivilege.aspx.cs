@@ -30,11 +30,16 @@ namespace Dalrora.UPMS.Web
 			// 执行删除
 			try
 			{
-				Dalrora.UPMS.Components.Privilege.DeletePrivilege(privilegeID);
+				if(!Dalrora.UPMS.Components.Privilege.DeletePrivilege(privilegeID))
+				{
+					JsHelper.Alert_Back("删除失败！");
+					return;
+				}
 			}
 			catch
 			{
 				JsHelper.Alert_Back("删除失败！");
+				return;
 			}
 
 			// 返回到原始页面

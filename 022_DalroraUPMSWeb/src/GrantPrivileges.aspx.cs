@@ -289,12 +289,8 @@ namespace Dalrora.UPMS.Web
                 // Both data flags are always written, even when no tree node is checked.
                 result = Role.UpdateDataPrivs(roleID, dataPrivs);
                 result2 = Role.UpdateDataExportPrivs(roleID, dataExPrivs);
-                // With no checked nodes, GranPrivileges is never called and result3 stays true, so
-                // an empty selection saves without changing the role's module privileges.
-                if (selectedPrivilegeIDs.Count > 0)
-                {
-                    result3 = Role.GranPrivileges(roleID, this.ModuleID, selectedPrivilegeIDs);
-                }
+                // With no checked nodes, GranPrivileges removes the role's privileges in the module.
+                result3 = Role.GranPrivileges(roleID, this.ModuleID, selectedPrivilegeIDs);
 
                 if (result && result2 && result3)
                 {

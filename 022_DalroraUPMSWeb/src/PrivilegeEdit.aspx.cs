@@ -89,7 +89,7 @@ namespace Dalrora.UPMS.Web
             //编辑
             if (flag == 1)
             {
-                CurrLocation1.InnerText += "/编辑权限";
+                if (!Page.IsPostBack) CurrLocation1.InnerText += "/编辑权限";
                 lblOperation.Text = "编辑权限";
                 // The "continue adding" option only matters after an add, so it is hidden while
                 // editing.
@@ -97,7 +97,7 @@ namespace Dalrora.UPMS.Web
             }
             else
             {
-                CurrLocation1.InnerText += "/添加权限";
+                if (!Page.IsPostBack) CurrLocation1.InnerText += "/添加权限";
             }
             // The fields are filled only on the first load, so values typed before a postback are
             // not overwritten.

@@ -73,12 +73,12 @@ namespace Dalrora.UPMS.Web
 
             if (flag == 0)
             {
-                CurrLocation1.InnerText += "/添加角色";
+                if (!Page.IsPostBack) CurrLocation1.InnerText += "/添加角色";
                 lblOperation.Text = "添加角色";
             }
             else
             {
-                CurrLocation1.InnerText += "/编辑角色";
+                if (!Page.IsPostBack) CurrLocation1.InnerText += "/编辑角色";
                 lblOperation.Text = "编辑角色";
             }
         }

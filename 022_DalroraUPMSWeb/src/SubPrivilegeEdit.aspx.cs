@@ -140,7 +140,7 @@ namespace Dalrora.UPMS.Web
 				{
 					// Each FindByValue returns null when the stored value has no matching item.
 					// The empty catch then leaves that control with no selection instead of
-					// failing the page.
+					// failing the page; a parent missing from its list is added below.
 					rbnPrivilegeType.ClearSelection();
 					rbnPrivilegeType.Items.FindByValue(drPrivilege["PrivilegeType"].ToString()).Selected = true;
 					rbnPrivilegeType_SelectedIndexChanged(null, null);
@@ -150,7 +150,14 @@ namespace Dalrora.UPMS.Web
 				try
 				{
 					ddlPrivilegeList.ClearSelection();
-					ddlPrivilegeList.Items.FindByValue(drPrivilege["ParentID"].ToString()).Selected = true;
+					ListItem parentItem = ddlPrivilegeList.Items.FindByValue(drPrivilege["ParentID"].ToString());
+					if(parentItem == null)
+					{
+						DataRow parentRow = Dalrora.UPMS.Components.Privilege.GetPrivilegeRow(int.Parse(drPrivilege["ParentID"].ToString()));
+						parentItem = new ListItem(parentRow != null ? parentRow["PrivilegeName"].ToString() : drPrivilege["ParentID"].ToString(), drPrivilege["ParentID"].ToString());
+						ddlPrivilegeList.Items.Add(parentItem);
+					}
+					parentItem.Selected = true;
 				}
 				catch {}
 

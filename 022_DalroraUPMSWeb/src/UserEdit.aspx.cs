@@ -170,12 +170,12 @@ namespace Dalrora.UPMS.Web
             }
             if (flag == 0)
             {
-                this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/添加操作员";
+                if (!this.IsPostBack) this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/添加操作员";
                 this.lblOperation.Text = "添加操作员";
             }
             else
             {
-                this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/编辑操作员";
+                if (!this.IsPostBack) this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/编辑操作员";
                 this.lblOperation.Text = "编辑操作员";
             }
         }

@@ -190,16 +190,16 @@ namespace Dalrora.UPMS.Web
                     }
                 }
             }
-            // Runs on every request, postbacks included, so the title text reflects the mode each
-            // time.
+            // The location suffix is added on the first request only; the caption keeps it in view
+            // state.
             if (this.flag == 0)
             {
-                this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/添加操作员";
+                if (!this.IsPostBack) this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/添加操作员";
                 this.lblOperation.Text = "添加操作员";
             }
             else
             {
-                this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/编辑操作员";
+                if (!this.IsPostBack) this.CurrLocation1.InnerText = this.CurrLocation1.InnerText + "/编辑操作员";
                 this.lblOperation.Text = "编辑操作员";
             }
         }

@@ -56,7 +56,7 @@ namespace Enterprise.Tests.GiftShop
                 Assert.Contains("共 2 种礼品，合计 520 积分", s.Get(GiftShopSite.Pages + "shoppingcart.aspx"));
                 Assert.Equal("礼物车中不存在该礼品！", s.Post(GiftShopSite.Pages + "shoppingcart.aspx?act=updateQuantity", new Dictionary<string, string> { { "carItemID", otherLine.ToString() }, { "quantity", "3" } }));
 
-                Assert.Equal("", s.Post(GiftShopSite.Pages + "shoppingcart.aspx?act=removeProduct", new Dictionary<string, string> { { "carItemID", otherLine.ToString() } }));
+                Assert.Equal("礼物车中不存在该礼品！", s.Post(GiftShopSite.Pages + "shoppingcart.aspx?act=removeProduct", new Dictionary<string, string> { { "carItemID", otherLine.ToString() } }));
                 Assert.Equal(otherLine, Line(otherID, cup));
                 Assert.Equal("ok", s.Post(GiftShopSite.Pages + "shoppingcart.aspx?act=removeProduct", new Dictionary<string, string> { { "carItemID", towelLine.ToString() } }));
                 Assert.Contains("共 1 种礼品，合计 160 积分", s.Get(GiftShopSite.Pages + "shoppingcart.aspx"));

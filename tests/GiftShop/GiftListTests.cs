@@ -34,6 +34,11 @@ namespace Enterprise.Tests.GiftShop
                 Assert.DoesNotContain("毛巾" + open, list);
 
                 Assert.Contains("暂无数据", s.Get(GiftShopSite.Pages + "gift_list.aspx?categoryCode=" + open + "&keywords=none"));
+
+                // the points range: 120 to 120 lists the towel and not the cup
+                list = s.PostBack(new System.Collections.Generic.Dictionary<string, string> { { "txtMinPrice", "120" }, { "txtMaxPrice", "120" } }, "btnSearch");
+                Assert.Contains("毛巾" + open, list);
+                Assert.DoesNotContain("水杯" + open, list);
             }
         }
 

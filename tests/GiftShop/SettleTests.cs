@@ -39,6 +39,7 @@ namespace Enterprise.Tests.GiftShop
                 string result = s.Post(Settle + "?act=save", Form());
                 Assert.StartsWith("ok|", result);
                 int orderID = int.Parse(result.Substring(3));
+                Assert.Equal("01|预结算会话信息已丢失，请尝试刷新页面后重新提交！", s.Post(Settle + "?act=save", Form()));
                 Assert.Equal(memberID + "/会员" + memberID + "/320/107/2/在线支付/1/张三/13700000000/11/北京/1101/北京市/110105/朝阳区",
                     Upms.Scalar("SELECT MemberID+'/'+Member_Name+'/'+CAST(CAST(Order_Costs AS int) AS varchar(20))+'/'+Order_Status+'/'+PayType_Code+'/'+PayType_Name+'/'+Order_TransactionType+'/'+Customer_Name+'/'+Customer_Mobile+'/'+Province_Code+'/'+Province_Name+'/'+City_Code+'/'+City_Name+'/'+District_Code+'/'+District_Name FROM va_GiftShop_Orders WHERE Order_ID=@p0", orderID));
                 Assert.Equal("毛巾" + category + " 2 240;水杯" + category + " 1 80;",

@@ -41,7 +41,7 @@ namespace Enterprise.Tests.Portal
                 string code = SentCode(mobileNo);
                 Assert.NotNull(code);
 
-                Assert.Equal("ok", Book(s, form, mobileNo, code, DateTime.Today.AddDays(3)));
+                Assert.Equal("ok", Book(s, form, mobileNo, code, DateTime.Today));
             }
             Assert.Equal("1|" + shop + "|理疗" + Tag + "|顾客|1", Scalar("SELECT Status+'|'+Shop_Code+'|'+Item_Name+'|'+Member_Name+'|'+OrderMan_Type FROM va_Service_Appointments WHERE MobileNo=@p0", mobileNo));
         }

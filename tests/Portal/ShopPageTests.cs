@@ -76,5 +76,22 @@ namespace Enterprise.Tests.Portal
                 Assert.Equal("该门店不存在或已经删除！", s.Get("portal/mobile/contact/shop_view.aspx?shopcode=none"));
             }
         }
+
+        [Fact]
+        public void MobileContactEntryGoesToTheOnlyCityWithShopsAndSkipsShopsWithoutACity()
+        {
+            NewShop("N", "", "");
+            // every open shop outside the seeded shops' city is stopped for the while
+            Execute("UPDATE va_Shops SET Status='9' WHERE Status='1' AND City_Code<>'330100' AND City_Code<>''");
+            try
+            {
+                using (WebClientSession s = new WebClientSession())
+                    Assert.Contains("<a href=\"shop_view.aspx?shopcode=001\">一号店</a>", s.Get("portal/mobile/contact/default.aspx"));
+            }
+            finally
+            {
+                Execute("UPDATE va_Shops SET Status='1' WHERE Status='9'");
+            }
+        }
     }
 }

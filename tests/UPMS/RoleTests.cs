@@ -34,6 +34,7 @@ namespace Enterprise.Tests.UPMS
                 Assert.Equal("添加成功!", Upms.Alert(s.PostBack(Upms.Fields("txtRoleName", name, "txtRoleDesc", "说明"), "btnSubmit")));
                 s.Get(Upms.Pages + "RoleEdit.aspx");
                 Assert.Equal("添加失败：角色名[" + name + "]已经存在，请另换一个！", Upms.Alert(s.PostBack(Upms.Fields("txtRoleName", name), "btnSubmit")));
+                Assert.Contains("当前位置：用户权限管理/角色管理/添加角色\n", s.LastBody.Replace("\r", ""));
 
                 int roleID = (int)Upms.Scalar("SELECT RoleID FROM ys_UPMS_Roles WHERE RoleName=@p0", name);
                 s.Get(Upms.Pages + "RoleEdit.aspx?RoleID=" + roleID);
@@ -74,6 +75,13 @@ namespace Enterprise.Tests.UPMS
             {
                 Assert.Contains("角色管理", Upms.Login(u, userID, "pwd123", "RoleEditList.aspx"));
                 Assert.StartsWith("权限不足", u.Get(Upms.Pages + "RoleEdit.aspx"));
+            }
+            // every node unchecked: the role keeps no privilege of the module
+            using (WebClientSession s = Upms.Admin())
+            {
+                Match box = Regex.Match(s.Get(Upms.Pages + "GrantPrivileges.aspx?RoleID=" + roleID + "&ModuleID=1"), "name=\"(TreeView1_cs_[\\d_]+)\" type=\"checkbox\" checked=\"checked\"");
+                Assert.Equal("保存成功！", Upms.Alert(Upms.PostBackWithout(s, box.Groups[1].Value, Upms.Fields(), "btnSubmit")));
+                Assert.Equal(0, (int)Upms.Scalar("SELECT COUNT(*) FROM ys_UPMS_Role_R_Privilege WHERE RoleID=@p0", roleID));
             }
         }
     }

@@ -104,12 +104,15 @@ namespace Enterprise.Tests.UPMS
                 Assert.Equal(SecurityHelper.Encrypt("p1", CryptProvider.MD5), Upms.Scalar("SELECT Password FROM ys_UPMS_Users WHERE UserID=@p0", userID));
                 Assert.Equal("1", Upms.Scalar("SELECT ShopPriv FROM ys_UPMS_Users WHERE UserID=@p0", userID));
 
+                // an operator with 指定门店 keeps its shops: the page does not edit them
+                Upms.Execute("UPDATE ys_UPMS_Users SET ShopPriv='3' WHERE UserID=@p0;INSERT INTO va_Employee_CanLogin_Shops(Employee_Code,Shop_Code)VALUES(@p1,@p2)", userID, employee, shop);
                 body = s.Get(Upms.Pages + "UserEdit_WithEmployee.aspx?UserID=" + userID);
                 Assert.Contains("selected=\"selected\" value=\"" + employee + "\"", body);
                 body = Upms.PostBackWithout(s, RoleBox(body, "cklRoles", RoleName(role)), Upms.Fields(RoleBox(body, "cklRoles", RoleName(role2)), role2.ToString()), "btnSubmit");
                 Assert.Equal("保存成功！", Upms.Alert(body));
                 Assert.Equal(role2, (int)Upms.Scalar("SELECT RoleID FROM ys_UPMS_User_R_Role WHERE UserID=@p0", userID));
                 Assert.Equal(employee, Upms.Scalar("SELECT EmployeeNo FROM ys_UPMS_Users WHERE UserID=@p0", userID));
+                Assert.Equal(shop, Upms.Scalar("SELECT Shop_Code FROM va_Employee_CanLogin_Shops WHERE Employee_Code=@p0", employee));
             }
         }
 

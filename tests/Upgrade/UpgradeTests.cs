@@ -133,7 +133,7 @@ namespace Enterprise.Tests.Upgrade
         [Fact]
         public void InstallRefusesAPackageForAnotherVersionAndAMissingFile()
         {
-            string name = Upms.Unique("pkg"), version = UpgradeSite.SystemVersion();
+            string name = Upms.Unique("pkg"), noScript = Upms.Unique("pkg"), version = UpgradeSite.SystemVersion();
             using (WebClientSession s = Upms.Admin())
                 try
                 {
@@ -144,10 +144,17 @@ namespace Enterprise.Tests.Upgrade
                         UpgradeSite.Json(UpgradeSite.Post(s, "package_install.aspx", "install", "hfPackageFile", name + ".zip"), "errorMsg"));
                     Assert.Equal(version, UpgradeSite.SystemVersion());
                     Assert.True(File.Exists(Path.Combine(UpgradeSite.NewFolder, name + ".zip")));
+
+                    // an error that names a path keeps the answer valid JSON
+                    UpgradeSite.Upload(s, noScript + ".zip", UpgradeSite.Zip(Package(UpgradeSite.Config(noScript, version, version + ".1", "<item type=\"db\" script_file=\"sql/none.sql\" />"))));
+                    string body = UpgradeSite.Post(s, "package_install.aspx", "install", "hfPackageFile", noScript + ".zip");
+                    Assert.Matches("^\\{\"result\":\"error\",\"errorMsg\":\"(?:[^\"\\\\]|\\\\[\"\\\\/bfnrtu])*\"\\}$", body);
+                    Assert.EndsWith("\\sql\\none.sql", UpgradeSite.Json(body, "errorMsg"));
                 }
                 finally
                 {
                     UpgradeSite.Clean(name);
+                    UpgradeSite.Clean(noScript);
                 }
         }
     }

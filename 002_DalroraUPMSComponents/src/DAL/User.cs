@@ -172,15 +172,16 @@ namespace Dalrora.UPMS.Components.DAL
 				}
 
 
-                //删除该用户的登录店铺
+                //删除该用户的登录店铺（未传入门店时保持不变）
                 cmdText = "DELETE FROM va_Employee_CanLogin_Shops WHERE Employee_Code=@EmployeeCode";
                 cmd.CommandText = cmdText;
                 cmd.Parameters.Clear();
                 cmd.Parameters.AddWithValue("@EmployeeCode", userInfo.EmployeeNo ?? string.Empty);
-                cmd.ExecuteNonQuery();
+                if (shopCodeArray != null)
+                    cmd.ExecuteNonQuery();
                 
                 //加入该用户的登录店铺
-                if (userInfo.ShopPriv == "3")
+                if (shopCodeArray != null && userInfo.ShopPriv == "3")
                 {
                     for (int i = 0; i < shopCodeArray.Length; i++)
                     {
@@ -633,9 +634,9 @@ namespace Dalrora.UPMS.Components.DAL
 
                 List<string> list = new List<string>();
                 DataTable dtRoles = this.GetUserRoles(userID);
-                if (dtRoles.Rows.Count > 0)
+                foreach (DataRow roleRow in dtRoles.Rows)
                 {
-                    list.Add(dtRoles.Rows[0]["RoleName"].ToString().ToLower());
+                    list.Add(roleRow["RoleName"].ToString().ToLower());
                 }
 
                 if (list.Contains("administrators".ToLower()))
@@ -688,9 +689,9 @@ namespace Dalrora.UPMS.Components.DAL
 
                 List<string> list = new List<string>();
                 DataTable dtRoles = this.GetUserRoles(userID);
-                if (dtRoles.Rows.Count > 0)
+                foreach (DataRow roleRow in dtRoles.Rows)
                 {
-                    list.Add(dtRoles.Rows[0]["RoleName"].ToString().ToLower());
+                    list.Add(roleRow["RoleName"].ToString().ToLower());
                 }
 
                 if (list.Contains("administrators".ToLower()))
@@ -799,9 +800,9 @@ namespace Dalrora.UPMS.Components.DAL
             {
                 List<string> list = new List<string>();
                 DataTable dtRoles = this.GetUserRoles(userID);
-                if (dtRoles.Rows.Count > 0)
+                foreach (DataRow roleRow in dtRoles.Rows)
                 {
-                    list.Add(dtRoles.Rows[0]["RoleName"].ToString().ToLower());
+                    list.Add(roleRow["RoleName"].ToString().ToLower());
                 }
                 if (list.Contains("administrators".ToLower()))
                 {
@@ -845,9 +846,9 @@ namespace Dalrora.UPMS.Components.DAL
             {
                 List<string> list = new List<string>();
                 DataTable dtRoles = this.GetUserRoles(userID);
-                if (dtRoles.Rows.Count > 0)
+                foreach (DataRow roleRow in dtRoles.Rows)
                 {
-                    list.Add(dtRoles.Rows[0]["RoleName"].ToString().ToLower());
+                    list.Add(roleRow["RoleName"].ToString().ToLower());
                 }
 
                 //超级管理员拥有所有店铺的登录权限
@@ -903,9 +904,9 @@ namespace Dalrora.UPMS.Components.DAL
         {
             List<string> list = new List<string>();
             DataTable dtRoles = this.GetUserRoles(userID);
-            if (dtRoles.Rows.Count > 0)
+            foreach (DataRow roleRow in dtRoles.Rows)
             {
-                list.Add(dtRoles.Rows[0]["RoleName"].ToString().ToLower());
+                list.Add(roleRow["RoleName"].ToString().ToLower());
             }
             if (list.Contains("administrators".ToLower()))
             {

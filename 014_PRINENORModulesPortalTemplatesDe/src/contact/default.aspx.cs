@@ -38,17 +38,17 @@ namespace PRINENOR.Modules.Portal.Templates.Default.Mobile.contact
                     List<string> cityList = new List<string>();
                     foreach (ShopInfo info in shopList)
                     {
-                        // Collects distinct City_Code values; a null code counts as one city.
-                        if (!cityList.Contains(info.City_Code))
+                        // Collects distinct City_Code values; a shop without a city code is not counted.
+                        if (!string.IsNullOrEmpty(info.City_Code) && !cityList.Contains(info.City_Code))
                         {
                             cityList.Add(info.City_Code);
                         }
                     }
 
                     //只有1个开通了门店的城市，则直接进入该城市的门店列表。
-                    if (cityList.Count > 1)
+                    if (cityList.Count != 1)
                     {
-                        // More than one city goes to the city list; exactly one skips straight to
+                        // Any other count goes to the city list; exactly one skips straight to
                         // that city's stores.
                         Server.Transfer("cities.aspx", false);
                     }

@@ -240,7 +240,7 @@ namespace PRINENOR.Modules.Portal.TemplateBase.Pages
                     errorInfo = "01|手机号不能为空!";
                     return false;
                 }
-                if (entity.Appointment_Date < DateTime.Now)
+                if (entity.Appointment_Date.Date < DateTime.Today)
                 {
                     errorInfo = "01|预约日期不能小于当前日期!";
                     return false;
