@@ -217,12 +217,12 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
                     {
                         tran.BeginTrans();
                         if (!productObj.Delete(product_ID, tran.Transaction)) throw new Exception("删除产品失败！");
-                        //删除产品的图片、标签、相关产品、特性和SKU记录
+                        //删除产品的特性、图片、标签、相关产品和SKU记录
+                        new ProductAttribute().DeleteByProductID(product_ID, tran.Transaction);
                         SqlParameter productParam = SQLHelper.MakeInParam("@Product_ID", SqlDbType.Int, product_ID);
                         SQLHelper.ExecuteNonQuery(tran.Transaction, CommandType.Text, "DELETE FROM " + DBConfig.Tb_Prefix + "Product_Images WHERE Product_ID=@Product_ID;"
                             + "DELETE FROM " + DBConfig.Tb_Prefix + "Products_VS_Tags WHERE Product_ID=@Product_ID;"
                             + "DELETE FROM " + DBConfig.Tb_Prefix + "RelatedProducts WHERE Product_ID=@Product_ID;"
-                            + "DELETE FROM " + DBConfig.Tb_Prefix + "Products_Attributes WHERE Product_ID=@Product_ID;"
                             + "DELETE FROM " + DBConfig.Tb_Prefix + "SKU_Items WHERE SKU_ID IN (SELECT SKU_ID FROM " + DBConfig.Tb_Prefix + "SKUs WHERE Product_ID=@Product_ID);"
                             + "DELETE FROM " + DBConfig.Tb_Prefix + "SKUs WHERE Product_ID=@Product_ID", productParam);
                         
@@ -260,7 +260,7 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
             {
                 // The cover file named in Product_Image1 and the files of every image of the product
                 // are removed, in each of the four size folders.
-                ProductInfo entity = productObj.GetEntity(product_ID);
+                ProductInfo entity = this.GetEntity(product_ID, true);
                 if (entity == null || entity.Product_ID == 0)
                 {
                     errorMsg = "数据库记录不存在！"; return false;
@@ -272,9 +272,9 @@ namespace PRINENOR.Modules.Portal.Core.Business.Commodity
                 //商品原始图：（src）
                 List<string> imageFiles = new List<string>();
                 imageFiles.Add(entity.Product_Image1);
-                foreach (DataRow row in new ProductImage().GetDataList("Product_ID=" + product_ID.ToString(), "RID ASC").Rows)
+                foreach (ProductImageInfo image in entity.ImageList)
                 {
-                    imageFiles.Add(row["Product_Image"].ToString());
+                    imageFiles.Add(image.Product_Image);
                 }
 
                 //首先删除图片文件
