@@ -42,6 +42,7 @@ namespace PRINENOR.FX.Maintenance
                 webSiteConfig = new WebSiteProperties();
                 Cache.Insert(cacheKey, webSiteConfig);
             }
+            webSiteConfig = webSiteConfig.Clone();
             HttpCookie cookieForTheme = Request.Cookies["ThemeName"];
             if (cookieForTheme != null && !string.IsNullOrEmpty(cookieForTheme.Value))
             {

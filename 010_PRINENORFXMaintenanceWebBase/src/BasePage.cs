@@ -67,14 +67,15 @@ namespace PRINENOR.FX.Maintenance.WebBase
 		{
 			this.SystemLogHelper = SystemLogHelper.GetInstance();
 			string cacherandekey = "WebSiteConfig";           
-            // The cached object is shared by every request, so the theme written below is visible
-            // to all requests until the next one overwrites it.
+            // The cached object is shared by every request, so the theme below is written to this
+            // request's copy of it.
             webSiteConfig = (WebSiteProperties)this.Cache[cacherandekey];
             if (webSiteConfig == null)
             {
 				webSiteConfig = new WebSiteProperties();
                 this.Cache.Insert(cacherandekey, webSiteConfig);
             }
+            webSiteConfig = webSiteConfig.Clone();
 
      		// Maps the site root, not the application folder, so this differs when the site runs
      		// as a virtual directory.

@@ -183,7 +183,7 @@ namespace Dalrora.UPMS.Web
 				catch {}
 
 				// These two columns have no controls, so ViewState carries them to the postback.
-				// DefaultPageURL is sent back unchanged on update.
+				// DefaultPageURL and GroupNum are sent back unchanged on update.
 				ViewState["DefaultPageURL"]	= drPrivilege["DefaultPageURL"].ToString();
 				ViewState["GroupNum"]			= drPrivilege["GroupNum"];
 
@@ -279,8 +279,8 @@ namespace Dalrora.UPMS.Web
 			string defaultPageURL		= String.Empty;
 			int	stateFlag				= int.Parse(ddlState.SelectedValue);
 			string groupNum = "";
-			// New and updated items are always saved with sortNum "1" and an empty groupNum;
-			// ordering is set on the sort page.
+			// sortNum fills UpdatePrivilege's group number and groupNum its icon: new items are
+			// saved with group number "1", updated items send their stored one back (see below).
 			string sortNum = "1";
 			string	devPriv			= ddlPrivType.SelectedValue;
 			try
@@ -290,6 +290,7 @@ namespace Dalrora.UPMS.Web
 					// This relies on InitPage having filled ViewState on the first request in edit
 					// mode.
 					defaultPageURL		= ViewState["DefaultPageURL"].ToString();
+					sortNum				= ViewState["GroupNum"].ToString();
 
 					string resultInfo = String.Empty;
 					if(!Dalrora.UPMS.Components.Privilege.UpdatePrivilege(moduleID, privilegeID, parentID, privilegeName, privilegeDesc, pageURL, btnID, privilegeType, defaultPageURL, baseURL, stateFlag, groupNum, sortNum, devPriv, ref resultInfo))

@@ -83,12 +83,14 @@ namespace Enterprise.Tests.UPMS
                 Assert.Equal(p.ToString(), Upms.PrivilegeColumn(btn, "ParentID"));
                 Assert.Equal("/x/p.aspx", Upms.PrivilegeColumn(btn, "PageURL"));
 
-                // editing the page moves its buttons to the new address
+                // editing the page moves its buttons to the new address and keeps its group number
+                Upms.Execute("UPDATE ys_UPMS_Privileges SET GroupNum=3 WHERE PrivilegeID=@p0", p);
                 s.Get(Upms.Pages + "SubPrivilegeEdit.aspx?" + query + "&PrivilegeID=" + p);
                 Assert.Contains("value=\"/x/p.aspx\"", s.LastBody);
                 Assert.Contains("操作成功！", s.PostBack(Upms.Fields("txtPageURL", "/x/q.aspx"), "btnSubmit"));
                 Assert.Equal("/x/q.aspx", Upms.PrivilegeColumn(p, "PageURL"));
                 Assert.Equal("/x/q.aspx", Upms.PrivilegeColumn(btn, "PageURL"));
+                Assert.Equal("3", Upms.PrivilegeColumn(p, "GroupNum"));
 
                 Assert.Contains("参数[ParentID]传递错误！", s.Get(Upms.Pages + "SubPrivilegeEdit.aspx?ModuleID=" + m));
             }

@@ -879,6 +879,11 @@ namespace Dalrora.UPMS.Components.DAL
                              + "SELECT sd.Shop_code,sd.Shop_Name,e.Employee_Code FROM va_Employees e INNER JOIN va_Shops sd ON e.Shop_Code=sd.Shop_Code  Where sd.Status='1'\r\n"
                              + ") AS T WHERE Employee_Code=@EmployeeNo Order By Shop_Code ASC";
                 }
+                else
+                {
+                    //未设置门店权限的用户没有可登录的店铺
+                    return new DataTable();
+                }
 
 
                 try

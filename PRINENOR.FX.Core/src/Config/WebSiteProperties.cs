@@ -9,5 +9,13 @@ namespace PRINENOR.FX.Core.Config
         /// 当前主题名称
         /// </summary>
         public string ThemeName { get; set; }
+
+        /// <summary>
+        /// 本次请求使用的副本（缓存对象为所有请求共用）
+        /// </summary>
+        public WebSiteProperties Clone()
+        {
+            return (WebSiteProperties)this.MemberwiseClone();
+        }
     }
 }
